@@ -1,0 +1,24 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class AnimatorMgr : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+		Debuger.Log ("animatro start");
+		RectTransform _rect = this.transform.GetComponent<RectTransform> ();
+		_rect.localPosition = new Vector3 (0, 0, 0);
+		_rect.sizeDelta = new Vector3 (0, 0);
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+
+	public void onSkillFinish()
+	{
+		Animator _parent = this.transform.GetComponent<Animator> ();
+		_parent.SetInteger ("isAttack", 0);
+	}
+}

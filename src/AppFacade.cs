@@ -1,0 +1,45 @@
+using LuaInterface;
+using UnityEngine;
+
+
+public class AppFacade : Facade
+{
+    /// <summary>
+    /// 单例Facade
+    /// </summary>
+    private static AppFacade _instance;
+    public AppFacade() : base()
+    { }
+
+    /// <summary>
+    /// 获得单例
+    /// </summary>
+    public static AppFacade Instance
+    {
+        get
+        {
+            if (_instance == null)
+            {
+                _instance = new AppFacade();
+            }
+            return _instance;
+        }
+    }
+
+    protected override void InitFramework()
+    {
+        base.InitFramework();
+        RegisterCommand("StartUp", typeof(StartUpCommand));
+    }
+    public void StartUp()
+    {
+        SendMessageCommand("StartUp", null);
+        RemoveMultiCommand(new string[] { "StartUp" });
+    }
+
+    public void RestartGame()
+    {
+        m_Managers.Clear();
+        RegisterCommand("StartUp", typeof(StartUpCommand));
+    }
+}

@@ -1,0 +1,89 @@
+using LuaInterface;
+using SimpleFramework.Manager;
+using UnityEngine;
+using System.Collections;
+
+public class Effect : EffectBase
+{
+    /// <summary>
+    /// -1 means no scale has been applied, so ResetEffectScale does nothing.
+    /// </summary>
+    private float adjustScale = -1;
+
+    public override void OnResCreateFinish(GameObject obj)
+    {
+        Debuger.Log("MainPlayer OnResCreateFinish" + obj);
+
+        base.OnResCreateFinish(obj);
+    }
+
+    /// <summary>
+    /// Scales the first child and each particle system's start size and speed. Repeated calls
+    /// compound, for example 2 then 3 gives 6, but only the last factor (3) is remembered.
+    /// </summary>
+    public void SetEffectScale(float scale)
+    {
+        // Scale 0 would make the later reset divide by zero.
+        adjustScale = scale;
+        Transform tran = gameObject.transform.GetChild(0);
+        Vector3 v3 = new Vector3();
+        v3.x = tran.localScale.x*scale;
+        v3.y = tran.localScale.y*scale;
+        v3.z = tran.localScale.z*scale;
+        tran.localScale = v3;
+        ParticleSystem[] m_pcs = gameObject.GetComponentsInChildren<ParticleSystem>();
+        for (int i = 0; i < m_pcs.Length; ++i)
+        {
+            m_pcs[i].startSize *= scale;
+            m_pcs[i].startSpeed *= scale;
+        }
+    }
+
+    /// <summary>
+    /// Divides by the stored factor, undoing one SetEffectScale call. adjustScale is not reset, so
+    /// a second call divides again.
+    /// </summary>
+    public void ResetEffectScale()
+    {
+        if (adjustScale != -1)
+        {
+            Transform tran = gameObject.transform.GetChild(0);
+            Vector3 v3 = new Vector3();
+            v3.x = tran.localScale.x/adjustScale;
+            v3.y = tran.localScale.y/adjustScale;
+            v3.z = tran.localScale.z/adjustScale;
+            tran.localScale = v3;
+            ParticleSystem[] m_pcs = gameObject.GetComponentsInChildren<ParticleSystem>();
+            for (int i = 0; i < m_pcs.Length; ++i)
+            {
+                m_pcs[i].startSize /= adjustScale;
+                m_pcs[i].startSpeed /= adjustScale;
+            }
+        }
+    }
+
+    public void SetMaterialColor(string param, float r, float g, float b, float a)
+    {
+        var skins = gameObject.GetComponentsInChildren<SkinnedMeshRenderer>();
+        foreach (var skin in skins)
+        {
+            // Reading .material gives each renderer its own material instance, so the colour
+            // change does not reach shared materials.
+            Material mat = skin.material;
+            mat.SetColor(param, new Color(r, g, b, a));
+        }
+    }
+
+    //延时回收效果
+    public void DelayDestroy(float delayTime)
+    {
+        StartCoroutine(DelayDestroyEffect(delayTime));
+    }
+
+    private IEnumerator DelayDestroyEffect(float waitTime)
+    {
+        yield return new WaitForSeconds(waitTime);
+        SkillManager skillManager = AppFacade.Instance.GetManager<SkillManager>("SkillManager");
+        skillManager.DestroyEffect(gameObject);
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace SollaLia.Foundation.Satellite
+{
+	public class AppleStoreData : ScriptableObject
+	{
+		public string[] ItemList;
+	}
+}

@@ -1,0 +1,135 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.SocialPlatforms;
+
+namespace SollaLia.Foundation.Satellite
+{
+	public class GameCenterLogin : SatelliteLogin
+	{
+		private class GameCenterHandler : MonoBehaviour
+		{
+			private static GameObject _gmaeCenterInstance = null;
+
+			public static void Instance()
+			{
+				GameCenterLogin.GameCenterHandler._gmaeCenterInstance = new GameObject("_GameCenterManager_");
+				GameCenterLogin.GameCenterHandler._gmaeCenterInstance.AddComponent<GameCenterLogin.GameCenterHandler>();
+			}
+
+			private void OnEnable()
+			{
+                Social.localUser.Authenticate(delegate(bool success)
+                {
+                    if (success)
+                    {
+                        if (SystemInfo.deviceUniqueIdentifier.Length <= 12)
+                        {
+                            Dictionary<string, object> dictionary = new Dictionary<string, object>
+							{
+								{
+									"UID",
+									Social.localUser.id
+								},
+								{
+									"UserName",
+									Social.localUser.userName
+								},
+								{
+									"DeviceID",
+									SystemInfo.deviceUniqueIdentifier
+								}
+							};
+                            GameCenterLogin._userName = Social.localUser.userName;
+                            GameCenterLogin._currentCallback(dictionary);
+                        }
+                    }
+                    else
+                    {
+                        GameCenterLogin._currentCallback(null);
+                        UnityEngine.Object.Destroy(GameCenterLogin.GameCenterHandler._gmaeCenterInstance);
+                    }
+                });
+			}
+
+			public void IOSGameGameCenterVerifyFail(string errorMsg)
+			{
+				GameCenterLogin._currentCallback(null);
+			}
+
+			public void IOSGameGameCenterVerifySuccess(string result)
+			{
+				IDictionary<string, object> dictionary = (IDictionary<string, object>)new JsonReader().Deserialize(result);
+				string text = (string)dictionary["data"];
+				string text2 = (string)dictionary["puk"];
+				string text3 = (string)dictionary["sig"];
+				Dictionary<string, object> dictionary2 = new Dictionary<string, object>
+				{
+					{
+						"UID",
+						Social.localUser.id
+					},
+					{
+						"Signature",
+						text3
+					},
+					{
+						"UserName",
+						Social.localUser.userName
+					},
+					{
+						"URL",
+						text2
+					},
+					{
+						"Data",
+						text
+					},
+					{
+						"DeviceID",
+						SystemInfo.deviceUniqueIdentifier
+					}
+				};
+				GameCenterLogin._userName = Social.localUser.userName;
+				GameCenterLogin._currentCallback(dictionary2);
+			}
+		}
+
+		private static ThirdLoginResultDel _currentCallback;
+
+		private static string _userName;
+
+		[RuntimeInitializeOnLoadMethod]
+		private static void RegistMethod()
+		{
+			LoginPlugins.RegisterPlugin(LoginSociety.GameCenter, new GameCenterLogin());
+		}
+
+		bool SatelliteLogin.GetProperty(string propertyName, out object value, params object[] parameters)
+		{
+			if (propertyName == null)
+			{
+				value = null;
+				return false;
+			}
+			if (propertyName != "UserName")
+			{
+				value = null;
+				return false;
+			}
+			value = GameCenterLogin._userName;
+			return true;
+		}
+
+		void SatelliteLogin.Login(ThirdLoginResultDel callback, params object[] parameters)
+		{
+			GameCenterLogin._currentCallback = callback;
+			GameCenterLogin.GameCenterHandler.Instance();
+		}
+
+		bool SatelliteLogin.SetProperty(string propertyName, object value, params object[] parameters)
+		{
+			return false;
+		}
+	}
+}
