@@ -14,7 +14,7 @@ public class Shadow2D : MonoBehaviour
     {
         SimpleFramework.Manager.SceneManager sceneMgr = AppFacade.Instance.GetManager<SimpleFramework.Manager.SceneManager>("SceneManager");
         int quality = sceneMgr.GetGameQuality();
-        if (quality != (int)GameQuality.Higher)
+        if (quality != (int)SimpleFramework.Manager.GameQuality.good)
         {
             gameObject.SetActive(false);
         }

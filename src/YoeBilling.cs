@@ -6,6 +6,7 @@ using SollaLia.POD.Network;
 using SollaLia.POD.Utility;
 using SollaLia.POD.Member;
 using SollaLia.Foundation.Satellite;
+using Transceiver = SollaLia.POD.Utility.Transceiver;
 
 
 /// <summary>

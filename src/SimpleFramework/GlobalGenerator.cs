@@ -255,6 +255,10 @@ namespace SimpleFramework
                         StartCoroutine(CheckGameResource());
                     }
                 }
+                else
+                {
+                    StartCoroutine(CheckGameResource());
+                }
             }
             yield return null;
         }
@@ -309,7 +313,7 @@ namespace SimpleFramework
             for (int i = 0; i < files.Length; i++)
             {   //这里需要解压资源
                 //刷新加载进度
-                loadingCtrl.SetLoadingValue((float)i / (files.Length - 1));
+                loadingCtrl.SetLoadingValue((float)i / Math.Max(1, files.Length - 1));
                 string[] fs = files[i].Split('|');
                 infile = resPath + fs[0];
                 outfile = dataPath + fs[0];

@@ -318,7 +318,7 @@ namespace SimpleFramework.Manager {
         /// 将在ui上的坐标转换为3D的坐标
         /// </summary>
         public Vector3 GetWorldPosition(Vector3 uiPosition) {
-            Transform root = this.SceneManager.GetUIRoot("Camera");
+            Transform root = this.SceneManager.GetUIRoot("Camera").transform;
             Camera uiCamera = root.GetComponent<Camera>();
             // The UI camera's depth for the point becomes the screen z. ScreenToWorldPoint uses
             // that z as the distance in front of the main camera.

@@ -379,7 +379,7 @@ namespace SimpleFramework.Manager
             // and forgotten.
             if (isLoad)
             {
-                StartCoroutine(StartLoadPanel(abName, session, string.Empty));
+                StartCoroutine(StartLoadPanel(abName, -1, string.Empty));
                 for (int i = 0; i < loadedAbs.Count; i++)
                 {
                     LoadManager.UnLoadAssetBundle("ui/panel/" + loadedAbs[i] + ".ab", true);

@@ -241,7 +241,7 @@ namespace SollaLia.Foundation.Satellite
 				purchaseReceipt.ItemPrice = (int)item.PriceAmountMicros;
 				purchaseReceipt.PurchaseTime = purchasedItem.PurchaseTime;
 				purchaseReceipt.PurchaseToken = purchasedItem.PurchaseToken;
-				Transceiver transceiver = new Transceiver();
+				SollaLia.POD.Utility.Transceiver transceiver = new SollaLia.POD.Utility.Transceiver();
 				PurchasePacket purchasePacket = new PurchasePacket();
 				purchasePacket.PlatformCode = "Game";
 				purchasePacket.UserGuid = SollaLiaMember.MemberGuid;

@@ -301,7 +301,7 @@ namespace SollaLia.Foundation.Satellite
                 purchaseReceipt.PurchaseTime = purchasedItem.PurchaseTime;
                 purchaseReceipt.PurchaseToken = purchasedItem.PurchaseToken;
 
-                Transceiver transceiver = new Transceiver();
+                SollaLia.POD.Utility.Transceiver transceiver = new SollaLia.POD.Utility.Transceiver();
 
                 PurchasePacket purchasePacket = new PurchasePacket();
 
@@ -364,7 +364,7 @@ namespace SollaLia.Foundation.Satellite
 
                 // This blocks the calling thread until the server answers or the connection fails.
                 int conn = transceiver.ConnectSync(out result, _verifyURL, json.ToString());
-                if (conn == (int)Transceiver.ConnetStatus.OK)
+                if (conn == (int)SollaLia.POD.Utility.Transceiver.ConnetStatus.OK)
                 {
                     try
                     {

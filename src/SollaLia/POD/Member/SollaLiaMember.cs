@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using SollaLia.Foundation.Satellite;
 using SollaLia.POD.OSDK;
 using SollaLia.POD.Utility;
+using Transceiver = SollaLia.POD.Utility.Transceiver;
 
 namespace SollaLia.POD.Member
 {

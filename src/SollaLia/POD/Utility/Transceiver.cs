@@ -8,7 +8,7 @@ using System.Security.Cryptography;
 
 namespace SollaLia.POD.Utility
 {
-    internal class Transceiver
+    internal partial class Transceiver
     {
 		public delegate void ConnectResult(int status, string receiveData);
 
