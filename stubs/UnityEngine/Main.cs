@@ -57,7 +57,16 @@ Canvas : Canvas
         return 0;
     }
 
-    static void LoadFirstScene()
+    public static void LoadFirstScene()
+    {
+        GameObject generator = CreateSceneObjects();
+        Type type = TextForm.FindType("SimpleFramework.GlobalGenerator");
+        if (type == null) throw new InvalidOperationException("SimpleFramework.GlobalGenerator not found");
+        generator.AddComponent(type);
+    }
+
+    // The first scene's named objects; returns the GlobalGenerator object (tests start from here too).
+    public static GameObject CreateSceneObjects()
     {
         GameObject generator = null;
         foreach (UnityEngine.Object asset in TextForm.Load(FirstScene))
@@ -66,8 +75,6 @@ Canvas : Canvas
             go.name = asset.name;
             if (go.name == "GlobalGenerator") generator = go;
         }
-        Type type = TextForm.FindType("SimpleFramework.GlobalGenerator");
-        if (type == null) throw new InvalidOperationException("SimpleFramework.GlobalGenerator not found");
-        generator.AddComponent(type);
+        return generator;
     }
 }
