@@ -19,7 +19,7 @@ namespace UnityEngine
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float timeScale { get; set; } = 1f;
         public static int frameCount { get; internal set; }
-        public static float realtimeSinceStartup { get { return (float)Player.clock.Elapsed.TotalSeconds; } }
+        public static float realtimeSinceStartup { get { return (float)(Player.clock.Elapsed.TotalSeconds + Player.suspended); } }
     }
 
     public class YieldInstruction { }
@@ -159,6 +159,15 @@ namespace UnityEngine
             }
             return condition();
         }
+
+        // The host's focus and pause changes (the player leaving or coming back to the game), sent
+        // to every live script as OnApplicationFocus(bool) / OnApplicationPause(bool).
+        public static void ApplicationFocus(bool focus) { ForEachLive(b => CallByName(b, "OnApplicationFocus", focus)); }
+        public static void ApplicationPause(bool pause) { ForEachLive(b => CallByName(b, "OnApplicationPause", pause)); }
+
+        // Real time that passes while the game is in the background (Time.realtimeSinceStartup).
+        public static void Suspend(float seconds) { suspended += seconds; }
+        internal static double suspended;
 
         // Runs the loop until Application.Quit() or the time limit (real seconds).
         public static void Run(float limitSeconds) { RunUntil(() => false, limitSeconds); }

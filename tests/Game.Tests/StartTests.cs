@@ -40,5 +40,64 @@ namespace Game.Tests
             Assert.True(File.Exists(Path.Combine(Util.DataPath, "lua/Logic/Extra.lua")));
             Assert.Equal(File.ReadAllText(Path.Combine(site, "files.txt")), File.ReadAllText(Path.Combine(Util.DataPath, "files.txt")));
         }
+    
+        /// <summary>A data folder as the first start leaves it, and a server holding the same files.</summary>
+        static ResourceServer Unpacked(string serverVersion)
+        {
+            string data = GameHost.Fresh();
+            GameHost.CopyFolder(GameHost.StreamingAssets, Util.DataPath);
+            string site = Path.Combine(data, "site");
+            GameHost.CopyFolder(GameHost.StreamingAssets, site);
+            File.WriteAllText(Path.Combine(site, "version.txt"), serverVersion);
+            var server = new ResourceServer(site);
+            PlayerPrefs.SetInt("ExtractOver", 1);
+            PlayerPrefs.SetString("ResourceURL", server.Url);
+            return server;
+        }
+
+        [Theory]
+        [InlineData("1.0.0|1|1|1", null)]         // same files: straight to Lua
+        [InlineData("1.1.0|1|1|1", "90150")]      // another second segment: download the new game
+        [InlineData("1.0.0|1|0|1", "90424")]      // server state 0: maintenance, update fails
+        public void ServerVersionDecidesBetweenLuaDownloadAndFailure(string serverVersion, string dialogText)
+        {
+            using var server = Unpacked(serverVersion);
+            GameHost.Boot();
+            Player.RunUntil(() => LuaScriptMgr.Instance != null || GameObject.Find("txtContent") != null, 20);
+            if (dialogText == null)
+            {
+                Assert.NotNull(LuaScriptMgr.Instance);
+                Assert.Null(GameObject.Find("txtContent"));
+                return;
+            }
+            Assert.Null(LuaScriptMgr.Instance);
+            Assert.Equal(GlobalGenerator.loginTextInfo[dialogText], FindText("txtContent").text);
+        }
+
+        [Fact]
+        public void DownloadDialogYesGoesToTheStore()
+        {
+            using var server = Unpacked("2.1.0|1|1|1");
+            GameHost.Boot();
+            Assert.True(Player.RunUntil(() => GameObject.Find("btnYes") != null, 20));
+            GameObject.Find("btnYes").GetComponent<Button>().onClick.Invoke();
+            Assert.False(Player.QuitRequested);
+            Assert.Contains(Application.OpenedUrls, url => url.Contains("play.google.com"));
+        }
+
+        [Fact]
+        public void BackAfterFiveMinutesAwayReloadsTheLogin()
+        {
+            GameHost.Fresh();
+            GameHost.StartGame(("Entry/ClientMain", "loads = 0 function UILoginCtrl.LoadLogin() loads = loads + 1 end function Loads() return loads end"));
+            Player.ApplicationFocus(false);
+            Player.Suspend(100);
+            Player.ApplicationFocus(true);
+            Assert.Equal(0.0, LuaScriptMgr.Instance.CallLuaFunction("Loads")[0]);
+            Player.ApplicationFocus(false);
+            Player.Suspend(301);
+            Player.ApplicationFocus(true);
+            Assert.Equal(1.0, LuaScriptMgr.Instance.CallLuaFunction("Loads")[0]);
+        }
     }
 }
