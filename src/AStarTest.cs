@@ -206,7 +206,7 @@ using UnityEngine;
                     {
                         if (gridX > 0 && gridY > 0)
                         {
-                            mapInfo[point].G += 14;
+                            mapInfo[point].G = 14;
                             gridX--;
                             gridY--;
                         }

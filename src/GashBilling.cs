@@ -140,7 +140,8 @@ public class GashBilling : SatelliteBilling
 	public void Init(ThirdBillingInitDel callback, params string[] parameters)
 	{
 		GashBilling._currentInitDel = callback;
-		GashBilling.GetInstance().Initialize(int.Parse(parameters[0]));
+		// SatelliteBillingAPI.Init passes no parameters: the store's default sandbox (1) then.
+		GashBilling.GetInstance().Initialize(parameters.Length > 0 ? int.Parse(parameters[0]) : 1);
 	}
 
 	public void Purchase(ThirdBillingPurchaseDel callback, params string[] data)

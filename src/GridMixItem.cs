@@ -71,7 +71,7 @@ public class GridMixItem: GridBasicItem
                 k++;
                 _x = 0;
                 sumHeight = _y;
-                sumWidth = _x;
+                sumWidth = gridItem.GetWidth();
             }
             else
             {

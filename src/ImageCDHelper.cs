@@ -126,8 +126,7 @@ public class ImageCDHelper : MonoBehaviour
 
     public void ResetCD()
     {
-        // This clears _Lerp on the mask image's material, not on the icon's.
-        this.targetImage.material.SetFloat("_Lerp", 0);
+        this.localImage.material.SetFloat("_Lerp", 0);
         cdTime = 0;
         this.targetImage.raycastTarget = false;
         this.targetImage.gameObject.SetActive(false);

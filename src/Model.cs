@@ -277,8 +277,9 @@ public class Model : ModelBase
             if (cameraFollow == null)
             {
                 // Looked up once and cached; if the main camera has no CameraFollow, the lookup
-                // runs again every frame.
+                // runs again every frame. Found, it is put behind this model to follow it.
                 cameraFollow = Camera.main.gameObject.GetComponent<CameraFollow>();
+                if (cameraFollow != null) cameraFollow.Init(gameObject.transform.position);
             }
             if (cameraFollow != null)
             {

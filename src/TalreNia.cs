@@ -493,6 +493,7 @@ public class TalreNia : GameChannel
     public void SetCharId(string charId)
     {
         OperationSupportInterface.SetCharId(charId);
+        SollaLiaMember.CharID = charId;
     }
 
     public void SetGameServer(string server)

@@ -58,7 +58,7 @@ public class UDPClient
     public UDPClient()
     {
         OnUDPInit();
-        client = new UdpClient();
+        client = new UdpClient(0);   // bound to a free local port: .NET receives only on a bound socket
         ipEndPoint = new IPEndPoint(IPAddress.Parse(AppConst.UDPAddress), AppConst.UDPPort);
         OnInitLcp();
         OnRead();
@@ -265,9 +265,9 @@ public class UDPClient
     /// <returns></returns>
     private String OnGetAckId()
     {
-        // Padded to three uppercase hex digits, e.g. 26 gives "01A". The receive path reads
-        // exactly three characters.
-        String ackId = string.Format("{0:X3}", ackIdCount++);
+        // Three uppercase hex digits, e.g. 26 gives "01A", wrapping after FFF: the receive path
+        // reads exactly three characters.
+        String ackId = string.Format("{0:X3}", ackIdCount++ & 0xFFF);
         return ackId;
     }
 

@@ -130,7 +130,9 @@ namespace UnityEngine.SceneManagement
     public static class SceneManager
     {
         // Scenes have no content of their own here: at the end of the frame the objects not kept
-        // with DontDestroyOnLoad are destroyed.
+        // with DontDestroyOnLoad are destroyed, then LevelObjects (set by the host) creates the
+        // objects that every level of the game holds.
+        public static System.Action LevelObjects;
         public static void LoadScene(string sceneName) { Player.LoadSceneAtEndOfFrame(); }
     }
 }

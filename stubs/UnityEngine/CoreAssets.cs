@@ -20,8 +20,9 @@
 //
 // Values: text as written; numbers, bools and enum names; arrays and lists as comma lists; vectors
 // and colours as comma lists of floats; a reference to a Material, Texture etc. as a blank object
-// of that name. An object gets a RectTransform when it lists RectTransform or a UI component, or
-// when its parent has one.
+// of that name; a component's GameObject or component field as the path of an object of the same
+// asset below its root ("Panel/btnOk", empty for the root). An object gets a RectTransform when it
+// lists RectTransform or a UI component, or when its parent has one.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -134,6 +135,7 @@ namespace UnityEngine
         }
 
         static Dictionary<string, Type> types;
+        static readonly List<Tuple<object, FieldInfo, string>> references = new List<Tuple<object, FieldInfo, string>>();
 
         public static List<Object> Load(string text)
         {
@@ -142,7 +144,19 @@ namespace UnityEngine
             {
                 Type cls = n.Classes.Count > 0 ? FindType(n.Classes[0]) : null;
                 if (cls != null && !typeof(Component).IsAssignableFrom(cls)) result.Add(MakeObject(n, cls));
-                else result.Add(MakeGameObject(n, null));
+                else
+                {
+                    GameObject root = MakeGameObject(n, null);
+                    foreach (var r in references)   // "member = path": a GameObject or component of this asset
+                    {
+                        Transform at = r.Item3.Length == 0 ? root.transform : root.transform.Find(r.Item3);
+                        Object v = at == null ? null : r.Item2.FieldType == typeof(GameObject) ? at.gameObject : at.gameObject.GetComponent(r.Item2.FieldType);
+                        if (v == null) Debug.LogWarning("'" + n.Name + "' has no " + r.Item2.FieldType.Name + " at '" + r.Item3 + "'");
+                        r.Item2.SetValue(r.Item1, v);
+                    }
+                    references.Clear();
+                    result.Add(root);
+                }
             }
             return result;
         }
@@ -256,7 +270,10 @@ namespace UnityEngine
             {
                 const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
                 FieldInfo f = t.GetField(member, flags);
-                if (f != null) { f.SetValue(target, Convert(value, f.FieldType)); return true; }
+                if (f != null && target is Component && (f.FieldType == typeof(GameObject) || typeof(Component).IsAssignableFrom(f.FieldType)))
+                    references.Add(Tuple.Create(target, f, value));
+                else if (f != null) f.SetValue(target, Convert(value, f.FieldType));
+                if (f != null) return true;
                 PropertyInfo p = t.GetProperty(member, flags);
                 if (p != null && p.CanWrite) { p.SetValue(target, Convert(value, p.PropertyType)); return true; }
             }

@@ -182,18 +182,23 @@ namespace UnityEngine
     {
         internal AndroidJavaObject() { }
 
-        static T Nothing<T>()
+        // A string field or method answers the value a test's own call put here under its name (the
+        // device's ids, e.g. "SERIAL"), else empty, as a device that reports nothing.
+        public static readonly Dictionary<string, string> StringsForTests = new Dictionary<string, string>();
+
+        static T Nothing<T>(string name)
         {
             if (typeof(T) == typeof(AndroidJavaObject)) return (T)(object)new AndroidJavaObject();
             if (typeof(T).IsArray) return (T)(object)Array.CreateInstance(typeof(T).GetElementType(), 0);
+            if (typeof(T) == typeof(string)) return (T)(object)(StringsForTests.TryGetValue(name, out string s) ? s : string.Empty);
             return default(T);
         }
 
         public void Call(string methodName, params object[] args) { }
-        public T Call<T>(string methodName, params object[] args) { return Nothing<T>(); }
-        public T Get<T>(string fieldName) { return Nothing<T>(); }
-        public T GetStatic<T>(string fieldName) { return Nothing<T>(); }
-        public T CallStatic<T>(string methodName, params object[] args) { return Nothing<T>(); }
+        public T Call<T>(string methodName, params object[] args) { return Nothing<T>(methodName); }
+        public T Get<T>(string fieldName) { return Nothing<T>(fieldName); }
+        public T GetStatic<T>(string fieldName) { return Nothing<T>(fieldName); }
+        public T CallStatic<T>(string methodName, params object[] args) { return Nothing<T>(methodName); }
         public void Dispose() { }
     }
 

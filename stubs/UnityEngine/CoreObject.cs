@@ -10,7 +10,7 @@ namespace UnityEngine
     public class Object
     {
         static int nextId;
-        readonly int instanceId = ++nextId;
+        int instanceId = ++nextId;
         string objName = "";
         internal bool isDestroyed;
 
@@ -65,7 +65,13 @@ namespace UnityEngine
             return found.ToArray();
         }
 
-        internal Object ShallowCopy() { return (Object)MemberwiseClone(); }
+        // A copy is a new object: it gets its own instance id (and hash).
+        internal Object ShallowCopy()
+        {
+            Object copy = (Object)MemberwiseClone();
+            copy.instanceId = ++nextId;
+            return copy;
+        }
     }
 
     public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
@@ -159,6 +165,13 @@ namespace UnityEngine
         public Component GetComponent(Type type)
         {
             foreach (Component c in components) if (type.IsInstanceOfType(c)) return c;
+            return null;
+        }
+
+        // By class name, as Lua scripts ask for a component that has no wrap (go:GetComponent("Model")).
+        public Component GetComponent(string type)
+        {
+            foreach (Component c in components) if (c.GetType().Name == type || c.GetType().FullName == type) return c;
             return null;
         }
 

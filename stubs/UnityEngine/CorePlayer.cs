@@ -122,6 +122,7 @@ namespace UnityEngine
             {
                 fixedAccumulator -= Time.fixedDeltaTime;
                 ForEachLive(b => Send(b, "FixedUpdate"));
+                Physics.SendTriggers();
             }
             if (fixedAccumulator > Time.fixedDeltaTime) fixedAccumulator = 0f;
 
@@ -335,6 +336,7 @@ namespace UnityEngine
             sceneUnloadPending = false;
             foreach (GameObject go in Objects.ToArray())
                 if (go && go.transform.parent == null && !go.dontDestroyOnLoad) DestroyNow(go);
+            UnityEngine.SceneManagement.SceneManager.LevelObjects?.Invoke();
         }
 
         // ---- coroutines ----

@@ -1,5 +1,6 @@
 // Stand-in for Unity's physics queries (UnityEngine.Physics, Collider, BoxCollider, CharacterController,
-// BoxCollider2D, RaycastHit): raycasts are tested against the world bounds of every active, enabled collider.
+// BoxCollider2D, RaycastHit): raycasts are tested against the world bounds of every active, enabled collider;
+// after each FixedUpdate, overlapping bounds of a trigger and another collider send OnTriggerEnter/OnTriggerExit.
 using System;
 using System.Collections.Generic;
 
@@ -19,6 +20,7 @@ namespace UnityEngine
     public class Collider : Component
     {
         public bool enabled { get; set; } = true;
+        public bool isTrigger { get; set; }
 
         // Axis-aligned world box of the collider shape; subclasses give the local centre and half size.
         protected virtual Vector3 LocalCenter { get { return Vector3.zero; } }
@@ -107,6 +109,36 @@ namespace UnityEngine
                 found = true;
             }
             return found;
+        }
+
+        static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
+
+        // The plainest trigger detection (no Rigidbody needed): a pair of active colliders, one of them
+        // a trigger, gets OnTriggerEnter(other) on both objects when their boxes start to overlap and
+        // OnTriggerExit(other) when they stop.
+        internal static void SendTriggers()
+        {
+            List<Collider> all = Collider.Active();
+            all.Sort((a, b) => a.GetHashCode().CompareTo(b.GetHashCode()));
+            var now = new HashSet<(Collider, Collider)>();
+            for (int i = 0; i < all.Count; i++)
+                for (int j = i + 1; j < all.Count; j++)
+                    if ((all[i].isTrigger || all[j].isTrigger) && Overlap(all[i].bounds, all[j].bounds)) now.Add((all[i], all[j]));
+            foreach (var p in now) if (!touching.Contains(p)) SendPair(p, "OnTriggerEnter");
+            foreach (var p in touching) if (!now.Contains(p) && p.Item1 && p.Item2) SendPair(p, "OnTriggerExit");
+            touching = now;
+        }
+
+        static bool Overlap(Bounds a, Bounds b)
+        {
+            Vector3 d = a.center - b.center, e = a.extents + b.extents;
+            return Math.Abs(d.x) < e.x && Math.Abs(d.y) < e.y && Math.Abs(d.z) < e.z;
+        }
+
+        static void SendPair((Collider, Collider) p, string message)
+        {
+            p.Item1.gameObject.SendMessage(message, p.Item2, SendMessageOptions.DontRequireReceiver);
+            if (p.Item2) p.Item2.gameObject.SendMessage(message, p.Item1, SendMessageOptions.DontRequireReceiver);
         }
 
         // Normal of the box face nearest to a point on its surface.

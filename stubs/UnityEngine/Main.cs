@@ -17,16 +17,21 @@ public static class Launcher
     const string FirstScene = @"
 GlobalGenerator
   Audio : AudioSource
-Canvas : Canvas
+Canvas : Canvas, AudioListener
   Camera : Camera
     tag = GuiCamera
   txtFPS : Text
   @UIPanel : RectTransform
+";
+
+    // The objects that every level holds (the first one too), created again after each scene load:
+    // the battle masks and fogs, the scene root.
+    const string LevelScene = @"
 @SceneMask
   LeftMask
   RightMask
-  LeftFog
-  RightFog
+  LeftFog : Animation
+  RightFog : Animation
 @SceneRoot
 ";
 
@@ -66,15 +71,29 @@ Canvas : Canvas
     }
 
     // The first scene's named objects; returns the GlobalGenerator object (tests start from here too).
+    // The Canvas is kept across scene loads (SceneManager keeps its children from the start).
     public static GameObject CreateSceneObjects()
     {
         GameObject generator = null;
-        foreach (UnityEngine.Object asset in TextForm.Load(FirstScene))
+        foreach (GameObject go in Create(FirstScene))
+        {
+            if (go.name == "GlobalGenerator") generator = go;
+            if (go.name == "Canvas") UnityEngine.Object.DontDestroyOnLoad(go);
+        }
+        UnityEngine.SceneManagement.SceneManager.LevelObjects = () => Create(LevelScene);
+        Create(LevelScene);
+        return generator;
+    }
+
+    static System.Collections.Generic.List<GameObject> Create(string scene)
+    {
+        var objects = new System.Collections.Generic.List<GameObject>();
+        foreach (UnityEngine.Object asset in TextForm.Load(scene))
         {
             var go = (GameObject)UnityEngine.Object.Instantiate(asset);
             go.name = asset.name;
-            if (go.name == "GlobalGenerator") generator = go;
+            objects.Add(go);
         }
-        return generator;
+        return objects;
     }
 }

@@ -63,9 +63,9 @@ namespace UnityEngine.UI
         public float fillAmount { get { return fill; } set { fill = Mathf.Clamp01(value); } }
         float fill = 1f;
         public bool fillClockwise { get; set; } = true;
-        // Sprites are not rebuilt, and an Image without a sprite prefers a size of 0.
-        public float preferredWidth { get { return 0f; } }
-        public float preferredHeight { get { return 0f; } }
+        // Sprites are not rebuilt: the preferred size is the sprite's size as the view gives it (0 without).
+        public float preferredWidth { get; set; }
+        public float preferredHeight { get; set; }
     }
 
     public class RawImage : MaskableGraphic

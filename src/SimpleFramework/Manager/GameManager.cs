@@ -56,6 +56,9 @@ namespace SimpleFramework.Manager {
             DontDestroyOnLoad(gameObject);  //防止销毁自己
             Screen.sleepTimeout = SleepTimeout.NeverSleep;
             Debug.logger.logEnabled = false;
+            // GlobalGenerator has unpacked and updated before the managers start, so the next
+            // CheckExtractResource (the in-game check) asks the server.
+            startDownLoad = true;
             OnResourceInited();
         }
 

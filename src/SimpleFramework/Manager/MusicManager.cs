@@ -204,9 +204,8 @@ namespace SimpleFramework.Manager {
         private void LoadAudio(string path) {
             GameObject[] objects = LoadManager.LoadAllAsset(path);
 
-            // Expects a path shaped like "audio/name.ab"; for example "audio/click.ab" gives
-            // "click". A path with more folders would take the wrong part.
-            string audioName = path.Split('/')[1];
+            // The file's name: "audio/click.ab" and "audio/common/click.ab" both give "click".
+            string audioName = path.Substring(path.LastIndexOf('/') + 1);
             audioName = audioName.Split('.')[0];
             loadedAudios.Add(audioName);
 

@@ -411,7 +411,9 @@ namespace SimpleFramework.Manager
 
         public int GetCurrentSceneType()
         {
-            return (int)battleMaps[currentSceneID].type;
+            // Before the first LoadScene no map is current (the first scene): 0, no battle type.
+            Map map;
+            return battleMaps.TryGetValue(currentSceneID, out map) ? (int)map.type : 0;
         }
 
         public bool GetIsLoading()

@@ -382,13 +382,13 @@ namespace SimpleFramework.Manager
                 StartCoroutine(StartLoadPanel(abName, -1, string.Empty));
                 for (int i = 0; i < loadedAbs.Count; i++)
                 {
-                    LoadManager.UnLoadAssetBundle("ui/panel/" + loadedAbs[i] + ".ab", true);
+                    LoadManager.UnLoadAssetBundle("ui/panel/" + loadedAbs[i].ToLower() + ".ab", true);
                 }
                 loadedAbs.Clear();
             }
             else
             {
-                LoadManager.UnLoadAssetBundle("ui/panel/" + abName + ".ab", true);
+                LoadManager.UnLoadAssetBundle("ui/panel/" + abName.ToLower() + ".ab", true);
             }
         }
 
@@ -634,7 +634,7 @@ namespace SimpleFramework.Manager
             dicPanels.Clear();
 
             LoadManager loadMgr = AppFacade.Instance.GetManager<LoadManager>("LoadManager");
-            // Bundle names are lowercased for the path here, unlike in LoadOrUnloadBattleUI.
+            // Bundle names are lowercased for the path, as LoadManager keys them.
             for (int i = loadedAbs.Count - 1; i >= 0; i--)
             {
                 loadMgr.UnLoadAssetBundle("ui/panel/" + loadedAbs[i].ToLower() + ".ab", false);

@@ -205,7 +205,9 @@ namespace SollaLia.Foundation.Satellite
             {
                 LoginPlugins.GetInstance(societyNumber).Login((Dictionary<string, object> extraData) =>
                 {
-                    SwitchAccountAsync(callback, extraData, societyNumber);
+                    // As in Login: a null result is a third-party sign-in that gave nothing.
+                    if (extraData != null) SwitchAccountAsync(callback, extraData, societyNumber);
+                    else callback.Invoke((int)ConnectMagSatelliteState.ThirdPartyFailure, "Third Party Failure", string.Empty, string.Empty, string.Empty);
                 });
             }else{
                 callback.Invoke((Int32)ConnectMagSatelliteState.InputDataError, "ChangeLogin can not use Guest", string.Empty, string.Empty, string.Empty);
@@ -927,7 +929,7 @@ namespace SollaLia.Foundation.Satellite
                             object property;
                             if (LoginPlugins.GetInstance(societyNumber).GetProperty("UserName", out property))
                             {
-                                _bindingInfos[(int)societyNumber].title = property.ToString();
+                                _bindingInfos[(int)societyNumber].title = Convert.ToString(property);   // Google reports no name (null)
                             }
                             if (LoginPlugins.GetInstance(societyNumber).GetProperty("Channel", out property))
                             {
@@ -964,16 +966,16 @@ namespace SollaLia.Foundation.Satellite
 
             String sha1 = string.Empty;
             // Only Quick sends a Channel, and it appears in both the signature and the body at the
-            // same position. The other societies omit it from both.
+            // same position. The other societies omit it from both. Without a Quick plugin it is empty.
             if(societyNumber == LoginSociety.Quick) {
-                sha1 = transceiver.GetSHA1(new object[] { _platformCode, _gameCode, _deviceId, (Int32)societyNumber, property.ToString(), GetPid(), _operatingSystem, timeStep, _magSatellitehashKey });
+                sha1 = transceiver.GetSHA1(new object[] { _platformCode, _gameCode, _deviceId, (Int32)societyNumber, Convert.ToString(property), GetPid(), _operatingSystem, timeStep, _magSatellitehashKey });
             }else{
                 sha1 = transceiver.GetSHA1(new object[] { _platformCode, _gameCode, _deviceId, (Int32)societyNumber, GetPid(), _operatingSystem, timeStep, _magSatellitehashKey });
             }
             
             String sendData = string.Empty;
             if(societyNumber == LoginSociety.Quick) {
-                sendData = "{\"PlatformCode\":\"" + _platformCode + "\",\"GameCode\":" + _gameCode + ",\"ID\":\"" + _deviceId + "\",\"Data\":{\"SID\":" + (Int32)societyNumber + ",\"Channel\":\"" + property.ToString() + "\","
+                sendData = "{\"PlatformCode\":\"" + _platformCode + "\",\"GameCode\":" + _gameCode + ",\"ID\":\"" + _deviceId + "\",\"Data\":{\"SID\":" + (Int32)societyNumber + ",\"Channel\":\"" + Convert.ToString(property) + "\","
                 + "\"OS\":\"" + GetPid() + "\",\"OSVersion\":\"" + _operatingSystem + "\"},\"RequestTime\":" + timeStep + ",\"CheckCode\":\"" + sha1 + "\"}";
             }else{
                 sendData = "{\"PlatformCode\":\"" + _platformCode + "\",\"GameCode\":" + _gameCode + ",\"ID\":\"" + _deviceId + "\",\"Data\":{\"SID\":" + (Int32)societyNumber + ","

@@ -15,7 +15,7 @@ namespace SollaLia.POD.Member
 
         public static SollaLiaMemberClientInfo ClientInfo = new SollaLiaMemberClientInfo();
         public static string HashKey = "YOUR_HASH_KEY";
-        public static string MemberUrl = "https://api.member-service.example/";
+        public static string MemberUrl = "http://127.0.0.1:8090/";
         public static int MemberGuid = 0;
         public static string MemberAccount = string.Empty;
         public static string GameAccount = string.Empty;
@@ -133,11 +133,11 @@ namespace SollaLia.POD.Member
             SollaLiaMember.HashKey = hashkey;
             if (isDebug)
             {
-                SollaLiaMember.MemberUrl = "https://api.member-service.example/";
+                SollaLiaMember.MemberUrl = "http://127.0.0.1:8090/";
             }
             else
             {
-                SollaLiaMember.MemberUrl = "https://osdk.member-service.example/";
+                SollaLiaMember.MemberUrl = "http://127.0.0.1:8090/";
             }
 
         }

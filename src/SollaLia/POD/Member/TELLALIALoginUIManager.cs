@@ -103,9 +103,9 @@ namespace SollaLia.POD.Member
 		{
 			SollaLiaMember.OpenidLogin(LoginSociety.Facebook,
 			                       (status, message, memberGuid, memberAccount, gameAccount, time, token) => {
-				// Social and guest logins treat status > 0 as success, while e-mail login and
-				// registration treat 0 as success.
-				if (status > 0) {
+				// Social and guest logins succeed with the server's status 1, while e-mail login and
+				// registration succeed with 0; a transport or parse failure arrives positive too.
+				if (status == 1) {
 					if (LoginResultHandler != null) {
 						LoginResultHandler(0, SollaLiaMember.ClientInfo.DeviceID, gameAccount, token);
 					}
@@ -122,7 +122,7 @@ namespace SollaLia.POD.Member
 		{
 			SollaLiaMember.OpenidLogin(LoginSociety.Google,
 			                       (status, message, memberGuid, memberAccount, gameAccount, time, token) => {
-				if (status > 0) {
+				if (status == 1) {
 					if (LoginResultHandler != null) {
 						LoginResultHandler(0, SollaLiaMember.ClientInfo.DeviceID, gameAccount, token);
 					}
@@ -139,7 +139,7 @@ namespace SollaLia.POD.Member
 		{
 			SollaLiaMember.DeviceLogin(
 				(status, message, memberGuid, memberAccount, gameAccount, time, token) => {
-				if (status > 0) {
+				if (status == 1) {
 					if (LoginResultHandler != null) {
 						LoginResultHandler(0, SollaLiaMember.ClientInfo.DeviceID, gameAccount, token);
 					}

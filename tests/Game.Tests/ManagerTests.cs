@@ -1,0 +1,258 @@
+using System.IO;
+using SimpleFramework;
+using SimpleFramework.Manager;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>Issue 5, jobs 1-5: bundles, common pools, UI panels, models and skill effects from Lua.</summary>
+    public class ManagerTests
+    {
+        // Put before each test's ClientMain: the managers as the game's Lua finds them.
+        const string Prelude = @"
+local function find(c) return c.FindObjectsOfType(c.GetClassType())[1] end
+local M = SimpleFramework.Manager
+Load, UI, Model, Skill, Scene = find(M.LoadManager), find(M.UIManager), find(M.ModelManager), find(M.SkillManager), find(M.SceneManager)
+Res = find(ResourceManager)
+log = {}
+function Log() local s = table.concat(log, ',') log = {} return s end
+function Eval(name) return _G[name] end
+";
+
+        static T Mgr<T>(string name) where T : class => AppFacade.Instance.GetManager<T>(name);
+
+        static object Lua(string func, params object[] args)
+        {
+            object[] r = LuaScriptMgr.Instance.CallLuaFunction(func, args);
+            return r.Length > 0 ? r[0] : null;
+        }
+
+        static void Do(string lua)
+        {
+            LuaScriptMgr.Instance.DoString(lua);
+            Player.RunFor(0.1f);
+        }
+
+        static void Write(string path, string text)
+        {
+            Directory.CreateDirectory(Path.GetDirectoryName(Util.DataPath + path));
+            File.WriteAllText(Util.DataPath + path, text);
+        }
+
+        // A fresh data folder with the manifest bundle (its bundle lines as given) and the bundles,
+        // then the game with this Lua as Entry/ClientMain.
+        static void Start(string lua, string manifest, params (string path, string text)[] bundles)
+        {
+            GameHost.Fresh();
+            Write("StreamingAssets", "AssetBundleManifest : AssetBundleManifest\n" + manifest);
+            foreach (var (path, text) in bundles) Write(path, text);
+            GameHost.StartGame(("Entry/ClientMain", Prelude + lua));
+            Debug.logger.logEnabled = true;
+        }
+
+        [Fact]
+        public void BundlesLoadWithDependenciesAndCallBackAfterTheFrame()
+        {
+            Start(@"
+local hero = Load:LoadAsset('UI/Hero', 'Hero')
+table.insert(log, hero.name .. ':' .. Load:GetFilesInAB('shared.ab')[1])
+Load:LoadAsset('ui/hero', 'Hero', function(go, arg) table.insert(log, 'cb:' .. go.name .. ':' .. arg) end)
+table.insert(log, 'after')
+table.insert(log, #Load:LoadAllAsset('ui/hero') .. ':' .. Load:GetAssetBundle('shared'):LoadAsset('Mat').name)",
+                "  ui/hero.ab\n    shared.ab\n  shared.ab\n",
+                ("ui/hero.ab", "Hero : RectTransform\n  txtName : Text\nHeroIcon\n"),
+                ("shared.ab", "Mat : Material\n"));
+            Assert.Equal("Hero:mat,after,2:Mat,cb:Hero:-1", Lua("Log"));
+            var load = Mgr<LoadManager>("LoadManager");
+            load.UnLoadAssetBundle("shared.ab");
+            Assert.Null(load.GetFilesInAB("shared.ab"));
+            load.UnLoadAllAssetBundle();
+            Assert.Empty(load.GetFilesInAB("ui/hero.ab"));
+        }
+
+        [Fact]
+        public void CommonPoolsPreloadAfterHalfASecondThenCallLua()
+        {
+            Start(@"
+Res.onPoolManagerCreated = function()
+  local a, b, c = UI:CreateUI('UITip'), Model:GetCommonAsset('Tree'), Skill:GetCommonAsset('ModelShadow')
+  table.insert(log, a.transform.parent.name .. ',' .. b.transform.parent.name .. ',' .. c.transform.parent.name .. ',' .. a.transform.parent.parent.name)
+end
+Res:Init()",
+                "  ui/common/common.ab\n  models/common/scenery.ab\n  skill/common/common.ab\n",
+                ("ui/common/common.ab", "UITip : RectTransform\n"),
+                ("models/common/scenery.ab", "Tree\n"),
+                ("skill/common/common.ab", "ModelShadow\n"));
+            Player.RunFor(0.3f);
+            Assert.Equal("", Lua("Log"));
+            Player.RunFor(0.2f);
+            Assert.Equal("poolUI0Pool,Models0Pool,poolSkill0Pool,GameManager", Lua("Log"));
+            Assert.Equal(CameraClearFlags.Depth, GameObject.Find("Camera").GetComponent<Camera>().clearFlags);
+        }
+
+        const string Panels = @"
+UIHeroPanel = { OnPanelClose = function() table.insert(log, 'close:UIHeroPanel') end }
+UIBagPanel = { OnPanelClose = function() table.insert(log, 'close:UIBagPanel') end }
+function Open(name)
+  UI:CreatePanel(name, UI:AddCallBack(function(go) table.insert(log, 'open:' .. go.name .. '@' .. go.transform.parent.name) end))
+end
+UI:AddPanelInfo('0', 'UICurrencyPanel', 1, 0, 0)
+UI:AddPanelInfo('1', 'UIMainScenePanel', 1, 0, 0)
+UI:AddPanelInfo('2', 'UIBagPanel', 0, 1, 1)
+UI:AddPanelInfo('3', 'UIHeroPanel', 1, 0, 0)";
+
+        static readonly (string, string)[] PanelBundles =
+        {
+            ("ui/panel/uiheropanel.ab", "UIHeroPanel : RectTransform\n  tag = UIPanel\n"),
+            ("ui/panel/uibagpanel.ab", "UIBagPanel : RectTransform\n  tag = UIPanel\n  pnlRoot\n"),
+            ("ui/panel/uimainscenepanel.ab", "UIMainScenePanel : RectTransform\n  tag = UIPanel\n"),
+            ("ui/panel/uicurrencypanel.ab", "UICurrencyPanel : RectTransform\n  tag = UIPanel\n  btnBack\n  btnHome\n  btnBackBig\n  btnHomeBig\n"),
+            ("ui/panel/uibattlepanel.ab", "UIBattlePanel : RectTransform\n"),
+        };
+
+        [Fact]
+        public void PanelOpensUnderUIRootWithSessionCallbackAndGoesBackToPool()
+        {
+            Start(Panels, "", PanelBundles);
+            var ui = Mgr<UIManager>("UIManager");
+            foreach (string name in new[] { "UICurrencyPanel", "UIMainScenePanel", "UIHeroPanel" }) Do("Open('" + name + "')");
+            Assert.Equal("open:UICurrencyPanel@@UIPanel,open:UIMainScenePanel@@UIPanel,open:UIHeroPanel@@UIPanel", Lua("Log"));
+            GameObject hero = ui.GetPanel("UIHeroPanel");
+            Assert.True(ui.IsPanelOpen("UIHeroPanel") && hero.activeSelf);
+            Do("UI:ReturnBackUI()");
+            Assert.Equal("close:UIHeroPanel", Lua("Log"));
+            Assert.False(ui.IsPanelOpen("UIHeroPanel") || hero.activeSelf);
+            Assert.Equal(1, ui.GetOpenedPanelCount());
+            Assert.Equal("poolUI0Pool", hero.transform.parent.name);
+        }
+
+        static GameObject back;
+
+        // Open panels in the history, its length, and whether the back button shows.
+        static string History(UIManager ui) =>
+            string.Join(",", System.Array.FindAll(new[] { "UIMainScenePanel", "UIBagPanel", "UIHeroPanel" }, ui.IsPanelOpen))
+            + "|" + ui.GetOpenedPanelCount() + (back.activeSelf ? "|back" : "");
+
+        [Fact]
+        public void OpenHistoryBackHomeCachedPanelsAndBattleUI()
+        {
+            Start(Panels, "", PanelBundles);
+            var ui = Mgr<UIManager>("UIManager");
+            var load = Mgr<LoadManager>("LoadManager");
+            foreach (string name in new[] { "UICurrencyPanel", "UIMainScenePanel", "UIBagPanel", "UIHeroPanel", "UIHeroPanel" }) Do("Open('" + name + "')");
+            back = GameObject.Find("btnBack");
+            Assert.Equal("UIMainScenePanel,UIBagPanel,UIHeroPanel|3|back", History(ui));
+            Lua("Log");
+            GameObject bag = ui.GetPanel("UIBagPanel");
+
+            Do("UI:ReturnBackUI() UI:ReturnBackUI()");   // the hero panel despawns, the cached bag panel hides
+            Assert.Equal("close:UIHeroPanel,close:UIBagPanel", Lua("Log"));
+            Assert.Equal("UIMainScenePanel|1", History(ui));
+            Assert.True(!bag.activeSelf && bag.transform.parent.name == "@UIPanel" && ui.GetPanel("UIHeroPanel") == null);
+
+            Do("Open('UIBagPanel')");                  // the cached panel comes back as it was
+            Assert.Equal("open:UIBagPanel@@UIPanel", Lua("Log"));
+            Assert.True(bag.activeSelf);
+            Do("Open('UIHeroPanel')");
+            Do("UI:OpenHomePanel()");
+            Assert.Equal("open:UIHeroPanel@@UIPanel,close:UIHeroPanel,close:UIBagPanel", Lua("Log"));
+            Assert.Equal("UIMainScenePanel|1", History(ui));
+
+            ui.LoadOrUnloadBattleUI(true, "UIBattlePanel");   // clears the history, frees the panel bundles
+            Assert.Equal("|0", History(ui));
+            Assert.Equal("poolUI0Pool", bag.transform.parent.name);
+            Assert.Null(load.GetFilesInAB("ui/panel/uiheropanel.ab"));
+            Assert.NotNull(load.GetFilesInAB("ui/panel/uibattlepanel.ab"));
+            ui.LoadOrUnloadBattleUI(false, "UIBattlePanel");
+            Assert.Null(load.GetFilesInAB("ui/panel/uibattlepanel.ab"));
+        }
+
+        [Fact]
+        public void ModelsSpawnWithAnimatorIconAndSoundAndGoBackToPool()
+        {
+            Start(@"
+Skill:LoadPreloadAbs()
+Model:LoadPreloadAbs()
+Model:CreateAsset('Hero_1001', Model:AddCallBack(function(go) hero = go end))
+Model:CreateAsset('Icon_1001_hero', Model:AddCallBack(function(go, n) icon = go.name .. n end, 7))
+Model:AddModelUFO(hero)
+local ctl = hero:GetComponent('Animator').runtimeAnimatorController
+table.insert(log, hero.transform.parent.name .. ',' .. ctl.name .. ',' .. tostring(hero:GetComponent('CharacterController').enabled) .. ','
+  .. tostring(hero:GetComponent('Model') ~= nil) .. ',' .. icon .. ',' .. Model:CreateModeIcon('Icon_1001_hero').name .. ','
+  .. Helper.FindChild(hero, 'shadow').transform.parent.name)
+first = Model:CreateAudio('Audio_hero_attack')   -- before any scene: not kept for the battle
+Scene:AddMap('1001', 'battle1', 1)
+Scene.currentSceneID = '1001'                     -- as LoadScene('1001') leaves it
+sound = Model:CreateAudio('Audio_hero_attack')",
+                "",
+                ("models/hero.ab", "Hero_1001 : Animator, CharacterController\n  layer = 9\n  EffectPivot\nIcon_1001_hero\nAudio_hero_attack : AudioSource\n"),
+                ("animator.ab", "1001 : AnimatorOverrideController\n"),
+                ("skill/common/common.ab", "ModelShadow\n"));
+            var model = Mgr<ModelManager>("ModelManager");
+            Assert.Equal("Models0Pool,1001,false,true,Icon_1001_hero7,Icon_1001_hero,EffectPivot", Lua("Log"));
+            var sound = (Audio)Lua("Eval", "sound");
+            Assert.NotSame(Lua("Eval", "first"), sound);
+            Assert.Same(sound, model.CreateAudio("Audio_hero_attack"));
+            Assert.Equal(GameAudioType.Model, sound.audioType);
+            model.ClearBattleAssets();
+            Assert.False(sound.gameObject.activeSelf);
+            var hero = (GameObject)Lua("Eval", "hero");
+            model.DestroyModel(hero);
+            Assert.False(hero.activeSelf);
+            Assert.Equal("Models0Pool", hero.transform.parent.name);
+        }
+
+        [Fact]
+        public void SkillEffectsSpawnMoveAndGoBackToPool()
+        {
+            Start(@"
+Skill:LoadPreloadAbs()
+Skill:CreateAsset('Effect_fire', Skill:AddCallBack(function(go) fire = go end))
+Skill:CreateAsset('Audio_hit', Skill:AddCallBack(function(go, n) hit = go end, 1))
+Skill:EffectMove(fire, {x = 4, y = 0, z = 0}, 1)
+local w = Skill:GetWorldPosition({x = 1, y = 2, z = 3})
+table.insert(log, fire.transform.parent.name .. ',' .. hit:GetComponent('Audio').audioType .. string.format(',%.2f,%.2f,%.2f', w.x, w.y, w.z))",
+                "",
+                ("skill/effect_fire.ab", "Effect_fire\n"),
+                ("skill/audio_hit.ab", "Audio_hit : AudioSource\n"));
+            var skill = Mgr<SkillManager>("SkillManager");
+            Assert.Equal("poolSkill0Pool," + (int)GameAudioType.Skill + ",1.00,2.00,3.00", Lua("Log"));
+            var fire = (GameObject)Lua("Eval", "fire");
+            Player.RunFor(0.4f);
+            Assert.InRange(fire.transform.position.x, 1f, 3.99f);
+            Player.RunFor(0.6f);
+            Assert.True(fire == null);
+            var hit = (GameObject)Lua("Eval", "hit");
+            skill.DestroyEffect(hit);
+            Assert.False(hit.activeSelf);
+            Assert.Same(hit, skill.GetCommonAsset("Audio_hit"));
+            skill.DestroyEffect(hit);
+            skill.ClearAllSkills();
+            Player.RunFor(0.1f);
+            Assert.True(hit == null);
+        }
+
+        [Theory]
+        [InlineData("UI", "CreateUI", "DestroyUI")]
+        [InlineData("Model", "GetCommonAsset", "DestroyModel")]
+        [InlineData("Skill", "GetCommonAsset", "DestroyEffect")]
+        public void PoolPreloadsAndReusesWhatWasGivenBack(string manager, string get, string put)
+        {
+            Start(@"
+function Reuse(m, get, put)
+  m.preloadAmount = 1
+  m:LoadPreloadAbs()
+  local a = m[get](m, 'Tree')
+  local b = m[get](m, 'Tree')
+  m[put](m, a)
+  local back = tostring(a.activeSelf)
+  local c = m[get](m, 'Tree')
+  local p, n = a.transform.parent, 0
+  for i = 0, p.childCount - 1 do if p:GetChild(i).name:find('Tree', 1, true) == 1 then n = n + 1 end end
+  return tostring(a ~= b) .. ',' .. back .. ',' .. tostring(a == c) .. ',' .. n
+end", "", ("ui/common/c.ab", "Tree\n"), ("models/common/c.ab", "Tree\n"), ("skill/common/c.ab", "Tree\n"));
+            Assert.Equal("true,false,true,2", Lua("Reuse", Lua("Eval", manager), get, put));
+        }
+    }
+}
