@@ -57,6 +57,20 @@ namespace Game.Tests
             Player.RunFor(0.1f);
         }
 
+        /// <summary>A file of the data folder (Util.DataPath + path), e.g. a bundle in the text form.</summary>
+        public static void WriteData(string path, string text)
+        {
+            Directory.CreateDirectory(Path.GetDirectoryName(Util.DataPath + path));
+            File.WriteAllText(Util.DataPath + path, text);
+        }
+
+        /// <summary>The first result of the Lua function (dotted names too), or null.</summary>
+        public static object Call(string func, params object[] args)
+        {
+            object[] results = LuaScriptMgr.Instance.CallLuaFunction(func, args);
+            return results.Length > 0 ? results[0] : null;
+        }
+
         public static void WriteLua(string root, string name, string source)
         {
             string path = Path.Combine(root, "lua", name + ".lua");

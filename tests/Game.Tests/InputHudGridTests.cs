@@ -88,9 +88,8 @@ end
         // The battle bundles: the cool-down mask in a common UI bundle, the card materials in mBattleCard.
         static void BattleBundles()
         {
-            Directory.CreateDirectory(Util.DataPath + "ui/common");
-            File.WriteAllText(Util.DataPath + "ui/common/battlehud.ab", "imgCDMask : Image\n  sizeDelta = 90, 90\n");
-            File.WriteAllText(Util.DataPath + "mbattlecard.ab", "ui_card3 : Material\nUIClip : Material\n");
+            GameHost.WriteData("ui/common/battlehud.ab", "imgCDMask : Image\n  sizeDelta = 90, 90\n");
+            GameHost.WriteData("mbattlecard.ab", "ui_card3 : Material\nUIClip : Material\n");
             Manager<UIManager>("UIManager").LoadPreloadAbs();
         }
 
@@ -160,8 +159,7 @@ end
             Button b = Obj("btnB", typeof(Button)).GetComponent<Button>();
             Toggle tog = Obj("togMusic", typeof(Toggle)).GetComponent<Toggle>();
             // The sound's bundle; the audio pool made as ResourceManager.Init has MusicManager preload.
-            Directory.CreateDirectory(Util.DataPath + "audio");
-            File.WriteAllText(Util.DataPath + "audio/audio_button_common.ab", "Audio_Button_Common : AudioSource\n");
+            GameHost.WriteData("audio/audio_button_common.ab", "Audio_Button_Common : AudioSource\n");
             Manager<MusicManager>("MusicManager").LoadPreloadAbs();
             Call("Bind", a, b, tog);
             a.onClick.Invoke();

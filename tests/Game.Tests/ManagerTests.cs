@@ -22,11 +22,7 @@ function Eval(name) return _G[name] end
 
         static T Mgr<T>(string name) where T : class => AppFacade.Instance.GetManager<T>(name);
 
-        static object Lua(string func, params object[] args)
-        {
-            object[] r = LuaScriptMgr.Instance.CallLuaFunction(func, args);
-            return r.Length > 0 ? r[0] : null;
-        }
+        static object Lua(string func, params object[] args) => GameHost.Call(func, args);
 
         static void Do(string lua)
         {
@@ -34,19 +30,13 @@ function Eval(name) return _G[name] end
             Player.RunFor(0.1f);
         }
 
-        static void Write(string path, string text)
-        {
-            Directory.CreateDirectory(Path.GetDirectoryName(Util.DataPath + path));
-            File.WriteAllText(Util.DataPath + path, text);
-        }
-
         // A fresh data folder with the manifest bundle (its bundle lines as given) and the bundles,
         // then the game with this Lua as Entry/ClientMain.
         static void Start(string lua, string manifest, params (string path, string text)[] bundles)
         {
             GameHost.Fresh();
-            Write("StreamingAssets", "AssetBundleManifest : AssetBundleManifest\n" + manifest);
-            foreach (var (path, text) in bundles) Write(path, text);
+            GameHost.WriteData("StreamingAssets", "AssetBundleManifest : AssetBundleManifest\n" + manifest);
+            foreach (var (path, text) in bundles) GameHost.WriteData(path, text);
             GameHost.StartGame(("Entry/ClientMain", Prelude + lua));
             Debug.logger.logEnabled = true;
         }

@@ -18,11 +18,7 @@ namespace Game.Tests
         {
             GameHost.Fresh();
             GameHost.StartGame(("Entry/ClientMain", lua));
-            foreach (var (path, text) in bundles)
-            {
-                Directory.CreateDirectory(Path.GetDirectoryName(Util.DataPath + path));
-                File.WriteAllText(Util.DataPath + path, text);
-            }
+            foreach (var (path, text) in bundles) GameHost.WriteData(path, text);
         }
 
         const string HeroBundle = "Hero_Knight : Animator\n  layer = 9\n  ScaleNode\n    body : SkinnedMeshRenderer\n  fx : AnimEvent\n";

@@ -32,7 +32,7 @@ function Stop() Music:StopTalk() end
         {
             GameHost.Fresh();
             foreach (string d in new[] { "ui/common", "models/common", "skill/common", "audio/common" }) Directory.CreateDirectory(Util.DataPath + d);
-            foreach (var (path, text) in bundles) File.WriteAllText(Util.DataPath + path, text);
+            foreach (var (path, text) in bundles) GameHost.WriteData(path, text);
             PlayerPrefs.SetInt("ExtractOver", 1);     // as the loader's unpacking leaves it
             GameHost.StartGame(("Entry/ClientMain", Prelude + lua));
             // The channel object that GlobalGenerator's boot creates (SceneManager.LoadScene finds it).
@@ -41,7 +41,7 @@ function Stop() Music:StopTalk() end
             Player.RunFor(0.6f);
         }
 
-        static object Lua(string func, params object[] args) { object[] r = LuaScriptMgr.Instance.CallLuaFunction(func, args); return r.Length > 0 ? r[0] : null; }
+        static object Lua(string func, params object[] args) => GameHost.Call(func, args);
 
         static string Logged() => (string)Lua("Logged");
 
