@@ -7,7 +7,7 @@ using UnityEngine;
 
 public static class EasyTouch
 {
-    public enum SwipeDirection { None, Left, Right, Up, Down, UpLeft, UpRight, DownLeft, DownRight, Other, All }
+    public enum SwipeDirection { None }
 
     public enum EvtType { None, On_DragStart, On_Drag, On_DragEnd, On_PinchIn, On_PinchOut }
 

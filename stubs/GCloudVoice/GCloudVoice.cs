@@ -17,7 +17,6 @@ namespace gcloud_voice
         {
             GV_ON_MESSAGE_KEY_APPLIED_SUCC = 7,
             GV_ON_UPLOAD_RECORD_DONE = 11,
-            GV_ON_UPLOAD_RECORD_ERROR = 12,
             GV_ON_DOWNLOAD_RECORD_DONE = 13,
             GV_ON_DOWNLOAD_RECORD_ERROR = 14,
             GV_ON_PLAYFILE_DONE = 21

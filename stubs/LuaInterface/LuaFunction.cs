@@ -24,8 +24,6 @@ namespace LuaInterface
             GC.SuppressFinalize(this);
         }
 
-        public void Release() { Dispose(); }
-
         // Finalizers run on another thread, so the reference is only queued here.
         ~LuaRef()
         {

@@ -170,8 +170,7 @@ namespace UnityEngine
         sealed class LocalPlatform : ISocialPlatform, ILocalUser
         {
             public ILocalUser localUser { get { return this; } }
-            public void Authenticate(ILocalUser user, Action<bool> callback) { if (callback != null) callback(false); }
-            public void Authenticate(Action<bool> callback) { Authenticate(this, callback); }
+            public void Authenticate(Action<bool> callback) { if (callback != null) callback(false); }
             public bool authenticated { get { return false; } }
             public string id { get { return "0"; } }
             public string userName { get { return ""; } }
@@ -225,6 +224,5 @@ namespace UnityEngine.SocialPlatforms
     public interface ISocialPlatform
     {
         ILocalUser localUser { get; }
-        void Authenticate(ILocalUser user, Action<bool> callback);
     }
 }

@@ -12,7 +12,6 @@ namespace UnityEngine
         public Vector3 point { get; set; }
         public Vector3 normal { get; set; }
         public float distance { get; set; }
-        public Collider collider { get { return col; } }
         public Transform transform { get { return col == null ? null : col.transform; } }
         internal RaycastHit(Collider c, Vector3 p, Vector3 n, float d) { col = c; point = p; normal = n; distance = d; }
     }
@@ -78,7 +77,7 @@ namespace UnityEngine
         }
     }
 
-    public enum CollisionFlags { None = 0, Sides = 1, Above = 2, Below = 4 }
+    public enum CollisionFlags { None = 0 }
 
     public class BoxCollider2D : Behaviour
     {
