@@ -12,8 +12,10 @@ public static class LuaBinder
         GameBegineWrap.Register(L);
         TalreNiaWrap.Register(L);
         NoChannelWrap.Register(L);
+        AppConstWrap.Register(L);
         BloodBarControllerWrap.Register(L);
         BossWarnHelperWrap.Register(L);
+        ByteBufferWrap.Register(L);
         DragHelperWrap.Register(L);
         EventDelegateWrap.Register(L);
         GestureWrap.Register(L);

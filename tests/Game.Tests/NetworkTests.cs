@@ -17,11 +17,18 @@ namespace Game.Tests
     /// <summary>Issue 7: the game's TCP servers and the battle UDP channel, through to Lua's Network.OnSocket.</summary>
     public class NetworkTests
     {
-        // Logic/Network recording each event as "code:payload" (payload read with ReadBytes for messages).
+        // Logic/Network building messages as the game's Lua does (a ByteBuffer of the payload written
+        // with WriteBytes), sending them and recording each event as "code:payload" (read with ReadBytes).
         const string NetworkLua = @"
 Network = { got = {} }
 function Network.Start() end
 function Network.Unload() end
+function Network.Message(text)
+    local buffer = ByteBuffer.New()
+    buffer:WriteBytes({ string.byte(text, 1, -1) })
+    return buffer
+end
+function Network.Send(net, method, text) net[method](net, Network.Message(text)) end
 function Network.OnSocket(code, buffer)
     local text = ''
     if code == 105 or code == 110 or code == 115 or code == 116 then text = string.char(table.unpack(buffer:ReadBytes())) end
@@ -42,12 +49,10 @@ function Network.Got() return table.concat(Network.got, ',') end
 
         static bool GotUntil(string expected) => Player.RunUntil(() => Got() == expected, 5);
 
-        static ByteBuffer Message(string text)
-        {
-            ByteBuffer buffer = new ByteBuffer();
-            buffer.WriteBytes(Encoding.ASCII.GetBytes(text));
-            return buffer;
-        }
+        static ByteBuffer Message(string text) => (ByteBuffer)GameHost.Call("Network.Message", text);
+
+        // Lua builds the message and calls net:method(message), e.g. "SendUDPMessage".
+        static void Send(NetworkManager net, string method, string text) => GameHost.Call("Network.Send", net, method, text);
 
         static string Text(byte[] bytes) => Encoding.ASCII.GetString(bytes);
 
@@ -78,16 +83,14 @@ function Network.Got() return table.concat(Network.got, ',') end
             int port = server.Start();
             try
             {
-                AppConst.LoginServerPort = AppConst.NormalServerPort = AppConst.BattleServerPort = port;
                 NetworkManager net = StartNetwork();
-                Action<ByteBuffer> send = kind == "Login" ? net.SendLoginMessage : kind == "Normal" ? net.SendNormalMessage
-                    : kind == "Battle" ? net.SendBattleMessage : net.SendMessage;
+                LuaScriptMgr.Instance.DoString($"AppConst.LoginServerPort = {port} AppConst.NormalServerPort = {port} AppConst.BattleServerPort = {port}");
                 (kind == "Login" ? net.SendLoginConnect : kind == "Normal" ? net.SendNormalConnect
                     : kind == "Battle" ? (Action)net.SendBattleConnect : net.SendConnect)();
                 Assert.True(GotUntil(connect + ":"), Got());
                 Assert.Equal(kind == "Normal", net.IsNormalConnect());
-                send(Message("one"));
-                send(Message("two"));
+                Send(net, $"Send{kind}Message", "one");
+                Send(net, $"Send{kind}Message", "two");
                 Assert.True(GotUntil($"{connect}:,{message}:one,{message}:two"), Got());
                 server.Stop();
                 Assert.True(GotUntil($"{connect}:,{message}:one,{message}:two,{disconnect}:"), Got());
@@ -117,7 +120,7 @@ function Network.Got() return table.concat(Network.got, ',') end
                 Assert.False(net.IsNormalConnect());
 
                 server.Stop();
-                net.SendNormalMessage(Message("dropped"));
+                Send(net, "SendNormalMessage", "dropped");
                 net.SendNormalConnect();
                 Assert.True(Player.RunUntil(() => Got().EndsWith(",107:,107:"), 5), Got());
             }
@@ -156,14 +159,14 @@ function Network.Got() return table.concat(Network.got, ',') end
         public void UdpHandshakeAndMessagesRoundTripWithAcks()
         {
             UdpServer server = new UdpServer();
-            AppConst.UDPPort = server.Start();
-            AppConst.UserId = "4242";
+            int port = server.Start();
             try
             {
                 NetworkManager net = StartNetwork();
-                net.SendInitUDPMessage(Message("send_userid"));
-                net.SendUDPMessage(Message("one"));
-                net.SendUDPMessage(Message("two"));
+                LuaScriptMgr.Instance.DoString($"AppConst.UDPPort = {port} AppConst.UserId = 4242");
+                Send(net, "SendInitUDPMessage", "send_userid");
+                Send(net, "SendUDPMessage", "one");
+                Send(net, "SendUDPMessage", "two");
                 // The server's echoes reach Lua whole (type, ack id, payload) under the length prefix.
                 Assert.True(GotUntil("116:3001one,116:3002two"), Got());
                 Assert.True(Quiet(server));
@@ -191,11 +194,11 @@ function Network.Got() return table.concat(Network.got, ',') end
                 NetworkManager net = StartNetwork();
                 server.DropNext = 1;
                 Stopwatch watch = Stopwatch.StartNew();
-                net.SendInitUDPMessage(Message("send_userid"));
+                Send(net, "SendInitUDPMessage", "send_userid");
                 Assert.True(Player.RunUntil(() => { lock (server) return server.UserIds.Count == 1; }, 5));
                 Assert.True(watch.ElapsedMilliseconds >= 150, watch.ElapsedMilliseconds + " ms");
                 server.DropNext = 1;
-                net.SendUDPMessage(Message("data"));
+                Send(net, "SendUDPMessage", "data");
                 Assert.True(GotUntil("116:3001data"), Got());
                 Assert.True(Quiet(server));
                 lock (server)
@@ -221,10 +224,10 @@ function Network.Got() return table.concat(Network.got, ',') end
             try
             {
                 NetworkManager net = StartNetwork();
-                net.SendInitUDPMessage(Message("battle_end"));          // a new UDPClient, ack ids from 001
+                Send(net, "SendInitUDPMessage", "battle_end");          // a new UDPClient, ack ids from 001
                 // Stands for 4092 packets sent and acked before these.
                 typeof(UDPClient).GetField("ackIdCount", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 0xFFD);
-                foreach (string text in new[] { "a", "b", "c", "d", "e" }) net.SendUDPMessage(Message(text));
+                foreach (string text in new[] { "a", "b", "c", "d", "e" }) Send(net, "SendUDPMessage", text);
                 Assert.True(GotUntil("116:3001a,116:3002b,116:3003c,116:3004d,116:3005e"), Got());
                 Assert.True(Quiet(server));                             // every packet acked
                 lock (server)
