@@ -23,6 +23,12 @@
 // of that name; a component's GameObject or component field as the path of an object of the same
 // asset below its root ("Panel/btnOk", empty for the root). An object gets a RectTransform when it
 // lists RectTransform or a UI component, or when its parent has one.
+//
+// A Button's persistent onClick calls, one line each, run in their order before the listeners that code
+// adds (a copy made by Instantiate calls its own objects):
+//     onClick = <path> : <class>.<Method>            the public method of the component of that class (or
+//     onClick = Panel : GameObject.SetActive(true)   of the GameObject) at the path, with no argument or with
+// one bool, int, float, string or object (an object of the asset by its path) argument.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -30,6 +36,7 @@ using System.Globalization;
 using System.IO;
 using System.Reflection;
 using System.Text;
+using System.Text.RegularExpressions;
 
 namespace UnityEngine
 {
@@ -136,6 +143,7 @@ namespace UnityEngine
 
         static Dictionary<string, Type> types;
         static readonly List<Tuple<object, FieldInfo, string>> references = new List<Tuple<object, FieldInfo, string>>();
+        static readonly List<Tuple<UI.Button, string>> clicks = new List<Tuple<UI.Button, string>>();
 
         public static List<Object> Load(string text)
         {
@@ -149,16 +157,36 @@ namespace UnityEngine
                     GameObject root = MakeGameObject(n, null);
                     foreach (var r in references)   // "member = path": a GameObject or component of this asset
                     {
-                        Transform at = r.Item3.Length == 0 ? root.transform : root.transform.Find(r.Item3);
-                        Object v = at == null ? null : r.Item2.FieldType == typeof(GameObject) ? at.gameObject : at.gameObject.GetComponent(r.Item2.FieldType);
+                        Object v = Find(root, r.Item3, r.Item2.FieldType);
                         if (v == null) Debug.LogWarning("'" + n.Name + "' has no " + r.Item2.FieldType.Name + " at '" + r.Item3 + "'");
                         r.Item2.SetValue(r.Item1, v);
                     }
                     references.Clear();
+                    foreach (var c in clicks) AddCall(root, c.Item1, c.Item2);
+                    clicks.Clear();
                     result.Add(root);
                 }
             }
             return result;
+        }
+
+        // The GameObject, or its component of the class, at a path below the root ("" for the root).
+        static Object Find(GameObject root, string path, Type type)
+        {
+            Transform at = path.Length == 0 ? root.transform : root.transform.Find(path);
+            return at == null ? null : type == typeof(GameObject) ? at.gameObject : at.gameObject.GetComponent(type);
+        }
+
+        // "path : Class.Method" or "path : Class.Method(argument)": a persistent call of the button's onClick.
+        static void AddCall(GameObject root, UI.Button button, string call)
+        {
+            Match m = Regex.Match(call, @"^(.*?)\s*:\s*(\S+)\.(\w+)\s*(?:\((.*)\))?$");
+            Type cls = m.Success ? FindType(m.Groups[2].Value) : null;
+            Object target = cls == null ? null : Find(root, m.Groups[1].Value, cls);
+            MethodInfo method = target == null ? null : Array.Find(cls.GetMethods(), x => x.Name == m.Groups[3].Value && x.GetParameters().Length == (m.Groups[4].Success ? 1 : 0));
+            if (method == null) { Debug.LogWarning("'" + button.name + "' has no call target for '" + call + "'"); return; }
+            Type arg = m.Groups[4].Success ? method.GetParameters()[0].ParameterType : null;
+            button.calls.AddRange(new object[] { target, method, arg == null ? null : typeof(Object).IsAssignableFrom(arg) ? Find(root, m.Groups[4].Value.Trim(), arg) : Convert(m.Groups[4].Value.Trim(), arg) });
         }
 
         static List<Node> Parse(string text)
@@ -242,6 +270,7 @@ namespace UnityEngine
                 if (m.Key == "active") go.activeSelfFlag = bool.Parse(m.Value);
                 else if (m.Key == "tag") go.tag = m.Value;
                 else if (m.Key == "layer") go.layer = int.Parse(m.Value, CultureInfo.InvariantCulture);
+                else if (m.Key == "onClick" && go.GetComponent<UI.Button>() is UI.Button b) clicks.Add(Tuple.Create(b, m.Value));
                 else if (!go.components.Exists(c => SetMember(c, m.Key, m.Value)))
                     Debug.LogWarning("'" + n.Name + "' has no member " + m.Key);
             }

@@ -1,6 +1,7 @@
 // Stand-in for Unity's UnityEngine.Events (UnityEvent, UnityEvent<T>, UnityAction, UnityAction<T>): listener lists
-// invoked in the order they were added.
+// invoked in the order they were added, after a view's persistent calls.
 using System.Collections.Generic;
+using System.Reflection;
 
 namespace UnityEngine.Events
 {
@@ -10,9 +11,18 @@ namespace UnityEngine.Events
     public class UnityEvent
     {
         readonly List<UnityAction> listeners = new List<UnityAction>();
+        internal List<object> persistent;   // (target, method, argument) triples that the view sets; kept by RemoveAllListeners
         public void AddListener(UnityAction call) { listeners.Add(call); }
         public void RemoveAllListeners() { listeners.Clear(); }
-        public void Invoke() { foreach (UnityAction a in listeners.ToArray()) a(); }
+        public void Invoke()
+        {
+            for (int i = 0; persistent != null && i < persistent.Count; i += 3)
+            {
+                var method = (MethodInfo)persistent[i + 1];
+                method.Invoke(persistent[i], method.GetParameters().Length == 0 ? null : new[] { persistent[i + 2] });
+            }
+            foreach (UnityAction a in listeners.ToArray()) a();
+        }
     }
 
     public abstract class UnityEvent<T0>

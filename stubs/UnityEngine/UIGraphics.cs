@@ -1,8 +1,10 @@
 // Stand-in for Unity's UnityEngine.UI graphics and controls (Graphic, MaskableGraphic, Text, Image, RawImage,
 // Button, Toggle, InputField, ScrollRect, ContentSizeFitter). A copy made by Instantiate starts with no
-// event listeners, as in Unity (only listeners set in the editor are copied, and there are none here). They keep their values and draw nothing; an active
+// event listeners, as in Unity, but a Button's persistent calls (set in the editor, here by the view's text form)
+// are copied and call the copy's objects. They keep their values and draw nothing; an active
 // Text prints "[UI] <path>: <text>" when its text changes, so a person can follow what the screen shows.
 using System;
+using System.Collections.Generic;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
@@ -76,7 +78,8 @@ namespace UnityEngine.UI
     public class Button : UIBehaviour
     {
         public class ButtonClickedEvent : UnityEvent { }
-        public ButtonClickedEvent onClick { get { return Own<Button, ButtonClickedEvent>.Of(this); } }
+        internal List<object> calls = new List<object>();   // the persistent calls; Instantiate remaps their objects
+        public ButtonClickedEvent onClick { get { ButtonClickedEvent e = Own<Button, ButtonClickedEvent>.Of(this); e.persistent = calls; return e; } }
     }
 
     public class Toggle : UIBehaviour

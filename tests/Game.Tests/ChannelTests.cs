@@ -73,6 +73,14 @@ function Result() return table.concat(Got, ',') end
             return window.GetComponent<TELLALIALoginUIViewer>();
         }
 
+        /// <summary>The host's click on the shown window's button at the path, which must be visible.</summary>
+        static void Click(string path)
+        {
+            Button button = GameObject.Find("TalreNias").transform.Find(path).GetComponent<Button>();
+            Assert.True(button.gameObject.activeInHierarchy, path);
+            button.onClick.Invoke();
+        }
+
         // Guest or open-id sign-in; the next Login finds the session and its switch panel accepts it after 3 s.
         [Theory]
         [InlineData(false)]
@@ -83,7 +91,7 @@ function Result() return table.concat(Got, ',') end
             Facebook.Unity.FB.SignInForTest(facebook ? "fb-1" : null, "token", "Hero", "hero@mail.example", "http://127.0.0.1/p.png");
             try
             {
-                if (facebook) viewer.FacebookLoginButtonClick(); else viewer.GuestLoginButtonClick();
+                Click(facebook ? "AllLoginPanel/btnFacebook" : "AllLoginPanel/btnGuest");
                 Assert.True(Player.RunUntil(() => Result() != "", 5));
             }
             finally { Facebook.Unity.FB.SignInForTest(null, null, null, null, null); }
@@ -103,17 +111,17 @@ function Result() return table.concat(Got, ',') end
         [Fact]
         public void GuestBindsFacebookFromTheSwitchPanel()
         {
-            TELLALIALoginUIViewer viewer = OpenLogin();
-            viewer.GuestLoginButtonClick();
+            OpenLogin();
+            Click("AllLoginPanel/btnGuest");
             Assert.True(Player.RunUntil(() => Result() != "", 5));
             Lua("Got = {} Channel:Login()");
-            viewer = GameObject.Find("TalreNias").GetComponent<TELLALIALoginUIViewer>();
+            TELLALIALoginUIViewer viewer = GameObject.Find("TalreNias").GetComponent<TELLALIALoginUIViewer>();
             Assert.True(Player.RunUntil(() => viewer.SwitchAndBindPanel.activeSelf, 5));
-            viewer.SwitchToBindButtonClick();
+            Click("SwitchAndBindPanel/btnBind");
             Facebook.Unity.FB.SignInForTest("fb-2", "token", "Hero", null, null);
             try
             {
-                viewer.FacebookBindButtonClick();
+                Click("BindPanel/btnFacebookBind");
                 Assert.True(Player.RunUntil(() => Result() != "", 5));
             }
             finally { Facebook.Unity.FB.SignInForTest(null, null, null, null, null); }
@@ -128,10 +136,12 @@ function Result() return table.concat(Got, ',') end
         public void EmailRegistrationThenSignInReachLuaWithTheServersAccount()
         {
             TELLALIALoginUIViewer viewer = OpenLogin();
+            Click("AllLoginPanel/btnEmail");
+            Click("TELLALIALoginPanel/btnRegister");
             viewer.TELLALIARegisterAccountInputField.text = "player@mail.example";
             viewer.TELLALIARegisterAccountPasswordField.text = "secret1";
-            viewer.RegisterUIViewer.CheckButtonClick();
-            viewer.TELLALIAAccountRegisterButtonClick();
+            Click("TELLALIARegisterPanel/btnCheck");
+            Click("TELLALIARegisterPanel/btnRegister");
             Assert.True(Player.RunUntil(() => Result() != "", 5));
             string account = server.Accounts.Single(a => a.Email == "player@mail.example").GameAccount;
             Assert.Equal("login:status=1&uid=" + account + "&username=", Result());
@@ -140,10 +150,11 @@ function Result() return table.concat(Got, ',') end
             Lua("Got = {} Channel:Login()");
             viewer = GameObject.Find("TalreNias").GetComponent<TELLALIALoginUIViewer>();
             Assert.True(Player.RunUntil(() => viewer.SwitchAndBindPanel.activeSelf, 5));
-            viewer.SwitchToAllLoginButtonClick();
+            Click("SwitchAndBindPanel/btnSwitch");
+            Click("AllLoginPanel/btnEmail");
             viewer.TELLALIALoginAccountInputField.text = "player@mail.example";
             viewer.TELLALIALoginPasswordInputField.text = "secret1";
-            viewer.TELLALIAAccountLoginButtonClick();
+            Click("TELLALIALoginPanel/btnLogin");
             Assert.True(Player.RunUntil(() => Result() != "", 5));
             Assert.Equal("login:status=1&uid=" + account + "&username=", Result());
         }
@@ -155,12 +166,15 @@ function Result() return table.concat(Got, ',') end
         {
             TELLALIALoginUIViewer viewer = OpenLogin();
             lock (server) server.Accounts.Add(new MemberServer.Account { Guid = 1001, Email = "player@mail.example", Password = "secret1" });
+            Click("AllLoginPanel/btnEmail");
             viewer.TELLALIALoginAccountInputField.text = mail;
             viewer.TELLALIALoginPasswordInputField.text = password;
-            viewer.TELLALIAAccountLoginButtonClick();
+            Click("TELLALIALoginPanel/btnLogin");
             Assert.True(Player.RunUntil(() => Dialog(viewer).gameObject.activeInHierarchy, 5));
             Assert.Equal(message, Dialog(viewer).text);
             Assert.Equal("", Result());
+            Click("SystemMessage/btnSingleConfirm");
+            Assert.False(Dialog(viewer).gameObject.activeInHierarchy);
         }
 
         // A transport failure (positive status) and a token the server refuses (-9) are both failures.
@@ -171,7 +185,7 @@ function Result() return table.concat(Got, ',') end
         {
             TELLALIALoginUIViewer viewer = OpenLogin();
             if (serverKey == null) server.Stop(); else server.HashKey = serverKey;
-            viewer.GuestLoginButtonClick();
+            Click("AllLoginPanel/btnGuest");
             Assert.True(Player.RunUntil(() => Dialog(viewer).gameObject.activeInHierarchy || Result() != "", 5));
             Assert.Equal("", Result());
             Assert.Equal("訪客登入失敗", Dialog(viewer).text);
