@@ -44,10 +44,9 @@ namespace UnityEngine
 
         public static string streamingAssetsPath { get { return Path.Combine(AppContext.BaseDirectory, "StreamingAssets"); } }
 
-        public static NetworkReachability internetReachability
-        {
-            get { return NetworkInterface.GetIsNetworkAvailable() ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable; }
-        }
+        // The local network when an interface is up at the start; the host may set it (e.g. mobile data).
+        public static NetworkReachability internetReachability { get; set; } =
+            NetworkInterface.GetIsNetworkAvailable() ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable;
 
         public static void Quit() { Player.QuitRequested = true; }
 

@@ -18,10 +18,13 @@
 //         shared.ab                      children each bundle's direct dependencies; a bundle line
 //       ui/hd.ab : Variant               marked ": Variant" is a variant bundle.
 //
-// Values: text as written; numbers, bools and enum names; arrays and lists as comma lists; vectors
-// and colours as comma lists of floats; a reference to a Material, Texture etc. as a blank object
-// of that name; a component's GameObject or component field as the path of an object of the same
-// asset below its root ("Panel/btnOk", empty for the root). An object gets a RectTransform when it
+// Values: text as written; numbers, bools and enum names; arrays and lists as comma lists (of vectors
+// or colours: ';' lists); vectors and colours as comma lists of floats; an AnimationCurve as its
+// keys "time, value[, inTangent, outTangent]; ..."; a reference to a Material, Texture etc. as the
+// asset of that name listed above it in the same text, else a blank object of that name; a
+// component's GameObject or component field (or array of them) as the path (comma list of paths) of
+// an object of the same asset below its root ("Panel/btnOk", empty for the root). A Material asset's
+// lines "_Color = r, g, b, a" set its colour properties. An object gets a RectTransform when it
 // lists RectTransform or a UI component, or when its parent has one.
 using System;
 using System.Collections;
@@ -79,14 +82,15 @@ namespace UnityEngine
 
         public T LoadAsset<T>(string name) where T : Object { return (T)LoadAsset(name, typeof(T)); }
 
-        // Matched without regard to case, by the asset's name or a path ending in "/name.ext".
+        // Matched without regard to case, by the asset's name or a path ending in "/name.ext"; null
+        // for a name the bundle does not hold.
         public Object LoadAsset(string name, Type type)
         {
             if (unloaded) return null;
             string key = Path.GetFileNameWithoutExtension(name);
             foreach (Object a in assets)
                 if (string.Equals(a.name, key, StringComparison.OrdinalIgnoreCase) && type.IsInstanceOfType(a)) return a;
-            return TextForm.Placeholder(type, key);
+            return null;
         }
 
         public void Unload(bool unloadAllLoadedObjects)
@@ -136,10 +140,12 @@ namespace UnityEngine
 
         static Dictionary<string, Type> types;
         static readonly List<Tuple<object, FieldInfo, string>> references = new List<Tuple<object, FieldInfo, string>>();
+        static List<Object> loaded;         // the assets of the text being read, so far
+        static GameObject current;          // the root whose "member = path" references are being read
 
         public static List<Object> Load(string text)
         {
-            var result = new List<Object>();
+            var result = loaded = new List<Object>();
             foreach (Node n in Parse(text))
             {
                 Type cls = n.Classes.Count > 0 ? FindType(n.Classes[0]) : null;
@@ -147,13 +153,8 @@ namespace UnityEngine
                 else
                 {
                     GameObject root = MakeGameObject(n, null);
-                    foreach (var r in references)   // "member = path": a GameObject or component of this asset
-                    {
-                        Transform at = r.Item3.Length == 0 ? root.transform : root.transform.Find(r.Item3);
-                        Object v = at == null ? null : r.Item2.FieldType == typeof(GameObject) ? at.gameObject : at.gameObject.GetComponent(r.Item2.FieldType);
-                        if (v == null) Debug.LogWarning("'" + n.Name + "' has no " + r.Item2.FieldType.Name + " at '" + r.Item3 + "'");
-                        r.Item2.SetValue(r.Item1, v);
-                    }
+                    current = root;
+                    foreach (var r in references) r.Item2.SetValue(r.Item1, Convert(r.Item3, r.Item2.FieldType));
                     references.Clear();
                     result.Add(root);
                 }
@@ -254,7 +255,8 @@ namespace UnityEngine
             Object o = typeof(ScriptableObject).IsAssignableFrom(type) ? ScriptableObject.CreateInstance(type) : CreateBlank(type);
             o.name = n.Name;
             foreach (var m in n.Members)
-                if (!SetMember(o, m.Key, m.Value)) Debug.LogWarning("'" + n.Name + "' has no member " + m.Key);
+                if (o is Material mat && m.Key.StartsWith("_")) mat.SetColor(m.Key, (Color)Convert(m.Value, typeof(Color)));
+                else if (!SetMember(o, m.Key, m.Value)) Debug.LogWarning("'" + n.Name + "' has no member " + m.Key);
             if (o is AssetBundleManifest manifest)
                 foreach (Node bundle in n.Children)
                 {
@@ -270,7 +272,8 @@ namespace UnityEngine
             {
                 const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
                 FieldInfo f = t.GetField(member, flags);
-                if (f != null && target is Component && (f.FieldType == typeof(GameObject) || typeof(Component).IsAssignableFrom(f.FieldType)))
+                Type ft = f == null ? null : f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType;
+                if (f != null && target is Component && (ft == typeof(GameObject) || typeof(Component).IsAssignableFrom(ft)))
                     references.Add(Tuple.Create(target, f, value));
                 else if (f != null) f.SetValue(target, Convert(value, f.FieldType));
                 if (f != null) return true;
@@ -285,20 +288,29 @@ namespace UnityEngine
             if (type == typeof(string) || type == typeof(object)) return s;
             if (type.IsEnum) return Enum.Parse(type, s, true);
             if (type.IsPrimitive || type == typeof(decimal)) return System.Convert.ChangeType(s, type, CultureInfo.InvariantCulture);
-            string[] parts = s.Length == 0 ? new string[0] : s.Split(',');
+            Type item = type.IsArray ? type.GetElementType() : type.IsGenericType ? type.GetGenericArguments()[0] : type;
+            string[] parts = s.Length == 0 ? new string[0] : s.Split(item != type && item.IsValueType && !item.IsPrimitive && !item.IsEnum ? ';' : ',');
             if (type.IsArray)
             {
-                Array a = Array.CreateInstance(type.GetElementType(), parts.Length);
-                for (int i = 0; i < parts.Length; i++) a.SetValue(Convert(parts[i].Trim(), type.GetElementType()), i);
+                Array a = Array.CreateInstance(item, parts.Length);
+                for (int i = 0; i < parts.Length; i++) a.SetValue(Convert(parts[i].Trim(), item), i);
                 return a;
             }
             if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
             {
                 var list = (IList)Activator.CreateInstance(type);
-                foreach (string p in parts) list.Add(Convert(p.Trim(), type.GetGenericArguments()[0]));
+                foreach (string p in parts) list.Add(Convert(p.Trim(), item));
                 return list;
             }
-            if (typeof(Object).IsAssignableFrom(type)) return Placeholder(type, s);
+            if (type == typeof(AnimationCurve)) return new AnimationCurve { keys = (Keyframe[])Convert(s, typeof(Keyframe[])) };
+            if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))   // a path below the current root
+            {
+                Transform at = s.Length == 0 ? current.transform : current.transform.Find(s);
+                Object v = at == null ? null : type == typeof(GameObject) ? at.gameObject : at.gameObject.GetComponent(type);
+                if (v == null) Debug.LogWarning("'" + current.name + "' has no " + type.Name + " at '" + s + "'");
+                return v;
+            }
+            if (typeof(Object).IsAssignableFrom(type)) return loaded.Find(a => a.name == s && type.IsInstanceOfType(a)) ?? Placeholder(type, s);
             if (type.IsValueType)
             {
                 Type[] sig = Array.ConvertAll(parts, _ => typeof(float));

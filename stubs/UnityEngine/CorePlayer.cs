@@ -126,11 +126,15 @@ namespace UnityEngine
             }
             if (fixedAccumulator > Time.fixedDeltaTime) fixedAccumulator = 0f;
 
-            ForEachLive(b => { if (!b.started) { b.started = true; SendStart(b); } });
-            ForEachLive(b => Send(b, "Update"));
+            ForEachLive(SendStart);
+            ForEachLive(b => { SendStart(b); Send(b, "Update"); });
             RunTimers();
             ResumeCoroutines(c => !(c.Waiting is WaitForEndOfFrame) && c.YieldFrame < Time.frameCount);
-            ForEachLive(b => Send(b, "LateUpdate"));
+            ForEachLive(b => { SendStart(b); Send(b, "LateUpdate"); });
+            // The cameras draw; an enabled camera's scripts get OnRenderImage(its target texture, the screen).
+            foreach (Camera cam in Object.FindObjectsOfType(typeof(Camera)))
+                foreach (Component c in cam.gameObject.components.ToArray())
+                    if (cam.enabled && c is MonoBehaviour b && b.started && b.onEnabled && FindMethod(b.GetType(), "OnRenderImage", 2) is MethodInfo m) Call(b, m, new object[] { cam.targetTexture, null });
             ResumeCoroutines(c => c.Waiting is WaitForEndOfFrame);
             if (sceneUnloadPending) UnloadScene();
             FlushDestroys();
@@ -179,8 +183,11 @@ namespace UnityEngine
                 if (!b.isDestroyed && b.onEnabled && b.go.activeNow) action(b);
         }
 
+        // Once, before the script's first Update or LateUpdate (also for one created mid-frame).
         static void SendStart(MonoBehaviour b)
         {
+            if (b.started) return;
+            b.started = true;
             MethodInfo m = FindMethod(b.GetType(), "Start", 0);
             if (m == null) return;
             object r = Call(b, m, null);

@@ -19,15 +19,14 @@ namespace UnityEngine
         public RenderTexture targetTexture { get; set; }
         public Rect rect { get; set; } = new Rect(0, 0, 1, 1);
 
-        // The first enabled, active camera tagged MainCamera, else the first enabled, active camera.
+        // The first enabled, active camera tagged MainCamera, else null.
         public static Camera main
         {
             get
             {
-                Object[] cams = FindObjectsOfType(typeof(Camera));
-                foreach (Object c in cams)
-                    if (((Camera)c).gameObject.tag == "MainCamera") return (Camera)c;
-                return cams.Length > 0 ? (Camera)cams[0] : null;
+                foreach (Camera c in FindObjectsOfType(typeof(Camera)))
+                    if (c.enabled && c.gameObject.tag == "MainCamera") return c;
+                return null;
             }
         }
 

@@ -20,13 +20,16 @@ GlobalGenerator
 Canvas : Canvas, AudioListener
   Camera : Camera
     tag = GuiCamera
+    orthographic = true
   txtFPS : Text
   @UIPanel : RectTransform
 ";
 
     // The objects that every level holds (the first one too), created again after each scene load:
-    // the battle masks and fogs, the scene root.
+    // the main camera, the battle masks and fogs, the scene root.
     const string LevelScene = @"
+Main Camera : Camera
+  tag = MainCamera
 @SceneMask
   LeftMask
   RightMask

@@ -50,13 +50,12 @@ end
             return go;
         }
 
-        // The main camera 10 above the origin, looking down.
+        // The level's main camera, moved 10 above the origin, looking down.
         static Camera MainCamera()
         {
-            GameObject go = Obj("Main Camera", new Vector3(0, 10, 0), typeof(Camera));
-            go.tag = "MainCamera";
-            go.transform.rotation = Quaternion.Euler(90, 0, 0);
-            return go.GetComponent<Camera>();
+            Camera.main.transform.position = new Vector3(0, 10, 0);
+            Camera.main.transform.rotation = Quaternion.Euler(90, 0, 0);
+            return Camera.main;
         }
 
         static GameObject Ground()
@@ -285,12 +284,13 @@ end
             Obj("imgBlood").transform.SetParent(bar.transform);
             Obj("BloodColor", typeof(Image)).transform.SetParent(bar.transform.GetChild(0));
             Call("Bind", bar, hero);
-            Near(new Vector3(2, 1, 0), bar.transform.position);
+            float k = 5 / (8 * (float)System.Math.Tan(System.Math.PI / 6));   // 8 below the 60° main camera, seen on the orthographic UI camera (size 5)
+            Near(new Vector3(2 * k, k, 0), bar.transform.position);
             Assert.Equal(new Color(0.5f, 0.5f, 0.5f), Helper.FindChild(bar, "BloodColor").GetComponent<Image>().material.GetColor("_FixColor"));
             Lua("bb.updatePosition = true");
             hero.transform.position = new Vector3(-1, 0, 1);
             Player.Step();
-            Near(new Vector3(-1, 1, 0), bar.transform.position);
+            Near(new Vector3(-k, k, 0), bar.transform.position);
         }
 
         [Fact]

@@ -167,6 +167,7 @@ Model:LoadPreloadAbs()
 Model:CreateAsset('Hero_1001', Model:AddCallBack(function(go) hero = go end))
 Model:CreateAsset('Icon_1001_hero', Model:AddCallBack(function(go, n) icon = go.name .. n end, 7))
 Model:AddModelUFO(hero)
+Model:AddAnimator(hero, '9999')   -- no such controller: the model keeps its own
 local ctl = hero:GetComponent('Animator').runtimeAnimatorController
 table.insert(log, hero.transform.parent.name .. ',' .. ctl.name .. ',' .. tostring(hero:GetComponent('CharacterController').enabled) .. ','
   .. tostring(hero:GetComponent('Model') ~= nil) .. ',' .. icon .. ',' .. Model:CreateModeIcon('Icon_1001_hero').name .. ','
@@ -207,7 +208,8 @@ table.insert(log, fire.transform.parent.name .. ',' .. hit:GetComponent('Audio')
                 ("skill/effect_fire.ab", "Effect_fire\n"),
                 ("skill/audio_hit.ab", "Audio_hit : AudioSource\n"));
             var skill = Mgr<SkillManager>("SkillManager");
-            Assert.Equal("poolSkill0Pool," + (int)GameAudioType.Skill + ",1.00,2.00,3.00", Lua("Log"));
+            // (1, 2, 3) on the orthographic UI camera (size 5) is the point 3 in front of the level's main camera at the same screen point.
+            Assert.Equal("poolSkill0Pool," + (int)GameAudioType.Skill + ",0.35,0.69,3.00", Lua("Log"));
             var fire = (GameObject)Lua("Eval", "fire");
             Player.RunFor(0.4f);
             Assert.InRange(fire.transform.position.x, 1f, 3.99f);

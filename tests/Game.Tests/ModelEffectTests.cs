@@ -42,8 +42,7 @@ function T.Walk(x, z) T.model:StartNavMeshAgent({ x = x, y = 0, z = z }, true) e
 function T.Log() return table.concat(T.log, ',') end
 function T.Release() T.model:Release() end
 ", ("models/hero.ab", HeroBundle), ("animator.ab", "Knight : AnimatorOverrideController\n"));
-            var cam = new GameObject("Main Camera") { tag = "MainCamera" };
-            cam.AddComponent<Camera>();
+            GameObject cam = Camera.main.gameObject;
             cam.AddComponent<CameraFollow>();
             Util.CallMethod("T", "Start", Manager<ModelManager>(ManagerName.Model));
             Model model = GameObject.Find("Hero_Knight").GetComponent<Model>();
@@ -246,7 +245,7 @@ function T.Hide() T.effect:Destroy() end
             ui.AddComponent<RawImageEffect>();
             var shot = new GameObject("shot");
             shot.AddComponent<Camera>();
-            var helper = shot.AddComponent<RenderImageHelper>();
+            shot.AddComponent<RenderImageHelper>();
             var icon = new GameObject("icon").AddComponent<UnityEngine.UI.Image>();
             Player.Step();
             Util.CallMethod("T", "Show", ui, new GameObject("glow"), shot, icon);
@@ -265,9 +264,7 @@ function T.Hide() T.effect:Destroy() end
             Assert.False(raw.enabled);
 
             Assert.Equal(Screen.height, shot.GetComponent<Camera>().targetTexture.height);
-            // The renderer's call after the camera has drawn.
-            typeof(RenderImageHelper).GetMethod("OnRenderImage", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
-                .Invoke(helper, new object[] { shot.GetComponent<Camera>().targetTexture, null });
+            Player.Step();   // the camera draws and hands its frame on
             Assert.Equal("UI/Gray", icon.material.shader.name);
         }
 

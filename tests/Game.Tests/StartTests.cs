@@ -86,6 +86,27 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void LargeUpdateOnMobileDataAsksFirstAndYesDownloads()
+        {
+            using var server = Unpacked("1.0.0|1|1|1");
+            string site = Path.Combine(Application.persistentDataPath, "site");
+            GameHost.WriteLua(site, "Logic/Big", "--" + new string('x', 6 << 20));   // over the 5 MB asked about
+            GameHost.WriteFileList(site);
+            NetworkReachability was = Application.internetReachability;
+            Application.internetReachability = NetworkReachability.ReachableViaCarrierDataNetwork;
+            try
+            {
+                GameHost.Boot();
+                Assert.True(Player.RunUntil(() => GameObject.Find("btnYes") != null, 20));
+                Assert.False(File.Exists(Path.Combine(Util.DataPath, "lua/Logic/Big.lua")));
+                GameObject.Find("btnYes").GetComponent<Button>().onClick.Invoke();
+                Assert.True(Player.RunUntil(() => LuaScriptMgr.Instance != null, 20));
+                Assert.True(File.Exists(Path.Combine(Util.DataPath, "lua/Logic/Big.lua")));
+            }
+            finally { Application.internetReachability = was; }
+        }
+
+        [Fact]
         public void BackAfterFiveMinutesAwayReloadsTheLogin()
         {
             GameHost.Fresh();
