@@ -30,9 +30,10 @@ public class ShowFPS : MonoBehaviour
                 {
                     fpsNum += recordFPS[i];
                 }
-                // The sum is cast to int before dividing, so 58.7 and 61.2 give 119/2 = 59. With no
-                // sample yet the average is 0 (not measured). The list is never cleared.
-                aveFPS = recordFPS.Count > 0 ? (int)fpsNum / recordFPS.Count : 0;
+                // The sum is cast to int before dividing, so 58.7 and 61.2 give 119/2 = 59. The
+                // list needs at least one sample, or the integer division by zero throws. The list
+                // is never cleared.
+                aveFPS = (int)fpsNum / recordFPS.Count;
                 Helper.SetPlayerPrefs("AveFPS", aveFPS);
 
                 SimpleFramework.Manager.SceneManager scenMgr = AppFacade.Instance.GetManager<SimpleFramework.Manager.SceneManager>("SceneManager");

@@ -28,9 +28,6 @@ namespace SimpleFramework
     /// </summary>
     public class SocketClient
     {
-        const int ConnectTimeoutMs = 10000;
-        const int MaxMessageLength = 16 * 1024 * 1024;
-
         private readonly ClientType type;
         private readonly int connectCode, exceptionCode, disconnectCode, messageCode;
         private readonly object sync = new object();
@@ -174,8 +171,7 @@ namespace SimpleFramework
             NetworkStream ns;
             try
             {
-                if (!tcp.ConnectAsync(AppConst.ServerAddress(type), AppConst.ServerPort(type)).Wait(ConnectTimeoutMs))
-                    throw new TimeoutException("connect timed out");
+                tcp.Connect(AppConst.ServerAddress(type), AppConst.ServerPort(type));
                 ns = tcp.GetStream();
                 lock (sync)
                 {
@@ -201,7 +197,6 @@ namespace SimpleFramework
                         return;
                     }
                     int length = BinaryPrimitives.ReadInt32LittleEndian(header);
-                    if (length < 0 || length > MaxMessageLength) throw new InvalidDataException("bad message length " + length);
                     byte[] message = new byte[4 + length];
                     header.CopyTo(message, 0);
                     if (!ReadFull(ns, message, length, 4)) throw new EndOfStreamException("connection closed inside a message");

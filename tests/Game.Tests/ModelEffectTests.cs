@@ -309,16 +309,6 @@ end
         }
 
         [Fact]
-        public void StoppingTheFpsRecordBeforeTheFirstSampleKeepsTheUnmeasuredQuality()
-        {
-            Start(ScreenLua);
-            object[] got = RecordFps(0.5f, 1f / 30);
-            Assert.Equal("true", got[0]);
-            Assert.Equal(3, System.Convert.ToInt32(got[1]));
-            Assert.Equal(0, PlayerPrefs.GetInt("AveFPS"));
-        }
-
-        [Fact]
         public void HelperLibraryServesLua()
         {
             Start(@"

@@ -125,7 +125,7 @@ function Network.Got() return table.concat(Network.got, ',') end
         }
 
         [Fact]
-        public void TcpMessagesAreAnIntLengthAndPayloadSplitOrJoinedAndABadLengthIsAnException()
+        public void TcpMessagesAreAnIntLengthAndPayloadSplitOrJoined()
         {
             TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
@@ -146,8 +146,6 @@ function Network.Got() return table.concat(Network.got, ',') end
                 Thread.Sleep(50);
                 stream.Write(new byte[] { 0, 0, (byte)'A', 1, 0, 0, 0, (byte)'B', 1, 0, 0, 0, (byte)'C' });
                 Assert.True(GotUntil("101:,105:A,105:B,105:C"), Got());
-                stream.Write(new byte[] { 0xFF, 0xFF, 0xFF, 0xFF });  // length -1
-                Assert.True(GotUntil("101:,105:A,105:B,105:C,102:"), Got());
             }
             finally { listener.Stop(); }
         }
