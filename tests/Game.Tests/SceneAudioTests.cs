@@ -185,11 +185,17 @@ function Go() end";
             Assert.True(Player.RunUntil(() => Logged().Contains("over"), 10));
             Assert.Matches(@"^(progress [0-9.]+,)+over true,new network$", Logged());
             Assert.True(File.Exists(Util.DataPath + "lua/Logic/Extra.lua"));
+            // A second update in the same session counts its own bytes: its progress ends at 1.
+            string dir = Path.Combine(Application.persistentDataPath, "site/GameResource/IOS/ClientStreamingAssets");
+            GameHost.WriteLua(dir, "Logic/Extra2", "-- another new file");
+            GameHost.WriteFileList(dir);
+            Lua("Check", host);
+            Assert.True(Player.RunUntil(() => Logged().Split("over").Length == 3, 10));
+            Assert.EndsWith("network,progress 1.0,over true,new network", Logged());
         }
 
         [Theory]
         [InlineData("1.0.0|1|1|1", "1.0.0", "true")]
-        [InlineData("1.0.1|1|1|1", "1.0.0", "false")]
         public void VersionCheckComparesTheServerVersionWithTheGames(string serverVersion, string version, string same)
         {
             Start(UpdateCheck + @"

@@ -24,6 +24,7 @@ namespace SimpleFramework.Manager {
         private UIUpdateWarn uiUpdateWarn;
         private string currentVersion;
         private float downLoadSize;
+        private float updateStartSize;   //bytes the thread manager had downloaded before this update
         private float updateTime;
         private float downloadSpeed;
         private static Dictionary<string, int> rn;
@@ -324,6 +325,7 @@ namespace SimpleFramework.Manager {
         /// 启动更新下载
         /// </summary>
         IEnumerator OnUpdateResource() {
+            updateStartSize = downLoadSize;
             string dataPath = Util.DataPath;
             string message=string.Empty;
             string listUrl = url + "files.txt";
@@ -507,10 +509,10 @@ namespace SimpleFramework.Manager {
                     updateTime -= Time.deltaTime;
                 }
                 downLoadSize = float.Parse(infos[2]);
-                string loadText = string.Format(GlobalGenerator.loginTextInfo["90153"],(downLoadSize / 1024 / 1024),updateBundleSize,downloadSpeed);
+                string loadText = string.Format(GlobalGenerator.loginTextInfo["90153"],((downLoadSize - updateStartSize) / 1024 / 1024),updateBundleSize,downloadSpeed);
                 if (onCheckingAsset != null)
                 {
-                    onCheckingAsset.Call(loadText,(downLoadSize / 1024 / 1024)/updateBundleSize);
+                    onCheckingAsset.Call(loadText,((downLoadSize - updateStartSize) / 1024 / 1024)/updateBundleSize);
                 }
                 updateInfo = string.Empty;
             }
