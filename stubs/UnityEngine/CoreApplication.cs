@@ -10,7 +10,7 @@ using System.Text;
 
 namespace UnityEngine
 {
-    public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsEditor = 7, Android = 11, LinuxPlayer = 13 }
+    public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsEditor, Android, LinuxPlayer }
 
     public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
 

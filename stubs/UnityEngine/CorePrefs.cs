@@ -1,6 +1,6 @@
 // Stand-in for Unity's PlayerPrefs: kept in <persistentDataPath>/PlayerPrefs.txt, one
 // "key<TAB>type<TAB>value" line per key (type i or s; tabs, newlines and backslashes in
-// strings are written as \t, \n, \\). Written on every change and on Save().
+// strings are written as \t, \n, \\). Written on every change.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -55,7 +55,7 @@ namespace UnityEngine
             return sb.ToString();
         }
 
-        public static void Save()
+        static void Save()
         {
             var sb = new StringBuilder();
             foreach (var kv in Values)

@@ -1,7 +1,6 @@
 // Stand-in for the Kogarasi WebView plugin (WebViewBehavior, Kogarasi.WebView.IWebViewCallback).
-// Nothing is drawn: it keeps its url, posted data, visibility and margins. PostURL really posts
-// the data (as a web view does, form-encoded) and reports onLoadStart, then onLoadFinish or
-// onLoadFail to the callback from Update, on the main thread; the page text (or the error) is kept in PageText.
+// Nothing is drawn. PostURL really posts the data (as a web view does, form-encoded) and reports
+// onLoadStart, then onLoadFinish or onLoadFail to the callback from Update, on the main thread.
 using System;
 using System.Net.Http;
 using System.Text;
@@ -27,28 +26,16 @@ public class WebViewBehavior : MonoBehaviour
     private bool startReported;
 
     public string Url { get; private set; }
-    public string PostData { get; private set; }
-    public string PageText { get; private set; }
-    public bool Visible { get; private set; }
-    public int MarginLeft { get; private set; }
-    public int MarginTop { get; private set; }
-    public int MarginRight { get; private set; }
-    public int MarginBottom { get; private set; }
 
     public void setCallback(Kogarasi.WebView.IWebViewCallback callback) { this.callback = callback; }
 
-    public void SetVisibility(bool visibility) { Visible = visibility; }
+    public void SetVisibility(bool visibility) { }
 
-    public void SetMargins(int left, int top, int right, int bottom)
-    {
-        MarginLeft = left; MarginTop = top; MarginRight = right; MarginBottom = bottom;
-    }
+    public void SetMargins(int left, int top, int right, int bottom) { }
 
     public void PostURL(string url, string postData)
     {
         Url = url;
-        PostData = postData;
-        PageText = null;
         startReported = false;
         StringContent body = new StringContent(postData ?? string.Empty, Encoding.UTF8, "application/x-www-form-urlencoded");
         loading = Task.Run(async () =>
@@ -73,15 +60,8 @@ public class WebViewBehavior : MonoBehaviour
         if (!loading.IsCompleted) return;
         Task<string> done = loading;
         loading = null;
-        if (done.Status == TaskStatus.RanToCompletion)
-        {
-            PageText = done.Result;
-            if (callback != null) callback.onLoadFinish(url);
-        }
-        else
-        {
-            PageText = done.Exception != null ? done.Exception.GetBaseException().Message : null;
-            if (callback != null) callback.onLoadFail(url);
-        }
+        if (callback == null) return;
+        if (done.Status == TaskStatus.RanToCompletion) callback.onLoadFinish(url);
+        else callback.onLoadFail(url);
     }
 }

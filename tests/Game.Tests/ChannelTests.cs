@@ -314,7 +314,7 @@ function Result() return table.concat(Got, ',') end
             string Next(Action call) { got.Clear(); call(); Assert.True(Player.RunUntil(() => got.Count > 0, 5)); return got[0]; }
 
             Assert.Equal("0 ", Next(() => SatelliteBillingAPI.Init(BillingSociety.Apple, keep)));
-            Assert.Equal("15 Purchase Failed", Next(() => SatelliteBillingAPI.Purchase(BillingSociety.Apple, keep, "diamond_60")));  // declined
+            Assert.Equal("13 Purchase Failed", Next(() => SatelliteBillingAPI.Purchase(BillingSociety.Apple, keep, "diamond_60")));  // declined
             Assert.Equal("0 ", Next(() => SatelliteBillingAPI.Init(BillingSociety.Yoe, keep)));
             Assert.Equal("1 order not paid", Next(() => SatelliteBillingAPI.Purchase(BillingSociety.Yoe, keep, "card-1", "pwd-1")));
             lock (server) server.PaidOrders.Add("card-1");   // the card is paid: delivered once
