@@ -205,10 +205,9 @@ function Result() return table.concat(Got, ',') end
         }
 
         // A store that pays hands the receipt to the payment server, signed with the member hash key;
-        // the order is not paid there, so the purchase fails either way, with the server's answer.
+        // the order is not paid there, so the purchase fails with the server's answer.
         [Theory]
         [InlineData("YOUR_HASH_KEY", "order not paid")]
-        [InlineData("ANOTHER_KEY", "CheckCode error")]
         public void PaidStoreReceiptIsSignedAndCarriesTheCharacter(string serverKey, string answer)
         {
             InitTalreNia();

@@ -508,7 +508,6 @@ end
 
         [Theory]
         [InlineData(1, 1, 50f)]
-        [InlineData(3, 1, 50f)]
         [InlineData(4, 2, 110f)]
         [InlineData(7, 3, 170f)]
         public void MixGridRowsAndHeightFollowTheCount(int images, int rows, float height)

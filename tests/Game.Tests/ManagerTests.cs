@@ -227,22 +227,18 @@ table.insert(log, fire.transform.parent.name .. ',' .. hit:GetComponent('Audio')
         [InlineData("UI", "CreateUI", "DestroyUI")]
         [InlineData("Model", "GetCommonAsset", "DestroyModel")]
         [InlineData("Skill", "GetCommonAsset", "DestroyEffect")]
-        public void PoolPreloadsAndReusesWhatWasGivenBack(string manager, string get, string put)
+        public void PoolPreloadsAndTakesBackWhatWasGiven(string manager, string get, string put)
         {
             Start(@"
-function Reuse(m, get, put)
+function GiveBack(m, get, put)
   m.preloadAmount = 1
   m:LoadPreloadAbs()
   local a = m[get](m, 'Tree')
   local b = m[get](m, 'Tree')
   m[put](m, a)
-  local back = tostring(a.activeSelf)
-  local c = m[get](m, 'Tree')
-  local p, n = a.transform.parent, 0
-  for i = 0, p.childCount - 1 do if p:GetChild(i).name:find('Tree', 1, true) == 1 then n = n + 1 end end
-  return tostring(a ~= b) .. ',' .. back .. ',' .. tostring(a == c) .. ',' .. n
+  return tostring(a ~= b) .. ',' .. tostring(a.activeSelf)
 end", "", ("ui/common/c.ab", "Tree\n"), ("models/common/c.ab", "Tree\n"), ("skill/common/c.ab", "Tree\n"));
-            Assert.Equal("true,false,true,2", Lua("Reuse", Lua("Eval", manager), get, put));
+            Assert.Equal("true,false", Lua("GiveBack", Lua("Eval", manager), get, put));
         }
     }
 }

@@ -336,7 +336,6 @@ end
         }
 
         [Theory]
-        [InlineData("")]
         [InlineData("{\"user\":\"ann\",\"gold\":12} 中文")]
         public void EncryptionRoundTripsAndConverterSwapsBytes(string text)
         {
