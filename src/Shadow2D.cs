@@ -7,7 +7,7 @@ public class Shadow2D : MonoBehaviour
     }
 
     /// <summary>
-    /// Kept active only at GameQuality.Higher. This is checked once at Start, so later quality
+    /// Kept active only at GameQuality.good. This is checked once at Start, so later quality
     /// changes do not apply.
     /// </summary>
     void Start()

@@ -1,6 +1,6 @@
 // Stand-in for Unity's Application, Debug, SystemInfo, Screen, QualitySettings and
 // UnityEngine.SceneManagement: a Linux player whose folders the host chooses; Debug.Log* prints a
-// line to stdout ("[Log] message"); Application.Quit() ends Player.Run.
+// line to stdout ("[Log] message", "[Warning] ...", "[Error] ..."); Application.Quit() ends Player.Run.
 using System;
 using System.IO;
 using System.Net.NetworkInformation;
