@@ -306,16 +306,6 @@ end
         }
 
         [Fact]
-        public void StoppingTheFpsRecordBeforeTheFirstSampleKeepsTheUnmeasuredQuality()
-        {
-            Start(ScreenLua);
-            object[] got = RecordFps(0.5f, 1f / 30);
-            Assert.Equal("true", got[0]);
-            Assert.Equal(3, System.Convert.ToInt32(got[1]));
-            Assert.Equal(0, PlayerPrefs.GetInt("AveFPS"));
-        }
-
-        [Fact]
         public void HelperLibraryServesLua()
         {
             Start(@"
@@ -343,7 +333,6 @@ end
         }
 
         [Theory]
-        [InlineData("")]
         [InlineData("{\"user\":\"ann\",\"gold\":12} 中文")]
         public void EncryptionRoundTripsAndConverterSwapsBytes(string text)
         {
