@@ -185,9 +185,9 @@ function Go() end";
             Assert.True(Player.RunUntil(() => Logged().Contains("over"), 10));
             Assert.Matches(@"^(progress [0-9.]+,)+over true,new network$", Logged());
             Assert.True(File.Exists(Util.DataPath + "lua/Logic/Extra.lua"));
-            // A second update in the same session counts its own bytes: its progress ends at 1.
+            // A second update of the same file in the same session waits for it and counts its own bytes.
             string dir = Path.Combine(Application.persistentDataPath, "site/GameResource/IOS/ClientStreamingAssets");
-            GameHost.WriteLua(dir, "Logic/Extra2", "-- another new file");
+            GameHost.WriteLua(dir, "Logic/Extra", "-- the file changed again");
             GameHost.WriteFileList(dir);
             Lua("Check", host);
             Assert.True(Player.RunUntil(() => Logged().Split("over").Length == 3, 10));

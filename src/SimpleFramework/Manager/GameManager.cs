@@ -326,6 +326,7 @@ namespace SimpleFramework.Manager {
         /// </summary>
         IEnumerator OnUpdateResource() {
             updateStartSize = downLoadSize;
+            downloadFiles.Clear();
             string dataPath = Util.DataPath;
             string message=string.Empty;
             string listUrl = url + "files.txt";
