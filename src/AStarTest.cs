@@ -90,6 +90,8 @@ using UnityEngine;
             {
                 IsFirst = false;
                 PointInfo point = open.Pop();
+                // A point opened more than once is expanded only once, so the search ends when nothing is left to open.
+                if (close.Contains(point)) continue;
                 close.Push(point);
                 InitArountPoint(point, mapInfo[pointEnd]);
                 orderOpen();

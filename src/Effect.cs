@@ -19,12 +19,12 @@ public class Effect : EffectBase
 
     /// <summary>
     /// Scales the first child and each particle system's start size and speed. Repeated calls
-    /// compound, for example 2 then 3 gives 6, but only the last factor (3) is remembered.
+    /// compound, for example 2 then 3 gives 6, and the product (6) is remembered.
     /// </summary>
     public void SetEffectScale(float scale)
     {
         // Scale 0 would make the later reset divide by zero.
-        adjustScale = scale;
+        adjustScale = adjustScale == -1 ? scale : adjustScale * scale;
         Transform tran = gameObject.transform.GetChild(0);
         Vector3 v3 = new Vector3();
         v3.x = tran.localScale.x*scale;
@@ -40,8 +40,8 @@ public class Effect : EffectBase
     }
 
     /// <summary>
-    /// Divides by the stored factor, undoing one SetEffectScale call. adjustScale is not reset, so
-    /// a second call divides again.
+    /// Divides by the stored product, undoing every SetEffectScale call since the last reset; the
+    /// product is then forgotten, so a second call does nothing.
     /// </summary>
     public void ResetEffectScale()
     {
@@ -59,6 +59,7 @@ public class Effect : EffectBase
                 m_pcs[i].startSize /= adjustScale;
                 m_pcs[i].startSpeed /= adjustScale;
             }
+            adjustScale = -1;
         }
     }
 

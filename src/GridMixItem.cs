@@ -48,6 +48,7 @@ public class GridMixItem: GridBasicItem
     {
         float _x = 0;
         float _y = 0;
+        sumWidth = 0;
 
         int k = 0;
         int j = 0;
@@ -71,7 +72,7 @@ public class GridMixItem: GridBasicItem
                 k++;
                 _x = 0;
                 sumHeight = _y;
-                sumWidth = gridItem.GetWidth();
+                sumWidth = Mathf.Max(sumWidth, gridItem.GetWidth());
             }
             else
             {
@@ -95,6 +96,7 @@ public class GridMixItem: GridBasicItem
                 _x += itemWidth + Spacing.x;
                 var _curY = _y;
                 context.localPosition = new Vector3(_curX, -_curY, 0);
+                sumWidth = Mathf.Max(sumWidth, _curX + itemWidth);
 
                 if (i == childCount - 1)
                 {
@@ -102,12 +104,11 @@ public class GridMixItem: GridBasicItem
                     if (gridItemContext != null)
                     {
                         sumHeight = _curY + gridItemContext.GetHeight();
-                        sumWidth = _curX + gridItemContext.GetWidth();
+                        sumWidth = Mathf.Max(sumWidth, _curX + gridItemContext.GetWidth());
                     }
                     else
                     {
                         sumHeight = _curY + itemHeight;
-                        sumWidth = _curX + itemWidth;
                     }
                 }
                 j++;

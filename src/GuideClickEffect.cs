@@ -21,6 +21,7 @@ public class GuideClickEffect : MonoBehaviour
     public bool effectTest;
 
     private Image imgCircleCopy;
+    private Coroutine circleScale;
 
     // Update is called once per frame
     void Update()
@@ -119,8 +120,9 @@ public class GuideClickEffect : MonoBehaviour
         hash.Add("looptype", iTween.LoopType.pingPong);
         iTween.MoveTo(imgFinger, hash);
 
-        // Each call starts another endless scale coroutine, and none is stopped here.
-        StartCoroutine(ChangeCircleScale());
+        // The previous call's endless scale coroutine is stopped before this call's starts.
+        if (circleScale != null) StopCoroutine(circleScale);
+        circleScale = StartCoroutine(ChangeCircleScale());
     }
 
     IEnumerator DoLoop()

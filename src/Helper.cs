@@ -88,7 +88,7 @@ public class Helper
 
     public static GameObject LoadResource(string path)
     {
-        GameObject resource = (GameObject)Resources.Load("UIBattleStartBg") as GameObject;
+        GameObject resource = (GameObject)Resources.Load(path) as GameObject;
         return GameObject.Instantiate(resource) as GameObject;
     }
 

@@ -238,10 +238,9 @@ public class Model : ModelBase
     /// </summary>
     public void StartNavMeshAgent(Vector3 position, bool isSelf)
     {
-        // Direction-only check: (2,0,0) and (5,0,0) both normalize to (1,0,0), so the second call
-        // does nothing. A zeroed target normalizes to zero, so any nonzero position passes after
-        // StopNavMesh.
-        if (targetPosition.normalized != position.normalized)
+        // Calling again with the current target does nothing. StopNavMesh zeroes the target, so
+        // any nonzero position passes after it.
+        if (targetPosition != position)
         {
             targetPosition = position;
             navMeshAgent = gameObject.GetComponent<NavMeshAgent>();
@@ -292,6 +291,7 @@ public class Model : ModelBase
                 if (distance == 0.0f)
                 {
                     this.isWalking = false;
+                    Arrive();
                     return;
                 }
             }
@@ -319,19 +319,7 @@ public class Model : ModelBase
                     // maxStepCount still steps; an exact hit is handled by Update instead.
                     if (distance > 0)
                     {
-                        if (OnPlayerArrive != null)
-                        {
-                            // createIndex 0 is treated as unset, so the callback is called with no
-                            // arguments.
-                            if (createIndex != 0)
-                            {
-                                OnPlayerArrive.Call(createIndex);
-                            }
-                            else
-                            {
-                                OnPlayerArrive.Call();
-                            }
-                        }
+                        Arrive();
                         //当前位置和目标位置不相同的情况下，重置步数，重置目标位置
                         this.stepCount = 0;
                         // Zeroing lastPosition makes the next step read as movement, so counting
@@ -347,6 +335,23 @@ public class Model : ModelBase
         }
     }
 
+    void Arrive()
+    {
+        if (OnPlayerArrive != null)
+        {
+            // createIndex 0 is treated as unset, so the callback is called with no
+            // arguments.
+            if (createIndex != 0)
+            {
+                OnPlayerArrive.Call(createIndex);
+            }
+            else
+            {
+                OnPlayerArrive.Call();
+            }
+        }
+    }
+
     /// <summary>
     /// 在导航过程中，人物移动方式为Transform
     /// 当导航时，禁用导航网络
@@ -356,7 +361,7 @@ public class Model : ModelBase
         isWalking = false;
         if (navMeshAgent != null)
         {
-            // Clearing the target makes the next StartNavMeshAgent call pass the direction check.
+            // Clearing the target makes the next StartNavMeshAgent call pass the target check.
             targetPosition = Vector3.zero;
             navMeshAgent.enabled = false;
         }

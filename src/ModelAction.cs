@@ -78,9 +78,7 @@ public class ModelAction : MonoBehaviour
 
     public void SetAction(Action ac)
     {
-        // Setting the same action again is ignored, so it will not restart the action. SkillFinish
-        // writes the parameter directly and leaves curAC unchanged, so a later SetAction(idle)
-        // after it is skipped.
+        // Setting the same action again is ignored, so it will not restart the action.
         if (animator && curAC != ac)
         {
             animator.SetInteger("Action", (int)ac);
@@ -150,6 +148,7 @@ public class ModelAction : MonoBehaviour
         {
             // 1 is Action.idle.
             animator.SetInteger("Action", 1);
+            curAC = Action.idle;
         }
         
     }

@@ -278,7 +278,7 @@ public class TalreNia : GameChannel
 
     private void OnPurchaseCallBack(int status, string errorMessage)
     {
-
+        if (buyCallBack != null) buyCallBack.Call(status, errorMessage);
     }
 
     /// <summary>
@@ -307,11 +307,11 @@ public class TalreNia : GameChannel
         // to the base class.
         if (eventID == "1000")
         {
-            SendEvent(SollaLia.POD.OSDK.EventCode.TutorialStart);
+            SendEvent(SollaLia.POD.OSDK.EventCode.TutorialStart, eventID);
         }
         else if (eventID == "1125")
         {
-            SendEvent(SollaLia.POD.OSDK.EventCode.TutorialEnd);
+            SendEvent(SollaLia.POD.OSDK.EventCode.TutorialEnd, eventID);
         }
     }
 

@@ -14,16 +14,14 @@ public class UpdateEnergy : MonoBehaviour {
         if (!startUpdate) {
             return;
         }
+		currentEnergy += Time.deltaTime * speed;
 		if (currentEnergy < 0) {
 			currentEnergy = 0;
-			return;
 		}
 		if (currentEnergy > 10)
         {
             currentEnergy = 10;
-            return;
         }
-		currentEnergy += Time.deltaTime * speed;
         if (luaUpdateEnergy != null)
         {
 			luaUpdateEnergy.Call(currentEnergy,false);

@@ -198,9 +198,9 @@ function Result() return table.concat(Got, ',') end
             Lua("Channel:InitGoodsInfo() local items = Channel:GetItemList() Items = #items .. ' ' .. items[1].ID");
             Assert.Equal("goods:0", Result());
             Assert.Equal("2 diamond_60", LuaScriptMgr.Instance.DoString("return Items")[0]);
-            Lua("buy = 0 Channel.buyCallBack = function() buy = buy + 1 end Channel:OnChargeRequest('1', 'diamond_60', 'role-7')");
+            Lua("buy = '' Channel.buyCallBack = function(s, m) buy = buy .. s .. ' ' .. m .. ';' end Channel:OnChargeRequest('1', 'diamond_60', 'role-7')");
             Player.RunFor(0.5f);
-            Assert.Equal(0.0, Convert.ToDouble(LuaScriptMgr.Instance.DoString("return buy")[0]));
+            Assert.Equal("105 Purchase Failed;", LuaScriptMgr.Instance.DoString("return buy")[0]);
             lock (server) Assert.DoesNotContain(server.Requests, r => r.Key.Contains("Payment"));
         }
 
@@ -226,9 +226,9 @@ function Result() return table.concat(Got, ',') end
         public void AnalyticsEventsArriveAtTheLogServer()
         {
             InitTalreNia();
-            Lua("Channel:CreateRole('hero') Channel:SetLevel(5) Channel:OnTaskOver('t1') Channel:OnPurchase('sword', 1, 10) Channel:OnShopItem('shield', 1, 20)");
-            Assert.True(Player.RunUntil(() => EventNames(server).Length == 5, 5));
-            Assert.Equal(new[] { "Achievement_t1", "GameCreateChar", "LevelUp_5", "ShopItem1_shield", "ShopItem_sword" }, EventNames(server));
+            Lua("Channel:CreateRole('hero') Channel:SetLevel(5) Channel:OnTaskOver('t1') Channel:OnPurchase('sword', 1, 10) Channel:OnShopItem('shield', 1, 20) Channel:OnEvent('1000')");
+            Assert.True(Player.RunUntil(() => EventNames(server).Length == 6, 5));
+            Assert.Equal(new[] { "Achievement_t1", "GameCreateChar", "LevelUp_5", "ShopItem1_shield", "ShopItem_sword", "TutorialStart_1000" }, EventNames(server));
             Player.RunFor(121f, 0.5f);   // the heartbeat every 120 s
             Assert.True(Player.RunUntil(() => EventNames(server).Contains("Heart"), 5));
             Assert.Contains("TDGAItem.OnPurchase sword 1 10", TalkingDataGA.Sent);

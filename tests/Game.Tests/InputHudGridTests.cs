@@ -348,7 +348,7 @@ end
             Assert.Equal("energy 2.60 false;energy 3.20 false", Log());
         }
 
-        // Energy over 10 is set back to 10 the next frame (one frame's gain may show over it); below 0, to 0.
+        // Energy is kept within 0 and 10, and Lua hears no more than that.
         [Theory]
         [InlineData(9.5f, 2f, 10f)]
         [InlineData(-1f, 0f, 0f)]
@@ -358,9 +358,10 @@ end
             var energy = Obj("energy").AddComponent<UpdateEnergy>();
             energy.Speed = speed;
             energy.currentEnergy = start;
+            energy.luaUpdateEnergy = Fn("function(e) top = math.max(top or e, e) end");
             energy.startUpdate = true;
             Player.RunFor(2f);
-            Assert.InRange(energy.currentEnergy, end, end + speed / 60f + 0.001f);
+            Assert.Equal((end, (double)end), (energy.currentEnergy, Lua("return top")[0]));
         }
 
         [Fact]
@@ -468,7 +469,10 @@ end
             Assert.True(Vector3.Dot((finger.transform.rotation * Vector3.up).normalized, new Vector3(toRing.x, toRing.y, 0).normalized) > 0.99f);
             Player.RunFor(0.3f);
             Assert.True((ring.transform.position - finger.transform.position).magnitude < toRing.magnitude);
+            guide.GetComponent<GuideClickEffect>().PlayClickEffect(true);   // the next step: its pulses replace the first's
             Player.RunFor(0.35f);
+            Assert.Equal(1f, ring.transform.localScale.x);
+            Player.RunFor(0.3f);
             Assert.InRange(ring.transform.localScale.x, 0.21f, 0.8f);
             Assert.InRange(ring.GetComponent<Image>().color.a, 0.2f, ring.transform.localScale.x);    // the scale as of the last frame
         }
@@ -499,19 +503,19 @@ end
                 return string.format('%g %g %d', g:GetWidth(), g:GetHeight(), g:GetRowCount())
             end");
             GameObject page = Obj("page", typeof(GridMixItem));
-            Cell("title", 300, 40).transform.SetParent(page.transform);
+            Cell("title", 350, 40).transform.SetParent(page.transform);
             MixGrid("list", 4).transform.SetParent(page.transform);
-            Assert.Equal("100 140 2", Call("Measure", page)[0]);
+            Assert.Equal("350 140 2", Call("Measure", page)[0]);
             Transform list = page.transform.GetChild(1);
             Assert.Equal((new Vector3(0, -40, 0), new Vector3(200, 0, 0), new Vector3(0, -50, 0)), (list.localPosition, list.GetChild(2).localPosition, list.GetChild(3).localPosition));
         }
 
         [Theory]
-        [InlineData(1, 1, 50f)]
-        [InlineData(3, 1, 50f)]
-        [InlineData(4, 2, 110f)]
-        [InlineData(7, 3, 170f)]
-        public void MixGridRowsAndHeightFollowTheCount(int images, int rows, float height)
+        [InlineData(1, 1, 50f, 100f)]
+        [InlineData(3, 1, 50f, 320f)]
+        [InlineData(4, 2, 110f, 320f)]
+        [InlineData(7, 3, 170f, 320f)]
+        public void MixGridRowsAndHeightFollowTheCount(int images, int rows, float height, float width)
         {
             Start();
             var grid = MixGrid("list", images).GetComponent<GridMixItem>();
@@ -519,7 +523,7 @@ end
             grid.itemHeight = 50;
             grid.SetSpacing(10, 10);
             grid.Init();
-            Assert.Equal((rows, height), (grid.GetRowCount(), grid.GetHeight()));
+            Assert.Equal((rows, height, width), (grid.GetRowCount(), grid.GetHeight(), grid.GetWidth()));
         }
 
         [Fact]

@@ -57,8 +57,9 @@ table.insert(log, #Load:LoadAllAsset('ui/hero') .. ':' .. Load:GetAssetBundle('s
             var load = Mgr<LoadManager>("LoadManager");
             load.UnLoadAssetBundle("shared.ab");
             Assert.Null(load.GetFilesInAB("shared.ab"));
-            load.UnLoadAllAssetBundle();
-            Assert.Empty(load.GetFilesInAB("ui/hero.ab"));
+            load.UnLoadAllAssetBundle();   // as a scene switch does: the next load reads the file again
+            Assert.Null(load.GetFilesInAB("ui/hero.ab"));
+            Assert.Equal("Hero", load.LoadAsset("ui/hero", "Hero").name);
         }
 
         [Fact]

@@ -52,20 +52,22 @@ function T.Release() T.model:Release() end
             Assert.Equal("drop3", Lua("T.Log"));
             Assert.Equal(Vector3.zero, model.transform.position);
 
-            // Reaching the ground point itself ends the walk without an arrival (that is for targets the agent stops short of).
+            // A new target on the same line while walking takes over; reaching it is reported.
             Util.CallMethod("T", "Walk", 6, 0);
             Player.RunFor(0.3f);
             Assert.True(model.isWalking);
+            Util.CallMethod("T", "Walk", 9, 0);
             Player.RunFor(1f);
             Assert.False(model.isWalking);
-            Assert.Equal(new Vector3(6, 13.42f, 12), cam.transform.position);
+            Assert.Equal("drop3,arrive3", Lua("T.Log"));
+            Assert.Equal(new Vector3(9, 13.42f, 12), cam.transform.position);
 
             // Walking to (6, 0, 8): the nav mesh stops the agent short (a host event here), the model stalls, arrival is reported.
             Util.CallMethod("T", "Walk", 6, 8);
             Player.RunFor(0.5f);
             model.GetComponent<NavMeshAgent>().enabled = false;
             Player.RunFor(0.5f);
-            Assert.Equal("drop3,arrive3", Lua("T.Log"));
+            Assert.Equal("drop3,arrive3,arrive3", Lua("T.Log"));
             Assert.True(Vector3.Distance(model.transform.position + new Vector3(0, 13.42f, 12), cam.transform.position) < 1e-4f);
 
             Util.CallMethod("T", "Release");
@@ -96,6 +98,7 @@ function T.Effect() return T.effect and T.born end
 ", ("models/hero.ab", HeroBundle), ("animator.ab", "Knight : AnimatorOverrideController\n"), ("mplayerclothes.ab", "red : Material\n"));
             Assert.Equal(3, System.Convert.ToInt32(Util.CallMethod("T", "Run", Manager<ModelManager>(ManagerName.Model))[0]));
             GameObject go = GameObject.Find("Hero_Knight");
+            Model model = go.GetComponent<Model>();
             Animator animator = go.GetComponent<Animator>();
             Assert.Equal(3, animator.GetInteger("Action"));
             Assert.Equal("Knight", animator.runtimeAnimatorController.name);
@@ -105,6 +108,10 @@ function T.Effect() return T.effect and T.born end
             Assert.Equal(false, Lua("T.Poll"));
             go.SendMessage("attack_finish", null, SendMessageOptions.RequireReceiver);
             Assert.Equal(1, animator.GetInteger("Action"));
+            model.SetAction(4);
+            go.SendMessage("SkillFinish", null, SendMessageOptions.RequireReceiver);   // the skill clip's end
+            model.SetAction(4);
+            Assert.Equal(4, animator.GetInteger("Action"));
             go.transform.Find("fx").gameObject.SendMessage("CreateAnimEventEffect", null, SendMessageOptions.RequireReceiver);
             go.SendMessage("OnPlayBirthOver", null, SendMessageOptions.RequireReceiver);
             Assert.Equal(12, System.Convert.ToInt32(Lua("T.Effect")));
@@ -130,7 +137,7 @@ function T.Run(sm)
     sm:LoadPreloadAbs()
     sm:CreateAsset('fire', sm:AddCallBack(function(go)
         local e = go:GetComponent('Effect')
-        e:SetEffectScale(2)
+        e:SetEffectScale(2) e:SetEffectScale(3) e:ResetEffectScale() e:ResetEffectScale() e:SetEffectScale(2)
         e:SetMaterialColor('_Color', 1, 0, 0, 1)
         e:DelayDestroy(0.5)
     end))
@@ -330,7 +337,7 @@ function T.Run(root)
     Helper.SetPlayerPrefsString('name', 'ann')
     Helper.WriteToFile('note', 'hello')
     Helper.OpenWebView('http://127.0.0.1/notice')
-    local bg = Helper.LoadResource('any')
+    local bg = Helper.LoadResource('UILoading')
     return table.concat({ leaf.name, Helper.GetPlayerPrefs('level'), Helper.GetPlayerPrefsString('name'), Helper.GetPlayerPrefsString('none'),
         Helper.GetDataToFile('note'), tostring(Helper.GetDataToFile('none')), #Helper.GetNewGuid(), Helper.GetDeviceSysten(),
         Helper.GetChannelId('TalreNia'), bg.name, tostring(Helper.UsingWifi() == (Helper.GetInterState() == '2')) }, '|')
@@ -338,7 +345,7 @@ end
 ");
             var root = new GameObject("root");
             new GameObject("leaf").transform.SetParent(root.transform);
-            Assert.Equal("leaf|7|ann||hello|nil|36|2|2|UIBattleStartBg(Clone)|true", Util.CallMethod("T", "Run", root)[0]);
+            Assert.Equal("leaf|7|ann||hello|nil|36|2|2|UILoading(Clone)|true", Util.CallMethod("T", "Run", root)[0]);
             Assert.Equal("ann", PlayerPrefs.GetString("name"));
             Assert.Contains("http://127.0.0.1/notice", Application.OpenedUrls);
             Player.RunFor(0.6f);

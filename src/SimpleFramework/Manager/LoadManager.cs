@@ -29,7 +29,7 @@ namespace SimpleFramework.Manager {
         private string[] m_Variants = new string[] { };
         /// <summary>
         /// Bundles handed out by LoadAllAsset; only UnLoadAllAssetBundle unloads these, and it
-        /// leaves the entries in bundles.
+        /// drops them from bundles so the next load reads the file again.
         /// </summary>
         private List<AssetBundle> abs = new List<AssetBundle>();
 
@@ -133,6 +133,7 @@ namespace SimpleFramework.Manager {
             for (int i = abs.Count - 1; i >= 0; i--) {
                 if (abs[i] == null) continue;
                 abs[i].Unload(false);
+                foreach (string key in new List<string>(bundles.Keys)) if (bundles[key] == abs[i]) bundles.Remove(key);
                 abs.RemoveAt(i);
             }
             abs.Clear();
