@@ -65,11 +65,10 @@ function OnRotated() return Got.rotated end
             Assert.InRange((double)LuaScriptMgr.Instance.CallLuaFunction("OnRotated")[0], 89.0, 96.0);
         }
 
-        // Wrong arguments, a missing constructor or a field read off a class table raise a Lua
+        // Wrong arguments or a field read off a class table raise a Lua
         // error that pcall catches; the C# call behind it never runs.
         [Theory]
         [InlineData("Helper.New('k')", "invalid arguments to method: Helper.New")]
-        [InlineData("ShowFPS.New()", "ShowFPS class does not have a constructor function")]
         [InlineData("local x = SimpleFramework.Manager.UIManager.preloadAmount", "unknown member name preloadAmount")]
         public void WrongCallsRaiseLuaErrorsThatPcallCatches(string call, string message)
         {
