@@ -188,7 +188,7 @@ namespace UnityEngine
             MethodInfo method = target == null ? null : Array.Find(cls.GetMethods(), x => x.Name == m.Groups[3].Value && x.GetParameters().Length == (m.Groups[4].Success ? 1 : 0));
             if (method == null) { Debug.LogWarning("'" + button.name + "' has no call target for '" + call + "'"); return; }
             Type arg = m.Groups[4].Success ? method.GetParameters()[0].ParameterType : null;
-            button.calls.AddRange(new object[] { target, method, arg == null ? null : typeof(Object).IsAssignableFrom(arg) ? Find(root, m.Groups[4].Value.Trim(), arg) : Convert(m.Groups[4].Value.Trim(), arg) });
+            button.calls.AddRange(new object[] { target, method, arg == null ? null : Convert(m.Groups[4].Value.Trim(), arg) });
         }
 
         static List<Node> Parse(string text)
