@@ -364,7 +364,7 @@ public class TalreNia : GameChannel
     public override void OnPurchase(string item, int itemNumber, double priceInVirtualCurrency)
     {
         // Sent before base.OnPurchase, so this event goes out even if the base method throws.
-        SendEvent(SollaLia.POD.OSDK.EventCode.ShopItem, item);
+        SendEvent(SollaLia.POD.OSDK.EventCode.ShopItem, item, itemNumber.ToString(), priceInVirtualCurrency.ToString());
         base.OnPurchase(item, itemNumber, priceInVirtualCurrency);
     }
 

@@ -246,6 +246,8 @@ function Result() return table.concat(Got, ',') end
             Assert.True(Player.RunUntil(() => EventNames(server).Contains("Heart"), 5));
             Assert.Contains("TDGAItem.OnPurchase sword 1 10", TalkingDataGA.Sent);
             Assert.Contains("SetUserLevel 5", Umeng.Analytics.Sent);
+            Assert.Contains("Buy sword 1 10", Umeng.Analytics.Sent);
+            lock (server) Assert.Equal("[\"sword\",\"1\",\"10\"]", server.Logs.Select(l => JsonDocument.Parse(l).RootElement).Single(e => e.GetProperty("EventName").GetString() == "ShopItem_sword").GetProperty("EventExtra").GetString());
         }
 
         [Fact]
