@@ -308,12 +308,29 @@ function Result() return table.concat(Got, ',') end
                 Assert.Equal("Facebook True hero@mail.example", got.Last());   // the title the server keeps
                 Assert.Equal("bind0", Next(() => SatelliteLoginAPI.UnBinding(LoginSociety.Google, bind)));
                 Assert.Equal("bind5", Next(() => SatelliteLoginAPI.UnBinding(LoginSociety.Quick, bind)));  // nothing bound
+                server.Stop();
+                Assert.Equal("16:", Next(() => SatelliteLoginAPI.Login(LoginSociety.Guest, login)));   // server down: the WebExceptionStatus
             }
             finally
             {
                 Facebook.Unity.FB.SignInForTest(null, null, null, null, null);
                 GooglePlayGames.PlayGamesPlatform.SignInForTest(null, null);
             }
+        }
+
+        // The reader of the Satellite answers reads standard JSON; a broken literal is a failure (null).
+        [Fact]
+        public void SatelliteJsonReaderReadsStandardJson()
+        {
+            var reader = new SollaLia.Foundation.JsonReader();
+            var answer = (System.Collections.IDictionary)reader.Deserialize("{\n\t\"Status\": 0,\r\n \"Title\": \"\\u5f20\\r\\b\\f\", \"BindingInfo\": [], \"Data\": {}\n}");
+            Assert.Equal(0L, answer["Status"]);
+            Assert.Equal("\u5f20\r\b\f", answer["Title"]);
+            Assert.Empty((System.Collections.IList)answer["BindingInfo"]);
+            Assert.Empty((System.Collections.IDictionary)answer["Data"]);
+            Assert.Null(reader.Deserialize("[nulx,1]"));
+            Assert.Null(reader.Deserialize("[trux,1]"));
+            Assert.Null(reader.Deserialize("{\"a\":1,\"a\":2}"));
         }
 
         // The plugins that register themselves ([RuntimeInitializeOnLoadMethod]), through SatelliteBillingAPI.

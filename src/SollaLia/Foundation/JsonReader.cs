@@ -129,6 +129,11 @@ namespace SollaLia.Foundation
 
             while (KeepParsing())
             {
+                // An empty object "{}" has no label before its closing brace.
+                if (propertyCount == 0 && this.PeekToken() == '}')
+                {
+                    break;
+                }
                 this.ParseLabel();
 
                 // A missing colon sets the failure flag, but the count still goes up; KeepParsing
@@ -153,7 +158,6 @@ namespace SollaLia.Foundation
                 }
             }
 
-            // An empty object "{}" fails, because ParseLabel rejects '}' as a label start.
             if (this.KeepParsing())
             {
                 if (this.NextToken() == '}')
@@ -161,13 +165,15 @@ namespace SollaLia.Foundation
                     Dictionary<string, object> objectList =
                         new Dictionary<string, object>();
 
-                    // Pairs are popped in reverse order; Dictionary.Add throws on a duplicate key,
-                    // so repeated labels raise an exception rather than setting the failure flag.
+                    // Pairs are popped in reverse order; a repeated label sets the failure flag.
                     while (propertyCount > 0)
                     {
                         JsonProperty value = this._stack.Pop();
                         JsonProperty key = this._stack.Pop();
-                        objectList.Add((string)key.Data, value.Data);
+                        if (!objectList.TryAdd((string)key.Data, value.Data))
+                        {
+                            this._isFailed = true;
+                        }
                         propertyCount--;
                     }
 
@@ -194,11 +200,14 @@ namespace SollaLia.Foundation
 
             _stack.Push(new JsonProperty(PropertyType.ARRAY));
 
-            // An empty array "[]" fails, because ParseProperty rejects ']' as a value start.
             while (KeepParsing())
             {
-                ParseProperty();
-                propertyCount++;
+                // An empty array "[]" has no value before its closing bracket.
+                if (propertyCount > 0 || PeekToken() != ']')
+                {
+                    ParseProperty();
+                    propertyCount++;
+                }
 
                 switch (NextToken())
                 {
@@ -253,8 +262,7 @@ namespace SollaLia.Foundation
 
             while (KeepParsing() && isParseCompeted == false)
             {
-                // Only the space character is skipped here; tabs and newlines before a label set
-                // the failure flag.
+                // PeekToken skips the whitespace before a label.
                 switch (PeekToken())
                 {
                     case '"':
@@ -348,8 +356,7 @@ namespace SollaLia.Foundation
         {
             if (KeepParsing())
             {
-                // Only "null" and "NULL" are accepted. A mismatch pushes no node and sets no
-                // failure, which leaves the stack count off, so Deserialize returns null.
+                // Only "null" and "NULL" are accepted. A mismatch sets the failure flag.
                 if (PeekToken() == 'n')
                 {
                     // lowercase null.
@@ -362,6 +369,10 @@ namespace SollaLia.Foundation
                             new JsonProperty(PropertyType.NULL);
                         jsonNull.Data = null;
                         _stack.Push(jsonNull);
+                    }
+                    else
+                    {
+                        _isFailed = true;
                     }
                 }
                 else if (PeekToken() == 'N')
@@ -376,6 +387,10 @@ namespace SollaLia.Foundation
                             new JsonProperty(PropertyType.NULL);
                         jsonNull.Data = null;
                         _stack.Push(jsonNull);
+                    }
+                    else
+                    {
+                        _isFailed = true;
                     }
                 }
                 else
@@ -436,7 +451,7 @@ namespace SollaLia.Foundation
                         }
                 }
 
-                // The number ends only before '}', ']' or ','; a trailing space or exponent such
+                // The number ends only before (whitespace and) '}', ']' or ','; an exponent such
                 // as "1e5" sets the failure flag.
                 if (PeekToken() == '}' ||
                     PeekToken() == ']' ||
@@ -484,8 +499,7 @@ namespace SollaLia.Foundation
             {
                 if (this.PeekToken() == 't')
                 {
-                    // As with null, a partial match such as "tru" pushes nothing and sets no
-                    // failure flag.
+                    // As with null, a partial match such as "tru" sets the failure flag.
                     if (this.NextToken(false) == 't' &&
                         this.NextToken(false) == 'r' &&
                         this.NextToken(false) == 'u' &&
@@ -495,6 +509,10 @@ namespace SollaLia.Foundation
                             new JsonProperty(PropertyType.BOOLEAN);
                         jsonTrue.Data = true;
                         _stack.Push(jsonTrue);
+                    }
+                    else
+                    {
+                        _isFailed = true;
                     }
                 }
                 else if (PeekToken() == 'f')
@@ -509,6 +527,10 @@ namespace SollaLia.Foundation
                             new JsonProperty(PropertyType.BOOLEAN);
                         jsonFalse.Data = false;
                         _stack.Push(jsonFalse);
+                    }
+                    else
+                    {
+                        _isFailed = true;
                     }
                 }
                 else
@@ -568,9 +590,35 @@ namespace SollaLia.Foundation
                                 property += '/';
                                 break;
                             }
+                        case 'r':
+                            {
+                                property += '\r';
+                                break;
+                            }
+                        case 'b':
+                            {
+                                property += '\b';
+                                break;
+                            }
+                        case 'f':
+                            {
+                                property += '\f';
+                                break;
+                            }
                         case 'u':
                             {
-                                property += "\\u";
+                                // Four hex digits give one UTF-16 code unit.
+                                ushort code;
+                                if (_index + 4 < _jsonString.Length &&
+                                    ushort.TryParse(_jsonString.Substring(_index + 1, 4), NumberStyles.AllowHexSpecifier, CultureInfo.InvariantCulture, out code))
+                                {
+                                    property += (char)code;
+                                    _index += 4;
+                                }
+                                else
+                                {
+                                    this._isFailed = true;
+                                }
                                 break;
                             }
                         default:
@@ -601,8 +649,8 @@ namespace SollaLia.Foundation
         /// change the index of the resolver cursor.
         /// </summary>
         /// <param name="iqnoreWhiteSpace">
-        /// When true, space characters before the token are skipped
-        /// and the cursor advances past them.
+        /// When true, json whitespace (space, tab, newline, carriage
+        /// return) before the token is skipped and the cursor advances past it.
         /// </param>
         /// <returns>Returns the latest json property..</returns>
         private char PeekToken(bool iqnoreWhiteSpace = true)
@@ -612,7 +660,7 @@ namespace SollaLia.Foundation
             {
                 if (iqnoreWhiteSpace)
                 {
-                    while (_jsonString[_index + 1] == ' ')
+                    while (" \t\n\r".IndexOf(_jsonString[_index + 1]) >= 0)
                     {
                         _index++;
                         if (_index + 1 >= _jsonString.Length)
@@ -633,7 +681,7 @@ namespace SollaLia.Foundation
         /// the index of the resolver cursor.
         /// </summary>
         /// <param name="iqnoreWhiteSpace">
-        /// When true, space characters before the token are skipped.
+        /// When true, json whitespace before the token is skipped.
         /// </param>
         /// <returns>Returns the next json property.</returns>
         private char NextToken(bool iqnoreWhiteSpace = true)
@@ -645,7 +693,7 @@ namespace SollaLia.Foundation
             {
                 if (iqnoreWhiteSpace)
                 {
-                    while (_jsonString[_index] == ' ')
+                    while (" \t\n\r".IndexOf(_jsonString[_index]) >= 0)
                     {
                         _index++;
                         if (_index >= _jsonString.Length)

@@ -97,10 +97,18 @@ namespace SollaLia.Foundation.Satellite
                 request.BeginGetResponse(new AsyncCallback((result) =>
                 {
                     HttpWebRequest r = result.AsyncState as HttpWebRequest;
-                    // This runs on a thread-pool thread; an exception thrown by EndGetResponse
-                    // here is outside the surrounding try, and the callback is not called.
-                    HttpWebResponse response
-                                = r.EndGetResponse(result) as HttpWebResponse;
+                    // This runs on a thread-pool thread, outside the surrounding try: a failed
+                    // connection or an error status is reported here as in the synchronous call.
+                    HttpWebResponse response;
+                    try
+                    {
+                        response = r.EndGetResponse(result) as HttpWebResponse;
+                    }
+                    catch (WebException e)
+                    {
+                        callback((int)e.Status, Convert.ToString(e.Message));
+                        return;
+                    }
                     if (response.StatusCode != HttpStatusCode.OK)
                     {
                         callback((int)response.StatusCode
