@@ -42,12 +42,13 @@ namespace SollaLia.Foundation.Satellite
 							};
                             GameCenterLogin._userName = Social.localUser.userName;
                             GameCenterLogin._currentCallback(dictionary);
+                            UnityEngine.Object.Destroy(base.gameObject);
                         }
                     }
                     else
                     {
                         GameCenterLogin._currentCallback(null);
-                        UnityEngine.Object.Destroy(GameCenterLogin.GameCenterHandler._gmaeCenterInstance);
+                        UnityEngine.Object.Destroy(base.gameObject);
                     }
                 });
 			}
@@ -55,6 +56,7 @@ namespace SollaLia.Foundation.Satellite
 			public void IOSGameGameCenterVerifyFail(string errorMsg)
 			{
 				GameCenterLogin._currentCallback(null);
+				UnityEngine.Object.Destroy(base.gameObject);
 			}
 
 			public void IOSGameGameCenterVerifySuccess(string result)
@@ -92,6 +94,7 @@ namespace SollaLia.Foundation.Satellite
 				};
 				GameCenterLogin._userName = Social.localUser.userName;
 				GameCenterLogin._currentCallback(dictionary2);
+				UnityEngine.Object.Destroy(base.gameObject);
 			}
 		}
 

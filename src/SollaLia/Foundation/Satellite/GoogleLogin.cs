@@ -25,9 +25,8 @@ namespace SollaLia.Foundation.Satellite
 
             public static void Instance()
             {
-                // A new object is created on every call and _googleInstance is overwritten.
-                // Overlapping logins therefore leave only the latest object reachable through
-                // _googleInstance.
+                // A new object is created on every call and _googleInstance is overwritten;
+                // each handler destroys its own object once it has reported.
                 _googleInstance = new GameObject("GoogleLogin");
                 _googleInstance.AddComponent<GoogleHandler>();
             }
@@ -72,7 +71,7 @@ namespace SollaLia.Foundation.Satellite
                         _currentCallback(result);
                     }
 
-                    GameObject.Destroy(_googleInstance);
+                    GameObject.Destroy(gameObject);
                 }
             }
 
@@ -93,7 +92,7 @@ namespace SollaLia.Foundation.Satellite
                             // dictionary.
                             _currentCallback(null);
                         }
-                        GameObject.Destroy(_googleInstance);
+                        GameObject.Destroy(gameObject);
                     }
                 });
             }

@@ -348,16 +348,17 @@ namespace SollaLia.Foundation.Satellite
             String imei = GetIMEI();
             String macAddress = GetMacAddress();
             // Priority order: serial plus Android ID, but only when both are present; otherwise
-            // IMEI; otherwise MAC address. The first source available is hashed.
+            // IMEI; otherwise MAC address. The first source available is hashed. The IMEI and
+            // MAC calls may give null (a device without telephony, Wi-Fi off).
             if( serialID != String.Empty && androidID != String.Empty)
             {
                 return GetMD5(serialID+androidID);
             }
-            else if(imei != String.Empty)
+            else if(!String.IsNullOrEmpty(imei))
             {
                 return GetMD5(imei);
             }
-            else if(macAddress != String.Empty)
+            else if(!String.IsNullOrEmpty(macAddress))
             {
                 return GetMD5(macAddress);
             }
@@ -745,6 +746,11 @@ namespace SollaLia.Foundation.Satellite
             while(!_connectionState)
             {
                 yield return null;
+            }
+            // An earlier login's coroutine has already reported this reply and cleared the slot.
+            if (_loginCallbackCache == null)
+            {
+                yield break;
             }
 
             // Account fields are passed only on success. Any other status sends empty strings with
