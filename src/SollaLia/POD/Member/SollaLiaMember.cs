@@ -29,14 +29,12 @@ namespace SollaLia.POD.Member
 
 
         private static   string LoginUrl = string.Empty;
-        private static MemberActionResult _loginCallbackCache = null;
-
-        private static bool _connectionState = false;                           //连接状态
 
         private static int _status = 0;
         private static string _message = string.Empty;
         private static long _time = 0;
         private static string _token = string.Empty;
+        private static bool _hasUserInfo = false;                               //这次回应带有用户资料
 
         private static void ParseLoginReceiveData(string receiveData)
         {
@@ -70,6 +68,7 @@ namespace SollaLia.POD.Member
                             IsBind = true;
                             Platform = (int)(long)userInfo["platform"];//1(已登入游戏)
                         }
+                        _hasUserInfo = true;
                     }
                     else if (_status == -8)
                     {
@@ -94,6 +93,7 @@ namespace SollaLia.POD.Member
 
         private static void ConnectSatelliteCallback(int status, string message)
         {
+            _hasUserInfo = false;
             if (status == 0)
             {
                 ParseLoginReceiveData(message);
@@ -103,19 +103,21 @@ namespace SollaLia.POD.Member
                 _status = status;
                 _message = message;
             }
-            _connectionState = true;
         }
 
-        private static IEnumerator CallbackCoroutine()
+        // Each request waits for its own reply, read here on the main thread; only a reply that
+        // carried UserInfo hands on the member values.
+        private static IEnumerator CallbackCoroutine(MemberActionResult callback, Tuple<int, string>[] reply)
         {
              
 
-            while (!_connectionState)
+            while (reply[0] == null)
             {
                 yield return null;
             }
-            if (_loginCallbackCache !=null) _loginCallbackCache(_status, _message, MemberGuid, MemberAccount, GameAccount, _time, _token);
-            _loginCallbackCache = null;
+            ConnectSatelliteCallback(reply[0].Item1, reply[0].Item2);
+            if (callback != null && _hasUserInfo) callback(_status, _message, MemberGuid, MemberAccount, GameAccount, _time, _token);
+            else if (callback != null) callback(_status, _message, 0, string.Empty, string.Empty, 0, string.Empty);
         }
 
 
@@ -149,10 +151,9 @@ namespace SollaLia.POD.Member
             loginInfo.time = Utility.Utility.GetUnixTimeStep().ToString();
             loginInfo.token = Utility.Utility.GetMD5(SollaLiaMember.HashKey + loginInfo.device_id + loginInfo.game_guid + loginInfo.time);
 
-            _loginCallbackCache = callback;
-            _connectionState = false;
-            SimpleRoutineObject.StartCoroutine(CallbackCoroutine());
-            new Transceiver().ConnectAsync(LoginUrl, JsonUtility.ToJson(loginInfo), ConnectSatelliteCallback);
+            var reply = new Tuple<int, string>[1];
+            SimpleRoutineObject.StartCoroutine(CallbackCoroutine(callback, reply));
+            new Transceiver().ConnectAsync(LoginUrl, JsonUtility.ToJson(loginInfo), (status, message) => reply[0] = Tuple.Create(status, message));
         }
         #region 裝置金鑰
         /// <summary>
@@ -170,10 +171,9 @@ namespace SollaLia.POD.Member
             loginInfo.time = Utility.Utility.GetUnixTimeStep().ToString();
             loginInfo.token = Utility.Utility.GetMD5(SollaLiaMember.HashKey + loginInfo.device_id + loginInfo.game_guid + loginInfo.time);
 
-            _loginCallbackCache = callback;
-            _connectionState = false;
-            SimpleRoutineObject.StartCoroutine(CallbackCoroutine());
-            new Transceiver().ConnectAsync(LoginUrl, JsonUtility.ToJson(loginInfo), ConnectSatelliteCallback);
+            var reply = new Tuple<int, string>[1];
+            SimpleRoutineObject.StartCoroutine(CallbackCoroutine(callback, reply));
+            new Transceiver().ConnectAsync(LoginUrl, JsonUtility.ToJson(loginInfo), (status, message) => reply[0] = Tuple.Create(status, message));
         }
         #endregion
         #region 密碼帳號認證
@@ -196,10 +196,9 @@ namespace SollaLia.POD.Member
             loginInfo.time = Utility.Utility.GetUnixTimeStep().ToString();
             loginInfo.token = Utility.Utility.GetMD5(SollaLiaMember.HashKey + loginInfo.device_id +loginInfo.user_account   + loginInfo.user_passwd + loginInfo.game_guid + loginInfo.time);
 
-            _loginCallbackCache = callback;
-            _connectionState = false;
-            SimpleRoutineObject.StartCoroutine(CallbackCoroutine());
-            new Transceiver().ConnectAsync(LoginUrl, JsonUtility.ToJson(loginInfo), ConnectSatelliteCallback);
+            var reply = new Tuple<int, string>[1];
+            SimpleRoutineObject.StartCoroutine(CallbackCoroutine(callback, reply));
+            new Transceiver().ConnectAsync(LoginUrl, JsonUtility.ToJson(loginInfo), (status, message) => reply[0] = Tuple.Create(status, message));
 
         }
         /// <summary>
@@ -220,10 +219,9 @@ namespace SollaLia.POD.Member
             loginInfo.time = Utility.Utility.GetUnixTimeStep().ToString();
             loginInfo.token = Utility.Utility.GetMD5(SollaLiaMember.HashKey + loginInfo.device_id + loginInfo.user_account + loginInfo.user_passwd + loginInfo.game_guid + loginInfo.time);
 
-            _loginCallbackCache = callback;
-            _connectionState = false;
-            SimpleRoutineObject.StartCoroutine(CallbackCoroutine());
-            new Transceiver().ConnectAsync(LoginUrl, JsonUtility.ToJson(loginInfo), ConnectSatelliteCallback);
+            var reply = new Tuple<int, string>[1];
+            SimpleRoutineObject.StartCoroutine(CallbackCoroutine(callback, reply));
+            new Transceiver().ConnectAsync(LoginUrl, JsonUtility.ToJson(loginInfo), (status, message) => reply[0] = Tuple.Create(status, message));
         }
         #endregion
         #region OPEN-ID认证
@@ -269,10 +267,9 @@ namespace SollaLia.POD.Member
                         loginInfo.time                 = Utility.Utility.GetUnixTimeStep().ToString();
                         loginInfo.token                = Utility.Utility.GetMD5(SollaLiaMember.HashKey + loginInfo.device_id + loginInfo.openid +  loginInfo.platform + loginInfo.game_guid + loginInfo.time);
 
-                        _loginCallbackCache = callback;
-                        _connectionState = false;
-                        SimpleRoutineObject.StartCoroutine(CallbackCoroutine());
-                        new Transceiver().ConnectAsync(LoginUrl, JsonUtility.ToJson(loginInfo), ConnectSatelliteCallback);
+                        var reply = new Tuple<int, string>[1];
+                        SimpleRoutineObject.StartCoroutine(CallbackCoroutine(callback, reply));
+                        new Transceiver().ConnectAsync(LoginUrl, JsonUtility.ToJson(loginInfo), (status, message) => reply[0] = Tuple.Create(status, message));
                     }
                     else
                     {
@@ -326,10 +323,9 @@ namespace SollaLia.POD.Member
                         loginInfo.time                 = Utility.Utility.GetUnixTimeStep().ToString();
                         loginInfo.token                = Utility.Utility.GetMD5(SollaLiaMember.HashKey + loginInfo.device_id + loginInfo.openid +  loginInfo.platform + loginInfo.game_guid + loginInfo.time);
 
-                        _loginCallbackCache = callback;
-                        _connectionState = false;
-                        SimpleRoutineObject.StartCoroutine(CallbackCoroutine());
-                        new Transceiver().ConnectAsync(LoginUrl, JsonUtility.ToJson(loginInfo), ConnectSatelliteCallback);
+                        var reply = new Tuple<int, string>[1];
+                        SimpleRoutineObject.StartCoroutine(CallbackCoroutine(callback, reply));
+                        new Transceiver().ConnectAsync(LoginUrl, JsonUtility.ToJson(loginInfo), (status, message) => reply[0] = Tuple.Create(status, message));
                     }
                     else
                     {
