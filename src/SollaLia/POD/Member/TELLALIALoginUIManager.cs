@@ -65,6 +65,7 @@ namespace SollaLia.POD.Member
 			gameObject.SetActive(true);
 
 			if (skipBoot) {
+				_bootStatus = -1;
 				LoginViewer.SwitchState(UIState.AllLogin);
 			}
 			else {
@@ -232,8 +233,8 @@ namespace SollaLia.POD.Member
 		void CloseWindow()
 		{
 			if (LoginResultHandler != null) {
-				// Closing with a boot session still counts as a successful login. _bootStatus
-				// defaults to 0, so with skipBoot the boot values may be unset.
+				// Closing with a boot session still counts as a successful login; skipBoot queries
+				// no session, so closing then is no login.
 				if (_bootStatus == 0) {
 					LoginResultHandler(0, SollaLiaMember.ClientInfo.DeviceID, _bootGameAccount, _bootToken);
 				}
