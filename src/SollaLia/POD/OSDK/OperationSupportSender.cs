@@ -16,8 +16,8 @@ namespace SollaLia.POD.OSDK
 		public static string _apiFileName = "/log.php";
 
 		/// <summary>
-		/// The package is one shared instance, so fields set by an earlier event persist unless
-		/// overwritten.
+		/// The package is one shared instance: each event clears EventExtra and overwrites the
+		/// other fields.
 		/// </summary>
 		static bool _isFailed = false;
 		static OSDKEventPackage _package = new OSDKEventPackage();
@@ -26,6 +26,7 @@ namespace SollaLia.POD.OSDK
 		public static void PackAndSendEvent(EventCode eventCode, params string[] values)
 		{
 			_isFailed = false;
+			_package.EventExtra = string.Empty;
 
 			PackEvent(eventCode, values);
 
@@ -68,8 +69,7 @@ namespace SollaLia.POD.OSDK
 					_package.EventName = eventCode.ToString() + '_' + values[0];
 
 					if (values.Length > 1) {
-						// EventExtra is only assigned when given, so a stale value from a previous
-						// event can remain.
+						// EventExtra is only assigned when given; otherwise it stays empty.
 						_package.EventExtra = values[1];
 					}
 				}
@@ -116,8 +116,7 @@ namespace SollaLia.POD.OSDK
 				if (values.Length > 0) {
 					_package.EventName = eventCode.ToString() + '_' + values[0];
 
-					// With one or two values only the name is set and EventExtra keeps its
-					// previous content.
+					// With one or two values only the name is set and EventExtra stays empty.
 					if (values.Length > 2) {
 						_package.EventExtra = StringArrayToJson(values);
 					}
