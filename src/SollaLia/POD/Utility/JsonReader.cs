@@ -67,7 +67,7 @@ namespace SollaLia.POD.Utility
             int propertyCount = 0;
             JsonProperty property;
             _stack.Push(new JsonProperty(PropertyType.OBJECT));
-            while (KeepParsing() == true)
+            while (KeepParsing() == true && (propertyCount > 0 || PeekToken() != '}'))
             {
                 ParseLabel();
                 if (NextToken() == ':')
@@ -119,8 +119,11 @@ namespace SollaLia.POD.Utility
             _stack.Push(new JsonProperty(PropertyType.ARRAY));;
             while (KeepParsing() == true)
             {
-                ParseProperty();
-                valueCount++;
+                if (valueCount > 0 || PeekToken() != ']')
+                {
+                    ParseProperty();
+                    valueCount++;
+                }
                 char c = NextToken();
                 switch (c)
                 {
@@ -303,7 +306,7 @@ namespace SollaLia.POD.Utility
             {
                 if (isDecimals == true)
                 {
-                    double doubleValue = double.Parse(value);
+                    double doubleValue = double.Parse(value, System.Globalization.CultureInfo.InvariantCulture);
                     JsonProperty property = new JsonProperty(PropertyType.DOUBLE);
                     property.Data = doubleValue;
                     _stack.Push(property);
@@ -386,8 +389,14 @@ namespace SollaLia.POD.Utility
                         case '/':
                             value += '/';
                             break;
+                        case 'r':
+                            value += '\r';
+                            break;
                         case 'u':
-                            value += "\\u";
+                            ushort code = 0;
+                            _isFailed = _index + 4 >= _jsonString.Length || !ushort.TryParse(_jsonString.Substring(_index + 1, 4), System.Globalization.NumberStyles.AllowHexSpecifier, null, out code);
+                            value += (char)code;
+                            _index += 4;
                             break;
                         default:
                             _isFailed = true;
@@ -418,7 +427,7 @@ namespace SollaLia.POD.Utility
             {
                 if (iqnoreWhiteSpace == true)
                 {
-                    while (_jsonString[_index + 1] == ' ')
+                    while (" \t\r\n".IndexOf(_jsonString[_index + 1]) >= 0)
                     {
                         _index++;
                         if (_index + 1 >= _jsonString.Length)
@@ -442,7 +451,7 @@ namespace SollaLia.POD.Utility
             {
                 if (iqnoreWhiteSpace == true)
                 {
-                    while (_jsonString[_index] == ' ')
+                    while (" \t\r\n".IndexOf(_jsonString[_index]) >= 0)
                     {
                         _index++;
                         if (_index >= _jsonString.Length)
