@@ -4,6 +4,7 @@ using System.Collections.Generic;
 public class TalkingData : MonoBehaviour 
 {    
     private TDGAAccount account = null;
+    private bool started = false;
     public void TalkingDataInit(string talkingCode)
     {
         if (Application.platform == RuntimePlatform.OSXEditor || Application.platform == RuntimePlatform.WindowsEditor)
@@ -13,6 +14,7 @@ public class TalkingData : MonoBehaviour
         else
         {
             TalkingDataGA.OnStart(talkingCode, "android");
+            started = true;
         }
     }
     /// <summary>
@@ -102,7 +104,7 @@ public class TalkingData : MonoBehaviour
     }
     void OnDestroy()
     {
-        if (account != null)
+        if (started)
         {
             TalkingDataGA.OnEnd();
         }

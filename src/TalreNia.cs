@@ -204,6 +204,7 @@ public class TalreNia : GameChannel
         Texture2D tex = new Texture2D(width, height, TextureFormat.RGB24, false);
         tex.ReadPixels(new Rect(0, 0, width, height), 0, 0, true);
         byte[] imagebytes = tex.EncodeToPNG();
+        Destroy(tex);
         string strImageInfo = System.Convert.ToBase64String(imagebytes);
         System.IO.File.WriteAllBytes(Application.persistentDataPath + "/screencapture.png", imagebytes);
         androidJavaObject.Call("facebookShareLink", Application.persistentDataPath + "/screencapture.png");
