@@ -191,6 +191,70 @@ function Result() return table.concat(Got, ',') end
             Assert.Equal("訪客登入失敗", Dialog(viewer).text);
         }
 
+        // The window opened without the boot query has no session: closing it is no login.
+        [Fact]
+        public void ClosingTheWindowOpenedWithoutBootIsNoLogin()
+        {
+            StartChannel<TalreNia>();
+            var manager = AppFacade.Instance.GetManager<UIManager>("UIManager").CreateUI("TalreNias").GetComponent<TELLALIALoginUIManager>();
+            int got = 1;
+            manager.LoginResultHandler += (status, device, account, token) => got = status;
+            manager.OpenLoginUI(true);
+            Player.RunFor(0.1f);
+            Click("AllLoginPanel/btnClose");
+            Assert.Equal(-1, got);
+        }
+
+        // Requests at once each get their own reply; a failed one hands on nothing of the earlier sign-in.
+        [Fact]
+        public void MemberRequestsGetTheirOwnReplies()
+        {
+            GameHost.Fresh();
+            server.Start();
+            SollaLiaMember.MemberUrl = server.Url;
+            Player.Initialize();
+            string got = "";
+            SollaLiaMember.MemberActionResult Keep(string name) => (status, message, guid, account, game, time, token) => got += name + status + ":" + guid + game + token + ";";
+            SollaLiaMember.AppBoot(Keep("boot"));
+            SollaLiaMember.DeviceLogin(Keep("guest"));
+            Assert.True(Player.RunUntil(() => got.Split(';').Length == 3, 5));
+            Assert.Contains("boot-1:0;", got);   // no session on this device yet
+            Assert.Contains("guest1:10011001", got);
+            server.Stop();
+            got = "";
+            SollaLiaMember.AppBoot(Keep("boot"));
+            Assert.True(Player.RunUntil(() => got != "", 5));
+            Assert.EndsWith(":0;", got);
+        }
+
+        // Answers as a member server may write them, read on a device whose culture writes 1,5.
+        [Theory]
+        [InlineData("{\r\n\t\"Status\": -1,\n\t\"Msg\": \"no\"\r\n}", "-1 no")]
+        [InlineData("{\"Status\":-1,\"Msg\":\"no\",\"Extra\":{}}", "-1 no")]
+        [InlineData("{\"Status\":-1,\"Msg\":\"no\",\"List\":[]}", "-1 no")]
+        [InlineData("{\"Status\":-1,\"Msg\":\"\\u8a2a\\u5ba2\"}", "-1 訪客")]
+        [InlineData("{\"Status\":-1,\"Msg\":\"a\\r\\nb\"}", "-1 a\r\nb")]
+        [InlineData("{\"Status\":-1,\"Msg\":\"no\",\"Rate\":1.5}", "-1 no")]
+        public void MemberAnswersAreReadAsJson(string answer, string expected)
+        {
+            string folder = GameHost.Fresh();
+            Player.Initialize();
+            Directory.CreateDirectory(Path.Combine(folder, "member/V1"));
+            File.WriteAllText(Path.Combine(folder, "member/V1/MemberAction.php"), answer);
+            string got = null;
+            System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
+            System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("fr-FR");
+            try
+            {
+                using ResourceServer member = new ResourceServer(folder);
+                SollaLiaMember.MemberUrl = member.Url;
+                SollaLiaMember.DeviceLogin((status, message, guid, account, game, time, token) => got = status + " " + message);
+                Assert.True(Player.RunUntil(() => got != null, 5));
+            }
+            finally { System.Globalization.CultureInfo.CurrentCulture = culture; }
+            Assert.Equal(expected, got);
+        }
+
         /// <summary>TalreNia after Lua's LoginInit, with the member address set to the stand-in.</summary>
         TalreNia InitTalreNia()
         {
@@ -248,6 +312,7 @@ function Result() return table.concat(Got, ',') end
             Assert.Contains("SetUserLevel 5", Umeng.Analytics.Sent);
             Assert.Contains("Buy sword 1 10", Umeng.Analytics.Sent);
             lock (server) Assert.Equal("[\"sword\",\"1\",\"10\"]", server.Logs.Select(l => JsonDocument.Parse(l).RootElement).Single(e => e.GetProperty("EventName").GetString() == "ShopItem_sword").GetProperty("EventExtra").GetString());
+            lock (server) Assert.All(server.Logs.Where(l => !l.Contains("ShopItem_sword")), l => Assert.Contains("\"EventExtra\":\"\"", l));
         }
 
         [Fact]
