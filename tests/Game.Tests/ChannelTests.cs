@@ -239,8 +239,7 @@ function Result() return table.concat(Got, ',') end
         {
             string folder = GameHost.Fresh();
             Player.Initialize();
-            Directory.CreateDirectory(Path.Combine(folder, "member/V1"));
-            File.WriteAllText(Path.Combine(folder, "member/V1/MemberAction.php"), answer);
+            GameHost.WriteData("member/V1/MemberAction.php", answer);
             string got = null;
             System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
             System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("fr-FR");
