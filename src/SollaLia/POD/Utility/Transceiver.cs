@@ -99,6 +99,7 @@ namespace SollaLia.POD.Utility
                         {
                             callback((int)response.StatusCode, response.StatusDescription);
                         }
+                        response.Close();
                     }
                     else
                     {					
