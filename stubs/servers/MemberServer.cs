@@ -3,7 +3,7 @@
 // the analytics log (log/<version>/log.php). Answers are built from what it is sent and what it keeps;
 // signed requests are checked the way the client signs them. Paths are matched by their ending, so
 // MemberUrl and SatelliteURL may both point at http://127.0.0.1:<port>/ (or a sub-path of it).
-// Answers are compact JSON as the SDK's JsonReader reads it: no blanks, no empty {} or [].
+// Answers are compact JSON.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -334,7 +334,7 @@ namespace Servers
         // An object as name/value pairs in order.
         private static object[] O(params object[] pairs) => pairs;
 
-        // The SDK's JsonReader: no blanks, strings escape only \\ \" \n \t, no empty containers.
+        // Compact JSON: strings escape only \\ \" \n \t.
         private static string Json(object v)
         {
             switch (v)
