@@ -208,12 +208,14 @@ namespace SimpleFramework
             InitLoadingBar();
             //資源是否过时
             bool isExists = Directory.Exists(Util.DataPath) && Directory.Exists(Util.DataPath + "lua/") && File.Exists(Util.DataPath + "files.txt");
+            //资源服务器上本平台的目录，与 GameManager.ResourceURL 相同
+            string platformDir = Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.WindowsEditor ? "Android" : "IOS";
             if (isExists)
             {
                 //判断资源是否完整
                 if (Helper.GetPlayerPrefs("ExtractOver") == 0)
                 {
-                    Helper.SetPlayerPrefsString("ResourceURL", "http://patch.example/GameResource/Android/StreamingAssets/");
+                    Helper.SetPlayerPrefsString("ResourceURL", "http://patch.example/GameResource/" + platformDir + "/StreamingAssets/");
                     StartCoroutine(OnExtractResource());
                 }
                 else
@@ -225,7 +227,7 @@ namespace SimpleFramework
             else
             {
                 //没有找到资源，首次运行执行此逻辑
-                Helper.SetPlayerPrefsString("ResourceURL", "http://patch.example/GameResource/Android/StreamingAssets/");
+                Helper.SetPlayerPrefsString("ResourceURL", "http://patch.example/GameResource/" + platformDir + "/StreamingAssets/");
                 StartCoroutine(OnExtractResource());
             }
             yield return null;
@@ -337,6 +339,7 @@ namespace SimpleFramework
             }
             //解压成功，将解压状态重置为1
             Helper.SetPlayerPrefs("ExtractOver", 1);
+            dataVersionText = string.Empty;   //沙盒下的version.txt已被覆盖，CheckGameResource重新读取
             StartCoroutine(CheckGameResource());
         }
 

@@ -19,6 +19,7 @@ namespace Game.Tests
             Assert.True(Player.RunUntil(() => FindText("txtContent") != null && GameObject.Find("txtContent").activeInHierarchy, 20));
             Assert.Equal(GlobalGenerator.loginTextInfo["90424"], FindText("txtContent").text);
             Assert.Equal(1, PlayerPrefs.GetInt("ExtractOver"));
+            Assert.Contains("/IOS/", PlayerPrefs.GetString("ResourceURL"));   // not Android's folder: GameManager.ResourceURL's choice
             Assert.True(File.Exists(Path.Combine(Util.DataPath, "lua/Entry/ClientMain.lua")));
             GameObject.Find("btnOne").GetComponent<Button>().onClick.Invoke();
             Assert.True(Player.QuitRequested);
@@ -72,6 +73,19 @@ namespace Game.Tests
             }
             Assert.Null(LuaScriptMgr.Instance);
             Assert.Equal(GlobalGenerator.loginTextInfo[dialogText], FindText("txtContent").text);
+        }
+
+        [Fact]
+        public void DataOfAnOlderAppIsUnpackedAgainThenLuaRuns()
+        {
+            GameHost.Fresh();
+            GameHost.CopyFolder(GameHost.StreamingAssets, Util.DataPath);
+            File.WriteAllText(Path.Combine(Util.DataPath, "version.txt"), "0.9.0|1|1|0");
+            using var server = new ResourceServer(GameHost.StreamingAssets);   // outside the data folder, which unpacking clears
+            PlayerPrefs.SetInt("ExtractOver", 1);
+            PlayerPrefs.SetString("ResourceURL", server.Url);
+            GameHost.Boot();
+            Assert.True(Player.RunUntil(() => LuaScriptMgr.Instance != null, 20));   // not the download dialog
         }
 
         [Fact]
