@@ -46,7 +46,7 @@ function Eval(name) return _G[name] end
         {
             Start(@"
 local hero = Load:LoadAsset('UI/Hero', 'Hero')
-table.insert(log, hero.name .. ':' .. Load:GetFilesInAB('shared.ab')[1])
+table.insert(log, hero.name .. ':' .. Load:GetFilesInAB('shared')[1])
 Load:LoadAsset('ui/hero', 'Hero', function(go, arg) table.insert(log, 'cb:' .. go.name .. ':' .. arg) end)
 table.insert(log, 'after')
 table.insert(log, #Load:LoadAllAsset('ui/hero') .. ':' .. Load:GetAssetBundle('shared'):LoadAsset('Mat').name)",
@@ -55,7 +55,7 @@ table.insert(log, #Load:LoadAllAsset('ui/hero') .. ':' .. Load:GetAssetBundle('s
                 ("shared.ab", "Mat : Material\n"));
             Assert.Equal("Hero:mat,after,2:Mat,cb:Hero:-1", Lua("Log"));
             var load = Mgr<LoadManager>("LoadManager");
-            load.UnLoadAssetBundle("shared.ab");
+            load.UnLoadAssetBundle("shared");   // by the name GetAssetBundle took
             Assert.Null(load.GetFilesInAB("shared.ab"));
             load.UnLoadAllAssetBundle();   // as a scene switch does: the next load reads the file again
             Assert.Null(load.GetFilesInAB("ui/hero.ab"));

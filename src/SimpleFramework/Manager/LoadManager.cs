@@ -61,8 +61,7 @@ namespace SimpleFramework.Manager {
         /// <param name="abName"></param>
         /// <returns></returns>
         public AssetBundle GetAssetBundle(string abName) {
-            // Keys are lower-cased here, but GetFilesInAB and UnLoadAssetBundle look up the name
-            // exactly as given, ".ab" suffix included.
+            // Keys are lower-cased here, as in GetFilesInAB and UnLoadAssetBundle.
             abName = abName.ToLower();
             AssetBundle ab = LoadAssetBundle(abName);
             return ab;
@@ -109,6 +108,8 @@ namespace SimpleFramework.Manager {
         }
 
         public string[] GetFilesInAB(string abName) {
+            abName = abName.ToLower();
+            if (!abName.EndsWith(".ab")) abName += ".ab";
             if (bundles.ContainsKey(abName)) {
                 return bundles[abName].GetAllAssetNames();
             }
@@ -121,6 +122,8 @@ namespace SimpleFramework.Manager {
         }
 
         public void UnLoadAssetBundle(string abName, bool destroyLoaded) {
+            abName = abName.ToLower();
+            if (!abName.EndsWith(".ab")) abName += ".ab";
             if (bundles.ContainsKey(abName)) {
                 bundles[abName].Unload(destroyLoaded);
                 //移除资源
