@@ -116,6 +116,10 @@ UI:AddPanelInfo('3', 'UIHeroPanel', 1, 0, 0)";
             Assert.False(ui.IsPanelOpen("UIHeroPanel") || hero.activeSelf);
             Assert.Equal(1, ui.GetOpenedPanelCount());
             Assert.Equal("poolUI0Pool", hero.transform.parent.name);
+            Do("again = UI:CreateUI('UIHeroPanel')");   // a panel asset opens as the panel it returns
+            Assert.Same(Lua("Eval", "again"), ui.GetPanel("UIHeroPanel"));
+            Do("UI:ReturnBackUI() UI:ReturnBackUI()");   // the last panel leaves the history too
+            Assert.Equal(0, ui.GetOpenedPanelCount());
         }
 
         static GameObject back;

@@ -290,7 +290,7 @@ namespace SimpleFramework.Manager
             {
                 // A panel-tagged asset goes through full panel setup, and history bookkeeping,
                 // before its transform is reset.
-                OnPanelLoaded(trans.name);
+                OnPanelLoaded(trans.name, -1, trans);
             }
             trans.localRotation = Quaternion.identity;
             trans.localPosition = new Vector3(0f, 0f, 0f);
@@ -393,9 +393,10 @@ namespace SimpleFramework.Manager
         }
 
         /// <summary>
-        /// Opens a panel by name. session -1 means no callback into the script side.
+        /// Opens a panel by name. session -1 means no callback into the script side. A panel
+        /// already spawned (GetAsset) is opened instead of a new one.
         /// </summary>
-        public void OnPanelLoaded(string assetName, int session = -1)
+        public void OnPanelLoaded(string assetName, int session = -1, Transform spawned = null)
         {
             // A type-0 panel that is already known is shown again rather than spawned anew.
             if (dicPanels.ContainsKey(assetName) && panelInfo[assetName].type == 0)
@@ -409,7 +410,7 @@ namespace SimpleFramework.Manager
 
             // Spawned panels are renamed to the asset name, because every lookup below uses the
             // object name.
-            Transform panel = uiPool.Spawn(assetName);
+            Transform panel = spawned != null ? spawned : uiPool.Spawn(assetName);
             panel.name = assetName;
 
             if (OnStartCreatePanel != null)
@@ -912,8 +913,8 @@ namespace SimpleFramework.Manager
 
                 dicPanels.Remove(lastOpenUIPanel.name);
 
-                // The previous panel is reshown only if another entry remains. The last entry
-                // stays in the history but is still despawned below.
+                // The previous panel is reshown only if another entry remains. The panel leaves
+                // the history either way and is despawned below.
                 if (uiOpenHistory.Count > 1)
                 {
                     HideSceneObject(false);
@@ -936,6 +937,8 @@ namespace SimpleFramework.Manager
                         Util.CallMethod("UIArenaCtrl", "InitFightTeam", string.Empty);
                     }
                 }
+                else
+                    uiOpenHistory.Remove(lastOpenUIPanel.name);
             }
 
             uiPool.Despawn(lastOpenUIPanel.transform);
