@@ -215,6 +215,11 @@ namespace SimpleFramework.Manager {
             string versionUrl = url + "version.txt";
             WWW versionRequest = new WWW(versionUrl);
             yield return versionRequest;
+            if (versionRequest.error != null)
+            {
+                OnUpdateFailed(versionUrl);
+                yield break;
+            }
             string newVersion = versionRequest.text.Split('|')[0];
             versionCallBack.Call(newVersion.Equals(currentVersion));
         }
