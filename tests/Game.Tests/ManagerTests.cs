@@ -120,6 +120,9 @@ UI:AddPanelInfo('3', 'UIHeroPanel', 1, 0, 0)";
             Assert.Same(Lua("Eval", "again"), ui.GetPanel("UIHeroPanel"));
             Do("UI:ReturnBackUI() UI:ReturnBackUI()");   // the last panel leaves the history too
             Assert.Equal(0, ui.GetOpenedPanelCount());
+            Do("Open('UIBagPanel')");
+            Do("again = UI:CreateUI('UIBagPanel')");   // a cached panel: shown again, no second one
+            Assert.Same(Lua("Eval", "again"), ui.GetPanel("UIBagPanel"));
         }
 
         static GameObject back;

@@ -291,6 +291,7 @@ namespace SimpleFramework.Manager
                 // A panel-tagged asset goes through full panel setup, and history bookkeeping,
                 // before its transform is reset.
                 OnPanelLoaded(trans.name, -1, trans);
+                if (dicPanels.ContainsKey(assetName)) trans = dicPanels[assetName].transform;   //缓存的面板被重新显示
             }
             trans.localRotation = Quaternion.identity;
             trans.localPosition = new Vector3(0f, 0f, 0f);
@@ -394,13 +395,15 @@ namespace SimpleFramework.Manager
 
         /// <summary>
         /// Opens a panel by name. session -1 means no callback into the script side. A panel
-        /// already spawned (GetAsset) is opened instead of a new one.
+        /// already spawned (GetAsset) is opened instead of a new one, or given back to the pool
+        /// when the cached panel is shown again.
         /// </summary>
         public void OnPanelLoaded(string assetName, int session = -1, Transform spawned = null)
         {
             // A type-0 panel that is already known is shown again rather than spawned anew.
             if (dicPanels.ContainsKey(assetName) && panelInfo[assetName].type == 0)
             {
+                if (spawned != null) uiPool.Despawn(spawned);
                 if (OnStartCreatePanel != null)
                     OnStartCreatePanel.Call(assetName);
                 HideSceneObject(true);
