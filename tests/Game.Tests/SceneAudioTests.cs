@@ -52,6 +52,7 @@ function Stop() Music:StopTalk() end
 function Go(scene, music)
   music:PlayAudio('bgm1', 3)
   music:PlayAudio('bgm2', 3)
+  Log(tostring(Get('bgm1').gameObject.activeSelf))
   music:PlayAudio('bgm1', 3)
   music:PlayAudio('click')
   local click = music:CreateAudio('click')
@@ -69,9 +70,13 @@ end",
             Assert.False(bgm2.gameObject.activeSelf);
             Assert.False(GameObject.Find("Canvas").GetComponent<AudioListener>().enabled);
             Player.RunFor(0.6f);
-            Assert.Equal("click over", Logged());
+            Assert.Equal("false,click over", Logged());
             Assert.False(click.gameObject.activeSelf);
             Assert.Same(click.transform.parent, bgm1.transform.parent);
+            var music = Mgr<MusicManager>(ManagerName.Music);
+            music.PlayBgMusic = false;
+            music.PlayAudio("bgm1", 3);   // a scene's track while the music is off
+            Assert.False(bgm1.GetComponent<AudioSource>().isPlaying);
         }
 
         [Fact]
@@ -79,7 +84,7 @@ end",
         {
             Start(@"
 function Go(scene, music)
-  music.luaOnUploadReccordFileComplete = function(code, path, id) Log('up ' .. code); music:DownloadFile(id) end
+  music.luaOnUploadReccordFileComplete = function(code, path, id) Log('up ' .. code); music:DownloadFile(''); music:DownloadFile(id) end
   music.luaOnDownloadRecordFileComplete = function(code, path, id) Log('down ' .. code); music:PlayReocrdFile(path) end
   music.luaOnPlayRecordFilComplete = function(code, path) Log('played ' .. code .. ' ' .. path:match('[^/]*$')) end
   music:StartTalk('player1')
@@ -90,8 +95,8 @@ end");
             Assert.Equal("", Logged());
             Player.ApplicationPause(false);
             Player.RunFor(0.2f);
-            Assert.Equal("up 11,down 13,played 21 download1.dat", Logged());
-            Assert.True(File.Exists(Util.DataPath + "recording1.dat") && File.Exists(Util.DataPath + "download1.dat"));
+            Assert.Equal("up 11,down 13,played 21 download2.dat", Logged());   // the refused empty id holds up no download
+            Assert.True(File.Exists(Util.DataPath + "recording1.dat") && File.Exists(Util.DataPath + "download2.dat"));
         }
 
         [Fact]

@@ -61,7 +61,7 @@ namespace SimpleFramework.Manager {
 
         /// <summary>
         /// Only one voice download runs at a time; the flag is cleared in
-        /// OnDownloadRecordFileComplete.
+        /// OnDownloadRecordFileComplete, or at once when the engine refuses to start it.
         /// </summary>
         private bool isDownloading = false;
 
@@ -169,6 +169,7 @@ namespace SimpleFramework.Manager {
                 isDownloading = true;
                 foreach (KeyValuePair<string, string> kv in dicNeedDownloadAudio) {
                     int nRet = voiceEngine.DownloadRecordedFile(kv.Key, kv.Value, 60000);
+                    if (nRet != 0) isDownloading = false;
                     // Removing inside foreach is allowed only because the loop breaks straight
                     // after; without the break the enumerator throws.
                     dicNeedDownloadAudio.Remove(kv.Key);
@@ -309,8 +310,8 @@ namespace SimpleFramework.Manager {
                     currentBgMusic = musicName;
                     if (PlayBgMusic) {
                         audios[musicName].gameObject.SetActive(true);
-                        audios[musicName].playAudio = playBgMusic;
                     }
+                    audios[musicName].playAudio = playBgMusic;
                 } else {
                     audios[musicName].gameObject.SetActive(true);
                     audios[musicName].playAudio = playAudio;
@@ -329,6 +330,7 @@ namespace SimpleFramework.Manager {
             if (!loadedAudios.Contains(audioName)) loadedAudios.Add(audioName);
             if (audioType == GameAudioType.BgMusic) {
                 audio.playAudio = playBgMusic;
+                if (audios.ContainsKey(currentBgMusic)) audios[currentBgMusic].gameObject.SetActive(false);
                 currentBgMusic = audioName;
             } else if (audioType == GameAudioType.Guide) {
                 // A new guide clip pauses every guide clip, itself included, before Play below.
