@@ -174,17 +174,23 @@ table.insert(log, hero.transform.parent.name .. ',' .. ctl.name .. ',' .. tostri
   .. tostring(hero:GetComponent('Model') ~= nil) .. ',' .. icon .. ',' .. Model:CreateModeIcon('Icon_1001_hero').name .. ','
   .. Helper.FindChild(hero, 'shadow').transform.parent.name)
 first = Model:CreateAudio('Audio_hero_attack')   -- before any scene: not kept for the battle
+Model:DestroyModel(first.gameObject)
+again = Model:CreateAudio('Audio_hero_attack')   -- the same instance, with its one Audio
+Model:CreateAsset('Audio_hero', Model:AddCallBack(function(go) Model:DestroyModel(go) end))
+Model:CreateAsset('Audio_hero', Model:AddCallBack(function(go) shout = go end))
 Scene:AddMap('1001', 'battle1', 1)
 Scene.currentSceneID = '1001'                     -- as LoadScene('1001') leaves it
 sound = Model:CreateAudio('Audio_hero_attack')",
                 "",
-                ("models/hero.ab", "Hero_1001 : Animator, CharacterController\n  layer = 9\n  EffectPivot\nIcon_1001_hero\nAudio_hero_attack : AudioSource\n"),
+                ("models/hero.ab", "Hero_1001 : Animator, CharacterController\n  layer = 9\n  EffectPivot\nIcon_1001_hero\nAudio_hero_attack : AudioSource\nAudio_hero : AudioSource\n"),
                 ("animator.ab", "1001 : AnimatorOverrideController\n"),
                 ("skill/common/common.ab", "ModelShadow\n"));
             var model = Mgr<ModelManager>("ModelManager");
             Assert.Equal("Models0Pool,1001,false,true,Icon_1001_hero7,Icon_1001_hero,EffectPivot", Lua("Log"));
             var sound = (Audio)Lua("Eval", "sound");
             Assert.NotSame(Lua("Eval", "first"), sound);
+            Assert.Same(Lua("Eval", "first"), Lua("Eval", "again"));
+            Assert.Single(((GameObject)Lua("Eval", "shout")).GetComponents<Audio>());
             Assert.Same(sound, model.CreateAudio("Audio_hero_attack"));
             Assert.Equal(GameAudioType.Model, sound.audioType);
             model.ClearBattleAssets();
@@ -193,6 +199,9 @@ sound = Model:CreateAudio('Audio_hero_attack')",
             model.DestroyModel(hero);
             Assert.False(hero.activeSelf);
             Assert.Equal("Models0Pool", hero.transform.parent.name);
+            model.CreateAudio("Audio_hero_attack");   // kept for the battle again, then a scene switch
+            model.UnLoadAssetBundles();
+            model.ClearBattleAssets();
         }
 
         [Fact]

@@ -346,9 +346,11 @@ public class ModelManager : View
     /// </summary>
     public void UnLoadAssetBundles()
     {
-        // Destroying the pool also destroys all spawned models, icons and audio under it.
+        // Destroying the pool also destroys all spawned models, icons and audio under it, so the
+        // battle audio cache is emptied too.
         GameObject.Destroy(modelPool.gameObject);
         modelPool = null;
+        modelAudios.Clear();
         LoadManager loadManager = AppFacade.Instance.GetManager<LoadManager>("LoadManager");
         for (int i = modelABs.Count - 1; i >= 0; i--)
         {
@@ -540,9 +542,13 @@ public class ModelManager : View
             obj.localScale=new Vector3(1f, 1f, 1f);
             obj.localPosition = new Vector3(0f, 0f, 0f);
             obj.name = audioName;
-            // Each new spawn adds an Audio component; only sounds spawned in pvp, pve and
+            // A reused instance keeps its Audio component; only sounds spawned in pvp, pve and
             // singlepve maps are cached for reuse and released by ClearBattleAssets.
-            mAudio = obj.gameObject.AddComponent<Audio>();
+            mAudio = obj.gameObject.GetComponent<Audio>();
+            if (mAudio == null)
+            {
+                mAudio = obj.gameObject.AddComponent<Audio>();
+            }
             mAudio.audioType = GameAudioType.Model;
             MapType mapType = (MapType)SceneManager.GetCurrentSceneType();
             if (mapType == MapType.pvp || mapType == MapType.singlepve || mapType == MapType.pve)
@@ -580,7 +586,11 @@ public class ModelManager : View
         obj.localScale = new Vector3(1f, 1f, 1f);
         obj.localPosition = new Vector3(0f, 0f, 0f);
         obj.name = audioName;
-        Audio audiocomponent = obj.gameObject.AddComponent<Audio>();
+        Audio audiocomponent = obj.gameObject.GetComponent<Audio>();
+        if (audiocomponent == null)
+        {
+            audiocomponent = obj.gameObject.AddComponent<Audio>();
+        }
         audiocomponent.audioType = GameAudioType.Model;
         audiocomponent.playAudio = playAudio;
         CallBackLuaMethod(obj.gameObject, session);
