@@ -213,7 +213,9 @@ Skill:CreateAsset('Effect_fire', Skill:AddCallBack(function(go) fire = go end))
 Skill:CreateAsset('Audio_hit', Skill:AddCallBack(function(go, n) hit = go end, 1))
 Skill:EffectMove(fire, {x = 4, y = 0, z = 0}, 1)
 local w = Skill:GetWorldPosition({x = 1, y = 2, z = 3})
-table.insert(log, fire.transform.parent.name .. ',' .. hit:GetComponent('Audio').audioType .. string.format(',%.2f,%.2f,%.2f', w.x, w.y, w.z))",
+table.insert(log, fire.transform.parent.name .. ',' .. hit:GetComponent('Audio').audioType .. string.format(',%.2f,%.2f,%.2f', w.x, w.y, w.z))
+Skill.inBattle = true
+Skill:CreateAsset('Effect_fire', Skill:AddCallBack(function(go) shown = go end))",
                 "",
                 ("skill/effect_fire.ab", "Effect_fire\n"),
                 ("skill/audio_hit.ab", "Audio_hit : AudioSource\n"));
@@ -224,7 +226,13 @@ table.insert(log, fire.transform.parent.name .. ',' .. hit:GetComponent('Audio')
             Player.RunFor(0.4f);
             Assert.InRange(fire.transform.position.x, 1f, 3.99f);
             Player.RunFor(0.6f);
-            Assert.True(fire == null);
+            Assert.Same(fire, skill.GetCommonAsset("Effect_fire"));   // despawned, not destroyed
+            GameObject other = skill.GetCommonAsset("Effect_fire");
+            skill.EffectMove(fire, Vector3.zero, 5);
+            skill.EffectMove(other, Vector3.zero, 5);
+            skill.OnEffectMoveOver();
+            skill.OnEffectMoveOver();
+            Assert.False(fire.activeSelf || other.activeSelf);
             var hit = (GameObject)Lua("Eval", "hit");
             skill.DestroyEffect(hit);
             Assert.False(hit.activeSelf);
@@ -232,7 +240,7 @@ table.insert(log, fire.transform.parent.name .. ',' .. hit:GetComponent('Audio')
             skill.DestroyEffect(hit);
             skill.ClearAllSkills();
             Player.RunFor(0.1f);
-            Assert.True(hit == null);
+            Assert.True(hit == null && (GameObject)Lua("Eval", "shown") == null);   // the skill still showing goes too
         }
 
         [Theory]

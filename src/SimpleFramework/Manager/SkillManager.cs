@@ -251,7 +251,10 @@ namespace SimpleFramework.Manager {
             }
             // The audio type and mute flag are set before the Lua callback, so the callback
             // receives a configured component.
-            Audio audio = skill.gameObject.AddComponent<Audio>();
+            Audio audio = skill.gameObject.GetComponent<Audio>();
+            if (audio == null) {
+                audio = skill.gameObject.AddComponent<Audio>();
+            }
             audio.audioType = GameAudioType.Skill;
             audio.playAudio = playAudio;
             CallBackLuaMethod(skill.gameObject, session);
@@ -284,6 +287,7 @@ namespace SimpleFramework.Manager {
             // despawned. skillPool becomes null so LoadPreloadAbs creates a fresh pool.
             GameObject.Destroy(skillPool.gameObject);
             skillPool = null;
+            spawnSkills.Clear();
 
             LoadManager loadManager = AppFacade.Instance.GetManager<LoadManager>("LoadManager");
             // Each bundle path is rebuilt as "skill/" + lowercased prefab name + ".ab".
@@ -300,8 +304,12 @@ namespace SimpleFramework.Manager {
         /// 清除所有激活的技能特效
         /// </summary>
         public void ClearAllSkills() {
-            // Starts each prefab pool's CullDespawned coroutine. The work finishes over later
-            // frames, not within this call.
+            // Despawns the skills still showing, then starts each prefab pool's CullDespawned
+            // coroutine. The culling finishes over later frames, not within this call.
+            for (int i = spawnSkills.Count - 1; i >= 0; i--) {
+                DestroyEffect(spawnSkills[i]);
+            }
+            spawnSkills.Clear();
             for (int i = skillPool._perPrefabPoolOptions.Count - 1; i >= 0; i--) {
                 StartCoroutine(skillPool._perPrefabPoolOptions[i].CullDespawned());
             }
@@ -331,7 +339,7 @@ namespace SimpleFramework.Manager {
         /// 技能伤害发送的怒气的特效移动
         /// </summary>
         public void EffectMove(GameObject target, Vector3 targetPosition, float time) {
-            // Two paths end the move: the coroutine destroys the object after `time` seconds, and
+            // Two paths end the move: the coroutine despawns the object after `time` seconds, and
             // iTween fires "OnEffectMoveOver" when the tween completes.
             StartCoroutine(EffectMoveOver(time, target));
             angerEffects.Add(target);
@@ -345,13 +353,14 @@ namespace SimpleFramework.Manager {
         IEnumerator EffectMoveOver(float time, GameObject go) {
             GameObject target = go;           
             yield return new WaitForSeconds(time);
-            GameObject.Destroy(target);                
+            if (angerEffects.Remove(target)) DestroyEffect(target);
         }
 
 
         public void OnEffectMoveOver() {
             if (angerEffects.Count > 0) {
                 DestroyEffect(angerEffects[0]);
+                angerEffects.RemoveAt(0);
             }
         }
 
