@@ -181,17 +181,23 @@ table.insert(log, hero.transform.parent.name .. ',' .. ctl.name .. ',' .. tostri
   .. tostring(hero:GetComponent('Model') ~= nil) .. ',' .. icon .. ',' .. Model:CreateModeIcon('Icon_1001_hero').name .. ','
   .. Helper.FindChild(hero, 'shadow').transform.parent.name)
 first = Model:CreateAudio('Audio_hero_attack')   -- before any scene: not kept for the battle
+Model:DestroyModel(first.gameObject)
+again = Model:CreateAudio('Audio_hero_attack')   -- the same instance, with its one Audio
+Model:CreateAsset('Audio_hero', Model:AddCallBack(function(go) Model:DestroyModel(go) end))
+Model:CreateAsset('Audio_hero', Model:AddCallBack(function(go) shout = go end))
 Scene:AddMap('1001', 'battle1', 1)
 Scene.currentSceneID = '1001'                     -- as LoadScene('1001') leaves it
 sound = Model:CreateAudio('Audio_hero_attack')",
                 "",
-                ("models/hero.ab", "Hero_1001 : Animator, CharacterController\n  layer = 9\n  EffectPivot\nIcon_1001_hero\nAudio_hero_attack : AudioSource\n"),
+                ("models/hero.ab", "Hero_1001 : Animator, CharacterController\n  layer = 9\n  EffectPivot\nIcon_1001_hero\nAudio_hero_attack : AudioSource\nAudio_hero : AudioSource\n"),
                 ("animator.ab", "1001 : AnimatorOverrideController\n"),
                 ("skill/common/common.ab", "ModelShadow\n"));
             var model = Mgr<ModelManager>("ModelManager");
             Assert.Equal("Models0Pool,1001,false,true,Icon_1001_hero7,Icon_1001_hero,EffectPivot", Lua("Log"));
             var sound = (Audio)Lua("Eval", "sound");
             Assert.NotSame(Lua("Eval", "first"), sound);
+            Assert.Same(Lua("Eval", "first"), Lua("Eval", "again"));
+            Assert.Single(((GameObject)Lua("Eval", "shout")).GetComponents<Audio>());
             Assert.Same(sound, model.CreateAudio("Audio_hero_attack"));
             Assert.Equal(GameAudioType.Model, sound.audioType);
             model.ClearBattleAssets();
@@ -200,6 +206,9 @@ sound = Model:CreateAudio('Audio_hero_attack')",
             model.DestroyModel(hero);
             Assert.False(hero.activeSelf);
             Assert.Equal("Models0Pool", hero.transform.parent.name);
+            model.CreateAudio("Audio_hero_attack");   // kept for the battle again, then a scene switch
+            model.UnLoadAssetBundles();
+            model.ClearBattleAssets();
         }
 
         [Fact]
@@ -211,7 +220,9 @@ Skill:CreateAsset('Effect_fire', Skill:AddCallBack(function(go) fire = go end))
 Skill:CreateAsset('Audio_hit', Skill:AddCallBack(function(go, n) hit = go end, 1))
 Skill:EffectMove(fire, {x = 4, y = 0, z = 0}, 1)
 local w = Skill:GetWorldPosition({x = 1, y = 2, z = 3})
-table.insert(log, fire.transform.parent.name .. ',' .. hit:GetComponent('Audio').audioType .. string.format(',%.2f,%.2f,%.2f', w.x, w.y, w.z))",
+table.insert(log, fire.transform.parent.name .. ',' .. hit:GetComponent('Audio').audioType .. string.format(',%.2f,%.2f,%.2f', w.x, w.y, w.z))
+Skill.inBattle = true
+Skill:CreateAsset('Effect_fire', Skill:AddCallBack(function(go) shown = go end))",
                 "",
                 ("skill/effect_fire.ab", "Effect_fire\n"),
                 ("skill/audio_hit.ab", "Audio_hit : AudioSource\n"));
@@ -222,7 +233,13 @@ table.insert(log, fire.transform.parent.name .. ',' .. hit:GetComponent('Audio')
             Player.RunFor(0.4f);
             Assert.InRange(fire.transform.position.x, 1f, 3.99f);
             Player.RunFor(0.6f);
-            Assert.True(fire == null);
+            Assert.Same(fire, skill.GetCommonAsset("Effect_fire"));   // despawned, not destroyed
+            GameObject other = skill.GetCommonAsset("Effect_fire");
+            skill.EffectMove(fire, Vector3.zero, 5);
+            skill.EffectMove(other, Vector3.zero, 5);
+            skill.OnEffectMoveOver();
+            skill.OnEffectMoveOver();
+            Assert.False(fire.activeSelf || other.activeSelf);
             var hit = (GameObject)Lua("Eval", "hit");
             skill.DestroyEffect(hit);
             Assert.False(hit.activeSelf);
@@ -230,7 +247,7 @@ table.insert(log, fire.transform.parent.name .. ',' .. hit:GetComponent('Audio')
             skill.DestroyEffect(hit);
             skill.ClearAllSkills();
             Player.RunFor(0.1f);
-            Assert.True(hit == null);
+            Assert.True(hit == null && (GameObject)Lua("Eval", "shown") == null);   // the skill still showing goes too
         }
 
         [Theory]
