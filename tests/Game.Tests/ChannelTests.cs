@@ -215,10 +215,10 @@ function Result() return table.concat(Got, ',') end
             Player.Initialize();
             string got = "";
             SollaLiaMember.MemberActionResult Keep(string name) => (status, message, guid, account, game, time, token) => got += name + status + ":" + guid + game + token + ";";
-            SollaLiaMember.AppBoot(Keep("boot"));
+            SollaLiaMember.AccPassLogin("nobody@mail.example", "secret1", Keep("login"));
             SollaLiaMember.DeviceLogin(Keep("guest"));
             Assert.True(Player.RunUntil(() => got.Split(';').Length == 3, 5));
-            Assert.Contains("boot-1:0;", got);   // no session on this device yet
+            Assert.Contains("login-4:0;", got);   // no such account
             Assert.Contains("guest1:10011001", got);
             server.Stop();
             got = "";
