@@ -86,7 +86,7 @@ using UnityEngine;
             InitArountPoint(mapInfo[pointStart], mapInfo[pointEnd]);
             orderOpen();
             bool IsFirst = true;
-            while ((close.Contains(mapInfo[pointEnd]) == false && open.Count != 0)||IsFirst)
+            while ((close.Contains(mapInfo[pointEnd]) == false && open.Count != 0)||IsFirst && open.Count != 0)
             {
                 IsFirst = false;
                 PointInfo point = open.Pop();
@@ -158,8 +158,8 @@ using UnityEngine;
             }
             else
             {
-                PointInfo point = topen.Pop();
-                open.Push(point);
+                PointInfo point;
+                if (open.Count == 0) open.Push(topen.Pop());
                 while (topen.Count != 0)
                 {
                     point = topen.Pop();

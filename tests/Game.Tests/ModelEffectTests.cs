@@ -395,5 +395,13 @@ end
                 Assert.Equal(step.x != 0 && step.y != 0 ? 14 : 10, path[i].g);
             }
         }
+
+        // Neighbours opened together go into the open stack by score, the lowest on top: the path around this wall takes no step back.
+        [Fact]
+        public void PathSearchExpandsTheLowestScoredPointFirst()
+        {
+            var path = SearchPath((2, 21), (2, 23), (3, 23), (4, 23), (5, 23), (6, 23));
+            for (int i = 1; i < path.Length; i++) Assert.True(path[i].point.y >= path[i - 1].point.y, "step back at " + path[i].point);
+        }
     }
 }
