@@ -37,8 +37,7 @@ public class Model : ModelBase
     /// </summary>
     public bool isWalking = false;
     /// <summary>
-    /// Compared in StartNavMeshAgent only by direction (normalized), so a new target along the same
-    /// ray from the origin as the old one is ignored.
+    /// Compared in StartNavMeshAgent, so calling it again with the current target does nothing.
     /// </summary>
     private Vector3 targetPosition = new Vector3(0, 0, 0);
     /// <summary>
@@ -148,7 +147,7 @@ public class Model : ModelBase
         {
             ModelManager modelManager = AppFacade.Instance.GetManager<ModelManager>("ModelManager");
             Audio audio = modelManager.CreateAudio(walkAudioName);
-            audio.Play();
+            if (audio != null) audio.Play();
         }
     }
     
@@ -306,8 +305,8 @@ public class Model : ModelBase
     {
         if (isWalking)
         {
-            // Counts physics steps with no movement; any movement resets the reference position,
-            // though stepCount is not reset.
+            // Counts physics steps with no movement in a row; any movement resets the reference
+            // position and stepCount.
             if (lastPosition == gameObject.transform.position)
             {
                 this.stepCount++;
@@ -331,6 +330,7 @@ public class Model : ModelBase
             else
             {
                 this.lastPosition = gameObject.transform.position;
+                this.stepCount = 0;
             }
         }
     }

@@ -69,6 +69,12 @@ function T.Release() T.model:Release() end
             Assert.Equal("drop3,arrive3,arrive3", Lua("T.Log"));
             Assert.True(Vector3.Distance(model.transform.position + new Vector3(0, 13.42f, 12), cam.transform.position) < 1e-4f);
 
+            // At 30 frames a second two physics steps often fall in one frame: the model walks on to its target.
+            Util.CallMethod("T", "Walk", -3, 0);
+            Player.RunFor(2f, 1f / 30);
+            Assert.Equal("drop3,arrive3,arrive3,arrive3", Lua("T.Log"));
+            Assert.Equal(new Vector3(-3, 0, 0), model.transform.position);
+
             Util.CallMethod("T", "Release");
             Assert.False(model.gameObject.activeSelf);
             Assert.Equal(Manager<ModelManager>(ManagerName.Model).GetPoolRoot().transform, model.transform.parent);
@@ -111,6 +117,8 @@ function T.Effect() return T.effect and T.born end
             go.SendMessage("SkillFinish", null, SendMessageOptions.RequireReceiver);   // the skill clip's end
             model.SetAction(4);
             Assert.Equal(4, animator.GetInteger("Action"));
+            model.walkAudioName = "Audio_Orc_walk";   // a walk step whose sound's bundle is not loaded
+            model.OnWalk();
             go.transform.Find("fx").gameObject.SendMessage("CreateAnimEventEffect", null, SendMessageOptions.RequireReceiver);
             go.SendMessage("OnPlayBirthOver", null, SendMessageOptions.RequireReceiver);
             Assert.Equal(12, System.Convert.ToInt32(Lua("T.Effect")));
