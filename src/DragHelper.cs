@@ -55,7 +55,7 @@ using UnityEngine;
 
                 if (!canDrag)
                 {
-                    CantDragCallBack.Call(dragID);
+                    if (CantDragCallBack != null) CantDragCallBack.Call(dragID);
                     return;
                 }
 

@@ -65,7 +65,7 @@ public class PlayerInput : MonoBehaviour
                     if (onPlayerClick != null && !isDraging)
                     {
                         // 技能目标选择特殊处理
-                        if (this.name == "UIMainScenePanel" && currentCamera.tag == "GuiCamera")
+                        if (this.name == "UIMainScenePanel" && currentCamera != null && currentCamera.tag == "GuiCamera")
                         {
                             isClicked = true;
                             hit.point = new Vector3(0, 0, 0);

@@ -106,6 +106,9 @@ end
             Click(new Vector3(640, 360, 0));
             Assert.Equal("none;ground 0.5 0.0", Log());
             Assert.Equal(new Vector3(0, 0.5f, 0), input.GetLastClickPoint(camera));
+            input.name = "UIMainScenePanel";   // with no currentCamera: the main camera's hit
+            Click(new Vector3(640, 360, 0));
+            Assert.Equal("none;ground 0.5 0.0;ground 0.5 0.0", Log());
         }
 
         [Fact]
@@ -214,6 +217,8 @@ end
             Touch(EasyTouch.EvtType.On_Drag, null, 30, 10);
             Touch(EasyTouch.EvtType.On_DragEnd, card, 30, 10);
             Lua("Helper.FindChild(Helper.GetSceneRoot(), 'card'):GetComponent(DragHelper.GetClassType()).canDrag = false");
+            Touch(EasyTouch.EvtType.On_DragStart, card, 10, 10);
+            card.GetComponent<DragHelper>().CantDragCallBack = null;
             Touch(EasyTouch.EvtType.On_DragStart, card, 10, 10);
             Assert.Equal("start Gesture 4;drag Gesture 4;end Gesture 4;cant 4", Log());
         }
