@@ -535,7 +535,7 @@ public class Helper
     //在移动设备上
     public static Boolean InMobileDevice()
     {
-        if (Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.OSXPlayer)
+        if (Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer)
         {
             return true;
         }

@@ -22,8 +22,8 @@ public class RaycastHelper : MonoBehaviour
     /// </summary>
     void Awake()
     {
-        // Defaults to Camera.main. The RayCamera setter replaces it.
-        rayCamera = Camera.main;
+        // Defaults to Camera.main when none is set. The RayCamera setter replaces it.
+        if (rayCamera == null) rayCamera = Camera.main;
     }
 
     void Update()
