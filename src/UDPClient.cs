@@ -69,19 +69,25 @@ public class UDPClient
     /// </summary>
     public void OnUDPInit()
     {
-        Close();
-        ackIdCount = 1;
+        lock (obj)
+        {
+            Close();
+            ackIdCount = 1;
+        }
     }
 
     public void OnSendUserid()
     {
-        String ackId = OnGetAckId();
-        rtoTimes[ackId] = new structRtoTime(ackId, OnGetMilTime(), OnGetMilTime());
-        sourceAckIdMap[ackId] = ackId;
-        ackIdCreateTime[ackId] = OnGetMilTime();
-        // Handshake is "4", then the ack id, then the user id. int.Parse throws if the user id is
-        // not an integer.
-        OnSessionSend(Encoding.Default.GetBytes("4" + ackId + int.Parse(AppConst.UserId)));
+        lock (obj)
+        {
+            String ackId = OnGetAckId();
+            rtoTimes[ackId] = new structRtoTime(ackId, OnGetMilTime(), OnGetMilTime());
+            sourceAckIdMap[ackId] = ackId;
+            ackIdCreateTime[ackId] = OnGetMilTime();
+            // Handshake is "4", then the ack id, then the user id. int.Parse throws if the user id is
+            // not an integer.
+            OnSessionSend(Encoding.Default.GetBytes("4" + ackId + int.Parse(AppConst.UserId)));
+        }
     }
 
     /// <summary>
@@ -365,14 +371,18 @@ public class UDPClient
     /// <param name="sendData"></param>
     private String OnSend(byte[] sendData)
     {
-        String ackId = OnGetAckId();
-        rtoTimes[ackId] = new structRtoTime(ackId, OnGetMilTime(), sendData, OnGetMilTime());
-        sourceAckIdMap[ackId] = ackId;
-        ackIdCreateTime[ackId] = OnGetMilTime();
-        // A first send is "3", then the ack id, then the payload.
-        byte[] temp = CopyByte(Encoding.Default.GetBytes("3" + ackId), sendData);
-        OnSendPack(temp);
-        return ackId;
+        // Shared with OnCalLost on the timer's thread, as in OnReceiveCallback.
+        lock (obj)
+        {
+            String ackId = OnGetAckId();
+            rtoTimes[ackId] = new structRtoTime(ackId, OnGetMilTime(), sendData, OnGetMilTime());
+            sourceAckIdMap[ackId] = ackId;
+            ackIdCreateTime[ackId] = OnGetMilTime();
+            // A first send is "3", then the ack id, then the payload.
+            byte[] temp = CopyByte(Encoding.Default.GetBytes("3" + ackId), sendData);
+            OnSendPack(temp);
+            return ackId;
+        }
     }
 
     /// <summary>
