@@ -384,6 +384,14 @@ end
             finally { Directory.SetCurrentDirectory(cwd); }
         }
 
+        // Neighbours opened together go into the open stack by score, the lowest on top: the path around this wall takes no step back.
+        [Fact]
+        public void PathSearchExpandsTheLowestScoredPointFirst()
+        {
+            var path = SearchPath((2, 21), (2, 23), (3, 23), (4, 23), (5, 23), (6, 23));
+            for (int i = 1; i < path.Length; i++) Assert.True(path[i].point.y >= path[i - 1].point.y, "step back at " + path[i].point);
+        }
+
         // Walls as x,y pairs: a block across the straight line, and a long wall that made a diagonal cost pile up (G 38).
         [Theory]
         [InlineData(new[] { 3, 10, 4, 10, 5, 10, 3, 11, 4, 11, 5, 11 })]
@@ -402,14 +410,6 @@ end
                 Assert.DoesNotContain(((int)path[i].point.x, (int)path[i].point.y), walls);
                 Assert.Equal(step.x != 0 && step.y != 0 ? 14 : 10, path[i].g);
             }
-        }
-
-        // Neighbours opened together go into the open stack by score, the lowest on top: the path around this wall takes no step back.
-        [Fact]
-        public void PathSearchExpandsTheLowestScoredPointFirst()
-        {
-            var path = SearchPath((2, 21), (2, 23), (3, 23), (4, 23), (5, 23), (6, 23));
-            for (int i = 1; i < path.Length; i++) Assert.True(path[i].point.y >= path[i - 1].point.y, "step back at " + path[i].point);
         }
     }
 }
