@@ -99,7 +99,6 @@ namespace SollaLia.POD.Utility
                         {
                             callback((int)response.StatusCode, response.StatusDescription);
                         }
-                        response.Close();
                     }
                     else
                     {					
