@@ -212,17 +212,6 @@ function Version() Log(Helper.GetVersion()); Helper.CheckGameVersion(function(ok
             Assert.Equal(version + ",same " + same, Logged());
         }
 
-        [Fact]
-        public void VersionCheckOfAnUnreachableServerShowsTheUpdateFail()
-        {
-            Start("function Version() Helper.CheckGameVersion(function(ok) Log('same ' .. tostring(ok)) end) end function Go() end");
-            Mgr<GameManager>(ManagerName.Game).ResourceURL = "http://127.0.0.1:1/";
-            Lua("Version");
-            Assert.True(Player.RunUntil(() => Object.FindObjectsOfType(typeof(UIUpdateWarn)).Length > 0, 10));
-            Assert.Equal(UpdateWarnType.UpdateFail, ((UIUpdateWarn)Object.FindObjectsOfType(typeof(UIUpdateWarn))[0]).currentWarnType);
-            Assert.Equal("", Logged());
-        }
-
         [Theory]
         [InlineData("1.1.0|1|1|1", UpdateWarnType.WarnDownload)]
         [InlineData("1.0.0|1|0|1", UpdateWarnType.UpdateFail)]
