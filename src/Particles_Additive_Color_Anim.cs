@@ -30,8 +30,7 @@ using UnityEngine;
 		
 		void Awake()
 		{
-			// sharedMaterial is the material every renderer using it shares, so these colour
-			// changes reach all of them.
+			// The renderer's own copy of its material, so these colour changes reach only this effect.
 			_material=GetMaterial(GetComponent<Renderer>());
 			
 			// Channels whose curve is off keep the value read here.
@@ -73,6 +72,6 @@ using UnityEngine;
 		
 		protected Material GetMaterial(Renderer renderer)
 		{
-			return renderer.sharedMaterial;
+			return renderer.material;
 		}
 	}

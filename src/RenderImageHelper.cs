@@ -29,10 +29,9 @@ public class RenderImageHelper : MonoBehaviour
         // The frame is passed to the material only while a target image is set.
         if (targetImage != null)
         {
-            rt = RenderTexture.GetTemporary(Screen.width, Screen.height, 0);
-            mImage.SetTexture("_MainTex", source);
+            Graphics.Blit(source, rt);
+            mImage.SetTexture("_MainTex", rt);
             targetImage.material = mImage;
-            RenderTexture.ReleaseTemporary(rt);
         }
     }
 
@@ -45,6 +44,7 @@ public class RenderImageHelper : MonoBehaviour
     {
         // Builds a new material from the named shader. Shader.Find finds it only if the shader is
         // included in the build.
+        Destroy(mImage);
         mImage = new Material(Shader.Find(shaderName));
         targetImage = image;
     }

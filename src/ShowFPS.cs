@@ -30,10 +30,9 @@ public class ShowFPS : MonoBehaviour
                 {
                     fpsNum += recordFPS[i];
                 }
-                // The sum is cast to int before dividing, so 58.7 and 61.2 give 119/2 = 59. The
-                // list needs at least one sample, or the integer division by zero throws. The list
-                // is never cleared.
-                aveFPS = (int)fpsNum / recordFPS.Count;
+                // The sum is cast to int before dividing, so 58.7 and 61.2 give 119/2 = 59. With no
+                // sample yet the average is 0 (not measured). The list is never cleared.
+                aveFPS = recordFPS.Count > 0 ? (int)fpsNum / recordFPS.Count : 0;
                 Helper.SetPlayerPrefs("AveFPS", aveFPS);
 
                 SimpleFramework.Manager.SceneManager scenMgr = AppFacade.Instance.GetManager<SimpleFramework.Manager.SceneManager>("SceneManager");
@@ -65,7 +64,7 @@ public class ShowFPS : MonoBehaviour
     {
         timeLeft -= Time.deltaTime;
         // Per-frame rates are averaged, scaled by timeScale. A paused frame at timeScale 0 adds 0.
-        accum += Time.timeScale / Time.deltaTime;
+        accum += Time.deltaTime > 0 ? Time.timeScale / Time.deltaTime : 0;
         ++frames;
 
         if (timeLeft <= 0.0)

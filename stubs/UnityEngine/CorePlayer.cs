@@ -131,10 +131,16 @@ namespace UnityEngine
             RunTimers();
             ResumeCoroutines(c => !(c.Waiting is WaitForEndOfFrame) && c.YieldFrame < Time.frameCount);
             ForEachLive(b => { SendStart(b); Send(b, "LateUpdate"); });
-            // The cameras draw; an enabled camera's scripts get OnRenderImage(its target texture, the screen).
+            // The cameras draw; an enabled camera's scripts get OnRenderImage(a temporary texture holding the
+            // frame, released after the call, as in Unity; the camera's target texture, null for the screen).
             foreach (Camera cam in Object.FindObjectsOfType(typeof(Camera)))
                 foreach (Component c in cam.gameObject.components.ToArray())
-                    if (cam.enabled && c is MonoBehaviour b && b.started && b.onEnabled && FindMethod(b.GetType(), "OnRenderImage", 2) is MethodInfo m) Call(b, m, new object[] { cam.targetTexture, null });
+                    if (cam.enabled && c is MonoBehaviour b && b.started && b.onEnabled && FindMethod(b.GetType(), "OnRenderImage", 2) is MethodInfo m)
+                    {
+                        RenderTexture frame = RenderTexture.GetTemporary(Screen.width, Screen.height, 24);
+                        Call(b, m, new object[] { frame, cam.targetTexture });
+                        RenderTexture.ReleaseTemporary(frame);
+                    }
             ResumeCoroutines(c => c.Waiting is WaitForEndOfFrame);
             if (sceneUnloadPending) UnloadScene();
             FlushDestroys();

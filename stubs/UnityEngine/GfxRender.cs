@@ -1,5 +1,5 @@
 // Stand-in for Unity's rendering objects (UnityEngine.Renderer, SkinnedMeshRenderer, TrailRenderer, Material, Shader,
-// Texture, Texture2D, RenderTexture, ParticleSystem, Canvas, CanvasGroup, Rendering.ShadowCastingMode): they keep the
+// Texture, Texture2D, RenderTexture, Graphics, ParticleSystem, Canvas, CanvasGroup, Rendering.ShadowCastingMode): they keep the
 // values they are given and draw nothing.
 using System;
 using System.Collections.Generic;
@@ -67,6 +67,13 @@ namespace UnityEngine
         public void SetVector(string name, Vector4 value) { props[name] = value; }
         public Vector4 GetVector(string name) { return Get<Vector4>(name); }
         public void SetTexture(string name, Texture value) { props[name] = value; }
+        public Texture GetTexture(string name) { return Get<Texture>(name); }
+    }
+
+    // Copies source into dest; nothing is drawn here, so there are no pixels to copy.
+    public static class Graphics
+    {
+        public static void Blit(Texture source, RenderTexture dest) { }
     }
 
     public class Renderer : Component

@@ -187,6 +187,7 @@ end
             Add<ColorChange>(glow, ("Colors", new[] { new Color(1, 0, 0, 1), new Color(0, 0, 1, 1) }), ("ChangeInterval", 2f));
             var pulse = new GameObject("pulse");
             Material pulseTint = Tinted(pulse, "_TintColor");
+            pulseTint.SetColor("_TintColor", new Color());   // the shared asset's own tint
             var curve = new AnimationCurve { keys = new[] { new Keyframe { time = 0, value = 0, outTangent = 1 }, new Keyframe { time = 1, value = 1, inTangent = 1 } } };
             Add<Particles_Additive_Color_Anim>(pulse, ("_changColorA", true), ("_curveColorA", curve));
             var fade = new GameObject("fade");
@@ -219,7 +220,8 @@ end
             Color blend = glow.GetComponent<Renderer>().material.GetColor("_TintColor");
             Assert.InRange(blend.r, 0.45f, 0.55f);
             Assert.InRange(blend.b, 0.45f, 0.55f);
-            Assert.InRange(pulseTint.GetColor("_TintColor").a, 0.95f, 1f);
+            Assert.InRange(pulse.GetComponent<Renderer>().material.GetColor("_TintColor").a, 0.95f, 1f);
+            Assert.Equal(new Color(), pulseTint.GetColor("_TintColor"));
             Assert.InRange(fade.GetComponent<Renderer>().material.GetColor("_Color").a, 0.45f, 0.55f);
             Assert.InRange(go.transform.eulerAngles.y, 90f, 95f);
             Assert.Equal(2010, queue.renderQueue);
@@ -273,6 +275,7 @@ function T.Hide() T.effect:Destroy() end
             Assert.Equal(Screen.height, shot.GetComponent<Camera>().targetTexture.height);
             Player.Step();   // the camera draws and hands its frame on
             Assert.Equal("UI/Gray", icon.material.shader.name);
+            Assert.Same(shot.GetComponent<Camera>().targetTexture, icon.material.GetTexture("_MainTex"));   // not the engine's recycled frame
         }
 
         const string ScreenLua = @"
@@ -310,6 +313,20 @@ end
                 Assert.False(shadow.activeSelf);
             }
             finally { Screen.width = 1280; Screen.height = 720; }
+        }
+
+        // Stopped before the first 1 s window: not measured (0). Paused frames (time scale 0) count as 0 fps.
+        [Fact]
+        public void FpsRecordStoppedEarlyOrOverAPauseStillSavesTheAverage()
+        {
+            Start(ScreenLua);
+            Assert.Equal("true", RecordFps(0.5f, 1f / 30)[0]);
+            Assert.Equal(0, PlayerPrefs.GetInt("AveFPS"));
+            Time.timeScale = 0;
+            Player.RunFor(0.1f, 1f / 30);
+            Time.timeScale = 1;
+            RecordFps(1f, 1f / 30);
+            Assert.InRange(PlayerPrefs.GetInt("AveFPS"), 25, 34);
         }
 
         [Fact]
