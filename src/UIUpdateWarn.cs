@@ -50,16 +50,24 @@ public class UIUpdateWarn : MonoBehaviour {
     /// </summary>
     public void InitPanel()
     {
-        btnYes = Helper.FindChild(gameObject, "btnYes").GetComponent<Button>();
-        // The child objects are named "btnNot" and "btnOne", not after these fields.
-        btnNo = Helper.FindChild(gameObject, "btnNot").GetComponent<Button>();
-        btnSure = Helper.FindChild(gameObject, "btnOne").GetComponent<Button>();
+        // Found on the first prompt, while all are active: FindChild skips the buttons a prompt hides.
+        if (btnYes == null)
+        {
+            btnYes = Helper.FindChild(gameObject, "btnYes").GetComponent<Button>();
+            // The child objects are named "btnNot" and "btnOne", not after these fields.
+            btnNo = Helper.FindChild(gameObject, "btnNot").GetComponent<Button>();
+            btnSure = Helper.FindChild(gameObject, "btnOne").GetComponent<Button>();
 
-        txtYes = Helper.FindChild(btnYes.gameObject, "txtYes").GetComponent<Text>();
-        txtNo = Helper.FindChild(btnNo.gameObject, "txtNot").GetComponent<Text>();
-        txtSure = Helper.FindChild(btnSure.gameObject, "txtOne").GetComponent<Text>();
-        txtContent = Helper.FindChild(gameObject, "txtContent").GetComponent<Text>();
-        txtTitle = Helper.FindChild(gameObject, "txtTitle").GetComponent<Text>();
+            txtYes = Helper.FindChild(btnYes.gameObject, "txtYes").GetComponent<Text>();
+            txtNo = Helper.FindChild(btnNo.gameObject, "txtNot").GetComponent<Text>();
+            txtSure = Helper.FindChild(btnSure.gameObject, "txtOne").GetComponent<Text>();
+            txtContent = Helper.FindChild(gameObject, "txtContent").GetComponent<Text>();
+            txtTitle = Helper.FindChild(gameObject, "txtTitle").GetComponent<Text>();
+        }
+        // The dialog is reused: the previous prompt's listeners go, so a click is reported once.
+        btnYes.onClick.RemoveAllListeners();
+        btnNo.onClick.RemoveAllListeners();
+        btnSure.onClick.RemoveAllListeners();
 
         // WarnUpdate and WarnDownload show Yes/No. UpdateFail shows a single button. Any other
         // type leaves buttons and texts unchanged.

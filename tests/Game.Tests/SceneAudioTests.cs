@@ -220,6 +220,28 @@ function Version() Log(Helper.GetVersion()); Helper.CheckGameVersion(function(ok
             Assert.Equal("", Logged());
         }
 
+        // The dialog is reused: a new-app prompt, then an update prompt (over 1 MB) whose Yes updates once.
+        [Fact]
+        public void AReusedUpdateDialogShowsTheNextPromptAndReportsAClickOnce()
+        {
+            Start(UpdateCheck);
+            using var server = UpdateServer(Application.persistentDataPath, "1.1.0|1|1|1", out string host);
+            string dir = Path.Combine(Application.persistentDataPath, "site/GameResource/IOS/ClientStreamingAssets");
+            GameHost.WriteLua(dir, "Logic/Big", "--" + new string('x', 2 << 20));
+            GameHost.WriteFileList(dir);
+            foreach (var (version, yes) in new[] { ("1.1.0|1|1|1", "90152"), ("1.0.0|1|1|1", "90421") })
+            {
+                File.WriteAllText(Path.Combine(dir, "version.txt"), version);
+                Lua("Check", host);
+                Assert.True(Player.RunUntil(() => GameObject.Find("btnYes") != null, 10));
+                Assert.Equal(GlobalGenerator.loginTextInfo[yes], GameObject.Find("txtYes").GetComponent<UnityEngine.UI.Text>().text);
+                GameObject.Find("btnYes").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+            }
+            Assert.True(Player.RunUntil(() => Logged().Contains("over"), 10));
+            Player.RunFor(1f);
+            Assert.EndsWith("progress 1.0,over true,new network", Logged());
+        }
+
         // No level chosen (0): one is picked from the measured frame rate, and 0 stays stored so
         // the next start picks again.
         [Theory]
