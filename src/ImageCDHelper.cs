@@ -83,10 +83,14 @@ public class ImageCDHelper : MonoBehaviour
             Debug.LogError("null " + imgIndex);
         }
         // Requires Init(maskName) to have run, because loadManager and targetImage are set there.
-        // The material name depends on imgIndex, for example ui_card3.
-        this.localImage.material = materialBoole.LoadAsset("ui_card" + imgIndex) as Material;
+        // The material name depends on imgIndex, for example ui_card3. Without the bundle the
+        // icon is not greyed, but the cooldown still runs.
+        else
+        {
+            this.localImage.material = materialBoole.LoadAsset("ui_card" + imgIndex) as Material;
 
-        this.localImage.material.SetFloat("_Lerp", 1);
+            this.localImage.material.SetFloat("_Lerp", 1);
+        }
         this.targetImage.gameObject.SetActive(true);
 
         // sumSkillCD keeps the full duration so that Update can derive the fill. For example, 2s

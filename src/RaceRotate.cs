@@ -41,7 +41,7 @@ public class RaceRotate : MonoBehaviour
                 break;
             }
 
-            yield return new WaitForSeconds(Time.deltaTime);
+            yield return null;
         }
         yield return null;
     }

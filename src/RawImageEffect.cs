@@ -27,6 +27,7 @@ public class RawImageEffect : MonoBehaviour
 
     public void Init(GameObject targetEffect, int index)
     {
+        OnDisable();   // a previous Init's objects
         this.effectPrefab = targetEffect;
         rawImage = this.gameObject.GetComponent<RawImage>();
         if (rawImage == null)
@@ -70,8 +71,8 @@ public class RawImageEffect : MonoBehaviour
     }
 
     /// <summary>
-    /// Destroys the effect, camera and texture. After re-enabling, Init must run again before
-    /// anything is shown.
+    /// Destroys the effect, camera, texture and material. After re-enabling, Init must run again
+    /// before anything is shown.
     /// </summary>
     void OnDisable()
     {
@@ -91,6 +92,7 @@ public class RawImageEffect : MonoBehaviour
         {
             Destroy(renderTexture);
             renderTexture = null;
+            Destroy(rawImage.material);
         }
 
         if (rawImage != null)

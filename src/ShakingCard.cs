@@ -13,7 +13,7 @@ public class ShakingCard : MonoBehaviour
     {
         this.shakeRange = shakeRange;
         this.shakeSpeed = shakeSpeed;
-        rotationZ = gameObject.transform.localRotation.z;
+        rotationZ = (gameObject.transform.localEulerAngles.z + 180) % 360 - 180;   // degrees, -180 to 180
     }
 
     public void ShakeEnable(bool enable)

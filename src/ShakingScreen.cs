@@ -12,6 +12,7 @@ public class ShakingScreen : MonoBehaviour
     public float decreaseFactor = 1.0f;
 
     Vector3 originalPos;
+    Coroutine shaking;
 
     void OnEnable()
     {
@@ -21,14 +22,14 @@ public class ShakingScreen : MonoBehaviour
     }
 
     /// <summary>
-    /// Each call starts another coroutine, and overlapping runs share the same shake counter and
-    /// amount.
+    /// A call during a shake stops it and shakes again for the new time and amount.
     /// </summary>
     public void ShakeScreen(float shakeTime, float shakeAmount)
     {
         shake = shakeTime;
         this.shakeAmount = shakeAmount;
-        StartCoroutine(StartShakingScreen());
+        if (shaking != null) StopCoroutine(shaking);
+        shaking = StartCoroutine(StartShakingScreen());
     }
     /// <summary>
     /// 各种镜头抖动

@@ -18,7 +18,8 @@ public class FixUIRota : MonoBehaviour {
 	
 	private void Start () {
         // localRotation.y is the quaternion's y component, not an angle in degrees.
-        _lasteY = _CameraTarget.transform.localRotation.y;
+        if(null != _CameraTarget)
+            _lasteY = _CameraTarget.transform.localRotation.y;
 	}
 	
 	private void LateUpdate () {

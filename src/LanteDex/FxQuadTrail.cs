@@ -115,6 +115,7 @@ public class FxQuadTrail : MonoBehaviour {
 		if(pi == 4)
 		{
 			pi = 0;
+			progress -= 4f;
 		}
 		int pj = pi + 1;
 		if(pj == 4)
