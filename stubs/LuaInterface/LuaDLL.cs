@@ -21,7 +21,7 @@ namespace LuaInterface
 
     public static class LuaDLL
     {
-        static KLua State(IntPtr L) { return LuaScriptMgr.S(L); }
+        static KLua State(IntPtr L) { return LuaScriptMgr.State(L); }
 
         public static int lua_gettop(IntPtr L) { return State(L).GetTop(); }
 
