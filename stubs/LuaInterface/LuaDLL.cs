@@ -25,7 +25,7 @@ namespace LuaInterface
 
         public static int lua_gettop(IntPtr L) { return State(L).GetTop(); }
 
-        public static LuaTypes lua_type(IntPtr L, int index) { return (LuaTypes)(int)State(L).Type(index); }
+        public static LuaTypes lua_type(IntPtr L, int index) { return (LuaTypes)State(L).Type(index); }
 
         public static double lua_tonumber(IntPtr L, int index) { return State(L).ToNumber(index); }
 

@@ -53,7 +53,7 @@ namespace UnityEngine
         }
 
         public void Stop() { playing = null; queued.Clear(); }
-        public void CrossFade(string animation) { AnimationState s = this[animation]; playing = animation; }
+        public void CrossFade(string animation) { _ = this[animation]; playing = animation; }
         public AnimationState PlayQueued(string animation)
         {
             AnimationState s = this[animation];

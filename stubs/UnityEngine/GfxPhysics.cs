@@ -47,8 +47,8 @@ namespace UnityEngine
         internal static List<Collider> Active()
         {
             var list = new List<Collider>();
-            foreach (Object o in FindObjectsOfType(typeof(Collider)))
-                if (((Collider)o).enabled) list.Add((Collider)o);
+            foreach (Collider c in FindObjectsOfType(typeof(Collider)))
+                if (c.enabled) list.Add(c);
             return list;
         }
     }
