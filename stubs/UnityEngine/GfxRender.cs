@@ -186,18 +186,18 @@ namespace UnityEngine
             var png = new MemoryStream();
             png.Write(new byte[] { 137, 80, 78, 71, 13, 10, 26, 10 }, 0, 8);
             var ihdr = new byte[13];
-            BE(ihdr, 0, (uint)width); BE(ihdr, 4, (uint)height);
+            WriteBigEndian(ihdr, 0, (uint)width); WriteBigEndian(ihdr, 4, (uint)height);
             ihdr[8] = 8; ihdr[9] = (byte)(ch == 3 ? 2 : 6);
             Chunk(png, "IHDR", ihdr); Chunk(png, "IDAT", z.ToArray()); Chunk(png, "IEND", new byte[0]);
             return png.ToArray();
         }
 
-        static void BE(byte[] b, int o, uint v) { b[o] = (byte)(v >> 24); b[o + 1] = (byte)(v >> 16); b[o + 2] = (byte)(v >> 8); b[o + 3] = (byte)v; }
+        static void WriteBigEndian(byte[] b, int o, uint v) { b[o] = (byte)(v >> 24); b[o + 1] = (byte)(v >> 16); b[o + 2] = (byte)(v >> 8); b[o + 3] = (byte)v; }
 
         static void Chunk(Stream s, string type, byte[] data)
         {
             var head = new byte[8];
-            BE(head, 0, (uint)data.Length);
+            WriteBigEndian(head, 0, (uint)data.Length);
             for (int i = 0; i < 4; i++) head[4 + i] = (byte)type[i];
             uint crc = 0xFFFFFFFF;
             foreach (byte[] part in new[] { head, data })
@@ -207,7 +207,7 @@ namespace UnityEngine
                     for (int k = 0; k < 8; k++) crc = (crc & 1) != 0 ? (crc >> 1) ^ 0xEDB88320 : crc >> 1;
                 }
             var tail = new byte[4];
-            BE(tail, 0, ~crc);
+            WriteBigEndian(tail, 0, ~crc);
             s.Write(head, 0, 8); s.Write(data, 0, data.Length); s.Write(tail, 0, 4);
         }
     }
