@@ -162,7 +162,7 @@ namespace SollaLia.Foundation
             {
                 if (this.NextToken() == '}')
                 {
-                    Dictionary<string, object> objectList =
+                    Dictionary<string, object> properties =
                         new Dictionary<string, object>();
 
                     // Pairs are popped in reverse order; a repeated label sets the failure flag.
@@ -170,7 +170,7 @@ namespace SollaLia.Foundation
                     {
                         JsonProperty value = this._stack.Pop();
                         JsonProperty key = this._stack.Pop();
-                        if (!objectList.TryAdd((string)key.Data, value.Data))
+                        if (!properties.TryAdd((string)key.Data, value.Data))
                         {
                             this._isFailed = true;
                         }
@@ -180,7 +180,7 @@ namespace SollaLia.Foundation
                     // The OBJECT node pushed at the start is now on top again and receives the
                     // dictionary.
                     JsonProperty jsonObj = this._stack.Pop();
-                    jsonObj.Data = objectList;
+                    jsonObj.Data = properties;
                     this._stack.Push(jsonObj);
                 }
                 else
@@ -229,22 +229,22 @@ namespace SollaLia.Foundation
 
                 if (isParseCompleted)
                 {
-                    List<JsonProperty> objectList =
+                    List<JsonProperty> elements =
                         new List<JsonProperty>();
                     List<object> arrayList = new List<object>();
 
-                    // Elements come off the stack last first, so objectList is reversed and the
+                    // Elements come off the stack last first, so the elements list is reversed and the
                     // loop below restores source order.
                     while (propertyCount > 0)
                     {
-                        objectList.Add(_stack.Pop());
+                        elements.Add(_stack.Pop());
                         propertyCount--;
                     }
 
                     JsonProperty jsonArray = _stack.Pop();
-                    for (int i = objectList.Count - 1; i >= 0; i--)
+                    for (int i = elements.Count - 1; i >= 0; i--)
                     {
-                        arrayList.Add(objectList[i].Data);
+                        arrayList.Add(elements[i].Data);
                     }
                     jsonArray.Data = arrayList;
                     _stack.Push(jsonArray);
@@ -258,9 +258,9 @@ namespace SollaLia.Foundation
         /// </summary>
         private void ParseLabel()
         {
-            bool isParseCompeted = false;
+            bool isParseCompleted = false;
 
-            while (KeepParsing() && isParseCompeted == false)
+            while (KeepParsing() && isParseCompleted == false)
             {
                 // PeekToken skips the whitespace before a label.
                 switch (PeekToken())
@@ -268,7 +268,7 @@ namespace SollaLia.Foundation
                     case '"':
                         {
                             ParseString();
-                            isParseCompeted = true;
+                            isParseCompleted = true;
                             break;
                         }
                     case ' ':
@@ -468,10 +468,10 @@ namespace SollaLia.Foundation
                     // Invariant culture keeps '.' as the decimal separator whatever the machine
                     // locale is.
                     double jsonNumber = double.Parse(property, CultureInfo.InvariantCulture);
-                    JsonProperty jsonNUmberObj =
+                    JsonProperty jsonDouble =
                         new JsonProperty(PropertyType.DOUBLE);
-                    jsonNUmberObj.Data = jsonNumber;
-                    _stack.Push(jsonNUmberObj);
+                    jsonDouble.Data = jsonNumber;
+                    _stack.Push(jsonDouble);
                 }
                 else
                 {
@@ -546,7 +546,7 @@ namespace SollaLia.Foundation
         /// </summary>
         private void ParseString()
         {
-            bool isParseCompeted = false;
+            bool isParseCompleted = false;
             string property = string.Empty;
 
             // Steps past the opening quote, which PeekToken showed but did not consume.
@@ -556,7 +556,7 @@ namespace SollaLia.Foundation
                 char c = NextToken(false);
                 if (c == '"')
                 {
-                    isParseCompeted = true;
+                    isParseCompleted = true;
                     break;
                 }
                 else if (c == '\\')
@@ -632,7 +632,7 @@ namespace SollaLia.Foundation
                 }
             }
 
-            if (isParseCompeted)
+            if (isParseCompleted)
             {
                 JsonProperty json = new JsonProperty(PropertyType.STRING);
                 json.Data = property;
@@ -648,17 +648,17 @@ namespace SollaLia.Foundation
         /// Get the latest json property. This operation does not
         /// change the index of the resolver cursor.
         /// </summary>
-        /// <param name="iqnoreWhiteSpace">
+        /// <param name="ignoreWhiteSpace">
         /// When true, json whitespace (space, tab, newline, carriage
         /// return) before the token is skipped and the cursor advances past it.
         /// </param>
         /// <returns>Returns the latest json property..</returns>
-        private char PeekToken(bool iqnoreWhiteSpace = true)
+        private char PeekToken(bool ignoreWhiteSpace = true)
         {
             // The cursor starts at -1, so the next unread character is always at _index + 1.
             if (_index + 1 < _jsonString.Length)
             {
-                if (iqnoreWhiteSpace)
+                if (ignoreWhiteSpace)
                 {
                     while (" \t\n\r".IndexOf(_jsonString[_index + 1]) >= 0)
                     {
@@ -680,18 +680,18 @@ namespace SollaLia.Foundation
         /// Get the next json property. this operation will change
         /// the index of the resolver cursor.
         /// </summary>
-        /// <param name="iqnoreWhiteSpace">
+        /// <param name="ignoreWhiteSpace">
         /// When true, json whitespace before the token is skipped.
         /// </param>
         /// <returns>Returns the next json property.</returns>
-        private char NextToken(bool iqnoreWhiteSpace = true)
+        private char NextToken(bool ignoreWhiteSpace = true)
         {
             // The cursor moves even when the end is passed, so repeated calls keep returning '\0'.
             _index++;
 
             if (_index < _jsonString.Length)
             {
-                if (iqnoreWhiteSpace)
+                if (ignoreWhiteSpace)
                 {
                     while (" \t\n\r".IndexOf(_jsonString[_index]) >= 0)
                     {
