@@ -9,12 +9,12 @@ namespace SollaLia.Foundation.Satellite
 	{
 		private class GameCenterHandler : MonoBehaviour
 		{
-			private static GameObject _gmaeCenterInstance = null;
+			private static GameObject _gameCenterInstance = null;
 
 			public static void Instance()
 			{
-				GameCenterLogin.GameCenterHandler._gmaeCenterInstance = new GameObject("_GameCenterManager_");
-				GameCenterLogin.GameCenterHandler._gmaeCenterInstance.AddComponent<GameCenterLogin.GameCenterHandler>();
+				GameCenterLogin.GameCenterHandler._gameCenterInstance = new GameObject("_GameCenterManager_");
+				GameCenterLogin.GameCenterHandler._gameCenterInstance.AddComponent<GameCenterLogin.GameCenterHandler>();
 			}
 
 			private void OnEnable()
@@ -25,7 +25,7 @@ namespace SollaLia.Foundation.Satellite
                     {
                         if (SystemInfo.deviceUniqueIdentifier.Length <= 12)
                         {
-                            Dictionary<string, object> dictionary = new Dictionary<string, object>
+                            Dictionary<string, object> loginData = new Dictionary<string, object>
 							{
 								{
 									"UID",
@@ -41,7 +41,7 @@ namespace SollaLia.Foundation.Satellite
 								}
 							};
                             GameCenterLogin._userName = Social.localUser.userName;
-                            GameCenterLogin._currentCallback(dictionary);
+                            GameCenterLogin._currentCallback(loginData);
                             UnityEngine.Object.Destroy(base.gameObject);
                         }
                     }
@@ -61,11 +61,11 @@ namespace SollaLia.Foundation.Satellite
 
 			public void IOSGameGameCenterVerifySuccess(string result)
 			{
-				IDictionary<string, object> dictionary = (IDictionary<string, object>)new JsonReader().Deserialize(result);
-				string text = (string)dictionary["data"];
-				string text2 = (string)dictionary["puk"];
-				string text3 = (string)dictionary["sig"];
-				Dictionary<string, object> dictionary2 = new Dictionary<string, object>
+				IDictionary<string, object> verifyResult = (IDictionary<string, object>)new JsonReader().Deserialize(result);
+				string data = (string)verifyResult["data"];
+				string publicKeyUrl = (string)verifyResult["puk"];
+				string signature = (string)verifyResult["sig"];
+				Dictionary<string, object> loginData = new Dictionary<string, object>
 				{
 					{
 						"UID",
@@ -73,7 +73,7 @@ namespace SollaLia.Foundation.Satellite
 					},
 					{
 						"Signature",
-						text3
+						signature
 					},
 					{
 						"UserName",
@@ -81,11 +81,11 @@ namespace SollaLia.Foundation.Satellite
 					},
 					{
 						"URL",
-						text2
+						publicKeyUrl
 					},
 					{
 						"Data",
-						text
+						data
 					},
 					{
 						"DeviceID",
@@ -93,7 +93,7 @@ namespace SollaLia.Foundation.Satellite
 					}
 				};
 				GameCenterLogin._userName = Social.localUser.userName;
-				GameCenterLogin._currentCallback(dictionary2);
+				GameCenterLogin._currentCallback(loginData);
 				UnityEngine.Object.Destroy(base.gameObject);
 			}
 		}
