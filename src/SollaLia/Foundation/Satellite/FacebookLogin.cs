@@ -79,13 +79,13 @@ namespace SollaLia.Foundation.Satellite
 
 		private void Login(ThirdLoginResultDel callback)
 		{
-			string[] array = new string[]
+			string[] permissions = new string[]
 			{
 				"public_profile",
 				"email",
 				"user_friends"
 			};
-            FB.LogInWithReadPermissions(new List<string>(array), delegate(ILoginResult result)
+            FB.LogInWithReadPermissions(new List<string>(permissions), delegate(ILoginResult result)
             {
                 if (result.Error != null)
                 {
@@ -105,21 +105,21 @@ namespace SollaLia.Foundation.Satellite
                             }
                             else
                             {
-                                string text = string.Empty;
+                                string email = string.Empty;
                                 try
                                 {
                                     IDictionary<string, object> resultDictionary = response.ResultDictionary;
                                     this._userName = resultDictionary["name"].ToString();
-                                    text = resultDictionary["email"].ToString();
-                                    IDictionary dictionary = resultDictionary["picture"] as IDictionary;
-                                    IDictionary dictionary2 = dictionary["data"] as IDictionary;
-                                    this._pictureURL = dictionary2["url"].ToString();
+                                    email = resultDictionary["email"].ToString();
+                                    IDictionary picture = resultDictionary["picture"] as IDictionary;
+                                    IDictionary pictureData = picture["data"] as IDictionary;
+                                    this._pictureURL = pictureData["url"].ToString();
                                 }
                                 catch (Exception ex)
                                 {
                                     Debug.Log("[FacebookLogin.Login]:" + ex.ToString());
                                 }
-                                Dictionary<string, object> dictionary3 = new Dictionary<string, object>
+                                Dictionary<string, object> loginData = new Dictionary<string, object>
 							{
 								{
 									"UID",
@@ -131,10 +131,10 @@ namespace SollaLia.Foundation.Satellite
 								},
 								{
 									"Email",
-									text
+									email
 								}
 							};
-                                callback((Dictionary<string, object>)dictionary3);
+                                callback(loginData);
                                 FB.LogOut();
                             }
                         }, null);
