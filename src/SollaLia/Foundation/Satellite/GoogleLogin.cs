@@ -21,7 +21,7 @@ namespace SollaLia.Foundation.Satellite
             static GameObject _googleInstance;
             string _accessToken;
 
-            bool _getAccessTokenFlag;
+            bool _signInSucceeded;
 
             public static void Instance()
             {
@@ -42,7 +42,7 @@ namespace SollaLia.Foundation.Satellite
 
             void OnEnable()
             {
-                _getAccessTokenFlag = false;
+                _signInSucceeded = false;
                 _accessToken = string.Empty;
                 _userEmail = string.Empty;
 
@@ -54,9 +54,9 @@ namespace SollaLia.Foundation.Satellite
             {
                 // On success the callback only sets a flag. The result is delivered here from
                 // Update on a later frame, and then the object is destroyed.
-                if (_getAccessTokenFlag)
+                if (_signInSucceeded)
                 {
-                    _getAccessTokenFlag = false;
+                    _signInSucceeded = false;
                     _userId = PlayGamesPlatform.Instance.GetUserId();
 
                     Dictionary<string, object> result =
@@ -82,7 +82,7 @@ namespace SollaLia.Foundation.Satellite
                 {
                     if (success)
                     {
-                        _getAccessTokenFlag = true;
+                        _signInSucceeded = true;
                     }
                     else
                     {
