@@ -51,7 +51,7 @@ namespace SollaLia.Foundation.Satellite
 			);
 		}
 
-		public static void Purchase(BillingSociety societyNumber, BillingResultDel callback, params string[] patameters)
+		public static void Purchase(BillingSociety societyNumber, BillingResultDel callback, params string[] parameters)
 		{
 			BillingPlugins.GetInstance(societyNumber).Purchase(delegate(Dictionary<string, object> data)
 				{
@@ -59,7 +59,7 @@ namespace SollaLia.Foundation.Satellite
 					// "errorMessage" as a string.
 					callback((int)data["status"], (string)data["errorMessage"]);
 				},
-			patameters);
+			parameters);
 		}
 
 
