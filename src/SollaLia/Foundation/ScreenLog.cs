@@ -56,7 +56,7 @@ namespace SollaLia.Foundation
                         _scrollBarValue =GUILayout.BeginScrollView(_scrollBarValue, false, true,
                                             GUILayout.Width(Screen.width),
                                             GUILayout.Height(Screen.height));
-                        GUILayout.Label(ScreenLog._tempMessage, _style);
+                        GUILayout.Label(ScreenLog._logText, _style);
                         GUILayout.EndScrollView();
                     }
 
@@ -69,7 +69,7 @@ namespace SollaLia.Foundation
         
         private static Queue _messageQueue = new Queue(100);
         private static ScreenLogWriter _writer = null;
-        private static string _tempMessage = string.Empty;
+        private static string _logText = string.Empty;
         public static int MaxMessageCount = 100;
 
         public static void Debug(string message)
@@ -90,11 +90,11 @@ namespace SollaLia.Foundation
             _messageQueue.Enqueue(message);
             // The whole text is rebuilt on each push, so the cost grows with the number of queued
             // messages.
-            _tempMessage = string.Empty;
+            _logText = string.Empty;
 
             foreach (string m in _messageQueue)
             {
-                _tempMessage += m + "\n";
+                _logText += m + "\n";
             }
         }
 
