@@ -296,9 +296,7 @@ namespace SollaLia.Foundation.Satellite
         private static String GetPid()
         {
             // Fixed platform tag sent as "OS" and included in every signature.
-            String pid = "A";
-
-            return pid;
+            return "A";
         }
 
         /// <summary>
@@ -311,8 +309,7 @@ namespace SollaLia.Foundation.Satellite
             // Produces 32 lowercase hex characters, since MD5 yields 16 bytes and each byte
             // becomes two digits.
             MD5 md5 = MD5.Create();
-            string result = GetMd5Hash(md5, data);
-            return result;
+            return GetMd5Hash(md5, data);
         }
 
         private static String GetMd5Hash(MD5 md5Hash, String input)
@@ -682,7 +679,7 @@ namespace SollaLia.Foundation.Satellite
                             {
                                 // Only a Binding of exactly 1 counts as bound. Every other integer
                                 // clears the flag.
-                                _bindingInfos[j].binding = (Int32.Parse(((IDictionary)bindingInfo[i])["Binding"].ToString()) == 1) ? true : false;
+                                _bindingInfos[j].binding = Int32.Parse(((IDictionary)bindingInfo[i])["Binding"].ToString()) == 1;
                                 _bindingInfos[j].title = ((IDictionary)bindingInfo[i])["Title"].ToString();
                                 _bindingInfos[j].channel = ((IDictionary)bindingInfo[i])["Channel"].ToString();
                                 break;

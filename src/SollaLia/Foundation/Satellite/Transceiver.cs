@@ -53,17 +53,15 @@ namespace SollaLia.Foundation.Satellite
                     data = streamReader.ReadToEnd();
                 }
                 response.Close();
-                int status = 0;
 
                 receiveData = data;
                 ScreenLogDebug(receiveData);
-                return status;
+                return 0;
             }
             catch (WebException e)
             {
-                int status = (int)e.Status;
                 receiveData = System.Convert.ToString(e.Message);
-                return status;
+                return (int)e.Status;
             }
         }
 
@@ -136,9 +134,7 @@ namespace SollaLia.Foundation.Satellite
         {
             // 621355968000000000 is the tick count at 1970-01-01 UTC; dividing by 10,000,000 ticks
             // per second gives Unix seconds.
-            long timeStep = (System.DateTime.Now.ToUniversalTime().Ticks - 621355968000000000L) / 10000000;
-
-            return timeStep;
+            return (System.DateTime.Now.ToUniversalTime().Ticks - 621355968000000000L) / 10000000;
         }
 
         public string GetSHA1(params object[] list)
