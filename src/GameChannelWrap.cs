@@ -34,7 +34,7 @@ public class GameChannelWrap {
         GameChannel channel = (GameChannel)obj;
         // The comparison goes through UnityEngine.Object, so a channel whose native object has
         // been destroyed also counts as null here, not only a missing reference.
-        if ((UnityEngine.Object)channel == (UnityEngine.Object)null) {
+        if (channel == null) {
             // The error text depends on what Lua indexed: a table that is not a wrapped channel
             // reports an unknown member, anything else is reported like indexing nil.
             LuaInterface.LuaTypes luaType = LuaInterface.LuaDLL.lua_type(L, 1);
@@ -53,7 +53,7 @@ public class GameChannelWrap {
     private static int get_logoutCallBack(System.IntPtr L) {
         object obj = LuaScriptMgr.GetLuaObject(L, 1);
         GameChannel channel = (GameChannel)obj;
-        if ((UnityEngine.Object)channel == (UnityEngine.Object)null) {
+        if (channel == null) {
             LuaInterface.LuaTypes luaType = LuaInterface.LuaDLL.lua_type(L, 1);
             if (luaType == LuaInterface.LuaTypes.LUA_TTABLE) {
                 LuaInterface.LuaDLL.luaL_error(L, "unknown member name logoutCallBack");
@@ -68,7 +68,7 @@ public class GameChannelWrap {
     private static int get_buyCallBack(System.IntPtr L) {
         object obj = LuaScriptMgr.GetLuaObject(L, 1);
         GameChannel channel = (GameChannel)obj;
-        if ((UnityEngine.Object)channel == (UnityEngine.Object)null) {
+        if (channel == null) {
             LuaInterface.LuaTypes luaType = LuaInterface.LuaDLL.lua_type(L, 1);
             if (luaType == LuaInterface.LuaTypes.LUA_TTABLE) {
                 LuaInterface.LuaDLL.luaL_error(L, "unknown member name buyCallBack");
@@ -83,7 +83,7 @@ public class GameChannelWrap {
     private static int get_shareCallBack(System.IntPtr L) {
         object obj = LuaScriptMgr.GetLuaObject(L, 1);
         GameChannel channel = (GameChannel)obj;
-        if ((UnityEngine.Object)channel == (UnityEngine.Object)null) {
+        if (channel == null) {
             LuaInterface.LuaTypes luaType = LuaInterface.LuaDLL.lua_type(L, 1);
             if (luaType == LuaInterface.LuaTypes.LUA_TTABLE) {
                 LuaInterface.LuaDLL.luaL_error(L, "unknown member name shareCallBack");
@@ -98,7 +98,7 @@ public class GameChannelWrap {
     private static int get_googleLoginCallBack(System.IntPtr L) {
         object obj = LuaScriptMgr.GetLuaObject(L, 1);
         GameChannel channel = (GameChannel)obj;
-        if ((UnityEngine.Object)channel == (UnityEngine.Object)null) {
+        if (channel == null) {
             LuaInterface.LuaTypes luaType = LuaInterface.LuaDLL.lua_type(L, 1);
             if (luaType == LuaInterface.LuaTypes.LUA_TTABLE) {
                 LuaInterface.LuaDLL.luaL_error(L, "unknown member name googleLoginCallBack");
@@ -113,7 +113,7 @@ public class GameChannelWrap {
     private static int get_onInitGoodsList(System.IntPtr L) {
         object obj = LuaScriptMgr.GetLuaObject(L, 1);
         GameChannel channel = (GameChannel)obj;
-        if ((UnityEngine.Object)channel == (UnityEngine.Object)null) {
+        if (channel == null) {
             LuaInterface.LuaTypes luaType = LuaInterface.LuaDLL.lua_type(L, 1);
             if (luaType == LuaInterface.LuaTypes.LUA_TTABLE) {
                 LuaInterface.LuaDLL.luaL_error(L, "unknown member name onInitGoodsList");
@@ -130,7 +130,7 @@ public class GameChannelWrap {
         // destroyed checks apply before the assignment.
         object obj = LuaScriptMgr.GetLuaObject(L, 1);
         GameChannel channel = (GameChannel)obj;
-        if ((UnityEngine.Object)channel == (UnityEngine.Object)null) {
+        if (channel == null) {
             LuaInterface.LuaTypes luaType = LuaInterface.LuaDLL.lua_type(L, 1);
             if (luaType == LuaInterface.LuaTypes.LUA_TTABLE) {
                 LuaInterface.LuaDLL.luaL_error(L, "unknown member name loginCallBack");
@@ -147,7 +147,7 @@ public class GameChannelWrap {
     private static int set_logoutCallBack(System.IntPtr L) {
         object obj = LuaScriptMgr.GetLuaObject(L, 1);
         GameChannel channel = (GameChannel)obj;
-        if ((UnityEngine.Object)channel == (UnityEngine.Object)null) {
+        if (channel == null) {
             LuaInterface.LuaTypes luaType = LuaInterface.LuaDLL.lua_type(L, 1);
             if (luaType == LuaInterface.LuaTypes.LUA_TTABLE) {
                 LuaInterface.LuaDLL.luaL_error(L, "unknown member name logoutCallBack");
@@ -162,7 +162,7 @@ public class GameChannelWrap {
     private static int set_buyCallBack(System.IntPtr L) {
         object obj = LuaScriptMgr.GetLuaObject(L, 1);
         GameChannel channel = (GameChannel)obj;
-        if ((UnityEngine.Object)channel == (UnityEngine.Object)null) {
+        if (channel == null) {
             LuaInterface.LuaTypes luaType = LuaInterface.LuaDLL.lua_type(L, 1);
             if (luaType == LuaInterface.LuaTypes.LUA_TTABLE) {
                 LuaInterface.LuaDLL.luaL_error(L, "unknown member name buyCallBack");
@@ -177,7 +177,7 @@ public class GameChannelWrap {
     private static int set_shareCallBack(System.IntPtr L) {
         object obj = LuaScriptMgr.GetLuaObject(L, 1);
         GameChannel channel = (GameChannel)obj;
-        if ((UnityEngine.Object)channel == (UnityEngine.Object)null) {
+        if (channel == null) {
             LuaInterface.LuaTypes luaType = LuaInterface.LuaDLL.lua_type(L, 1);
             if (luaType == LuaInterface.LuaTypes.LUA_TTABLE) {
                 LuaInterface.LuaDLL.luaL_error(L, "unknown member name shareCallBack");
@@ -192,7 +192,7 @@ public class GameChannelWrap {
     private static int set_googleLoginCallBack(System.IntPtr L) {
         object obj = LuaScriptMgr.GetLuaObject(L, 1);
         GameChannel channel = (GameChannel)obj;
-        if ((UnityEngine.Object)channel == (UnityEngine.Object)null) {
+        if (channel == null) {
             LuaInterface.LuaTypes luaType = LuaInterface.LuaDLL.lua_type(L, 1);
             if (luaType == LuaInterface.LuaTypes.LUA_TTABLE) {
                 LuaInterface.LuaDLL.luaL_error(L, "unknown member name googleLoginCallBack");
@@ -207,7 +207,7 @@ public class GameChannelWrap {
     private static int set_onInitGoodsList(System.IntPtr L) {
         object obj = LuaScriptMgr.GetLuaObject(L, 1);
         GameChannel channel = (GameChannel)obj;
-        if ((UnityEngine.Object)channel == (UnityEngine.Object)null) {
+        if (channel == null) {
             LuaInterface.LuaTypes luaType = LuaInterface.LuaDLL.lua_type(L, 1);
             if (luaType == LuaInterface.LuaTypes.LUA_TTABLE) {
                 LuaInterface.LuaDLL.luaL_error(L, "unknown member name onInitGoodsList");
