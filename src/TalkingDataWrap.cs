@@ -71,8 +71,8 @@ public class TalkingDataWrap
 		string accountId = LuaScriptMgr.GetLuaString(L, 2);
 		string accountName = LuaScriptMgr.GetLuaString(L, 3);
 		// The cast truncates toward zero, so 3.7 becomes 3 and -2.5 becomes -2.
-		int level = (int)LuaScriptMgr.GetNumber(L, 4);
-		self.SetAccount(accountId, accountName, level);
+		int gender = (int)LuaScriptMgr.GetNumber(L, 4);
+		self.SetAccount(accountId, accountName, gender);
 		return 0;
 	}
 
