@@ -243,21 +243,21 @@ public class TalreNia : GameChannel
     /// </summary>
     public GoodsInfo[] GetItemList()
     {
-        object tempItems;
-        SollaLiaMember.GetItemList(BillingSociety.Google, out tempItems);
+        object itemListValue;
+        SollaLiaMember.GetItemList(BillingSociety.Google, out itemListValue);
         // The store returns a plain object; this cast assumes it is a List of Item and throws if
         // it is some other type.
-        List<SollaLia.Foundation.Satellite.Item> tempItems2 = (List<SollaLia.Foundation.Satellite.Item>)tempItems;
+        List<SollaLia.Foundation.Satellite.Item> storeItems = (List<SollaLia.Foundation.Satellite.Item>)itemListValue;
         List<GoodsInfo> itemsList = new List<GoodsInfo>();
-        for (var i = 0; i < tempItems2.Count; i++)
+        for (var i = 0; i < storeItems.Count; i++)
         {
             GoodsInfo newItem = new GoodsInfo();
-            newItem.ID = tempItems2[i].ID;
-            newItem.Price = tempItems2[i].Price;
-            newItem.PriceAmountMicros = tempItems2[i].PriceAmountMicros;
-            newItem.Currency = tempItems2[i].Currency;
-            newItem.Title = tempItems2[i].Title;
-            newItem.Description = tempItems2[i].Description;
+            newItem.ID = storeItems[i].ID;
+            newItem.Price = storeItems[i].Price;
+            newItem.PriceAmountMicros = storeItems[i].PriceAmountMicros;
+            newItem.Currency = storeItems[i].Currency;
+            newItem.Title = storeItems[i].Title;
+            newItem.Description = storeItems[i].Description;
             itemsList.Add(newItem);
         }
         return itemsList.ToArray();
