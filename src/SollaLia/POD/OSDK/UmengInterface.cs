@@ -185,12 +185,12 @@ namespace SollaLia.POD.OSDK
 				// ignored.
 				switch (_stringParam) {
 				case "Google":
-					Umeng.GA.Pay(_doubleParam, Umeng.GA.PaySource.Source9, (double)_intParam);
+					Umeng.GA.Pay(_doubleParam, Umeng.GA.PaySource.Source9, _intParam);
 
 					break;
 
 				case "Apple":
-					Umeng.GA.Pay(_doubleParam, Umeng.GA.PaySource.Source10, (double)_intParam);
+					Umeng.GA.Pay(_doubleParam, Umeng.GA.PaySource.Source10, _intParam);
 
 					break;
 				}
