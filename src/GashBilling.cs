@@ -164,7 +164,7 @@ public class GashBilling : SatelliteBilling
             {
                 Vector3[] array = new Vector3[4];
                 ((RectTransform)value).GetWorldCorners(array);
-                GashBilling.GetInstance().WebView.SetMargins((int)array[1].x, (int)((float)Screen.height - array[1].y), (int)((float)Screen.width - array[3].x), (int)array[3].y);
+                GashBilling.GetInstance().WebView.SetMargins((int)array[1].x, (int)(Screen.height - array[1].y), (int)(Screen.width - array[3].x), (int)array[3].y);
                 return true;
             }
             if (propertyName == "Corners")
@@ -173,7 +173,7 @@ public class GashBilling : SatelliteBilling
                 {
                     Vector3 vector = (Vector3)value;
                     Vector3 vector2 = (Vector3)parameters[0];
-                    GashBilling.GetInstance().WebView.SetMargins((int)vector.x, (int)vector.y, (int)((float)Screen.width - vector2.x), (int)((float)Screen.height - vector2.y));
+                    GashBilling.GetInstance().WebView.SetMargins((int)vector.x, (int)vector.y, (int)(Screen.width - vector2.x), (int)(Screen.height - vector2.y));
                     return true;
                 }
                 return false;
