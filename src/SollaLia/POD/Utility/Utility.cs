@@ -9,9 +9,7 @@ namespace SollaLia.POD.Utility {
 		{
 			MD5 md5 = MD5.Create();
 			
-			string retStr = GetMd5Hash(md5, data);
-			
-			return retStr;
+			return GetMd5Hash(md5, data);
 		}
 		
 		static string GetMd5Hash(MD5 md5Hash, string input)
