@@ -115,7 +115,7 @@ namespace SollaLia.POD.Utility
         private void ParseArray()
         {
             int valueCount = 0;
-            bool isLoop = false;
+            bool isClosed = false;
             _stack.Push(new JsonProperty(PropertyType.ARRAY));;
             while (KeepParsing() == true)
             {
@@ -130,14 +130,14 @@ namespace SollaLia.POD.Utility
                     case ',':
                         break;
                     case ']':
-                        isLoop = true;
+                        isClosed = true;
                         break;
                     default:
                         _isFailed = true;
                         break;
                 }
 
-                if (isLoop)
+                if (isClosed)
                 {
                     List<JsonProperty> propertyList = new List<JsonProperty>();
                     List<object> dataList = new List<object>();
@@ -371,8 +371,8 @@ namespace SollaLia.POD.Utility
                 }
                 else if (c == '\\')
                 {
-                    char cc = NextToken(false);
-                    switch (cc)
+                    char escaped = NextToken(false);
+                    switch (escaped)
                     {
                         case '\\':
                             value += '\\';
