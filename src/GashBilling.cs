@@ -162,18 +162,18 @@ public class GashBilling : SatelliteBilling
             }
             if (propertyName == "ReferencePanel")
             {
-                Vector3[] array = new Vector3[4];
-                ((RectTransform)value).GetWorldCorners(array);
-                GashBilling.GetInstance().WebView.SetMargins((int)array[1].x, (int)(Screen.height - array[1].y), (int)(Screen.width - array[3].x), (int)array[3].y);
+                Vector3[] corners = new Vector3[4];
+                ((RectTransform)value).GetWorldCorners(corners);
+                GashBilling.GetInstance().WebView.SetMargins((int)corners[1].x, (int)(Screen.height - corners[1].y), (int)(Screen.width - corners[3].x), (int)corners[3].y);
                 return true;
             }
             if (propertyName == "Corners")
             {
                 if (parameters.Length == 1)
                 {
-                    Vector3 vector = (Vector3)value;
-                    Vector3 vector2 = (Vector3)parameters[0];
-                    GashBilling.GetInstance().WebView.SetMargins((int)vector.x, (int)vector.y, (int)(Screen.width - vector2.x), (int)(Screen.height - vector2.y));
+                    Vector3 topLeft = (Vector3)value;
+                    Vector3 bottomRight = (Vector3)parameters[0];
+                    GashBilling.GetInstance().WebView.SetMargins((int)topLeft.x, (int)topLeft.y, (int)(Screen.width - bottomRight.x), (int)(Screen.height - bottomRight.y));
                     return true;
                 }
                 return false;
