@@ -25,16 +25,15 @@ public class BloodBarController : MonoBehaviour {
     Material mBloodColor ;
 
     public void SetTarget(GameObject tar) {
-        GameObject abone = Helper.FindChild(tar, "BloodPivot");
-        target = abone;
+        target = Helper.FindChild(tar, "BloodPivot");
         var sceneManager = AppFacade.Instance.GetManager<SimpleFramework.Manager.SceneManager>("SceneManager");
         sceneID = sceneManager.currentSceneID;
     }
     // Use this for initialization
     public void Init() {
-        GameObject BloodPrefab = Helper.FindChild(this.gameObject, "imgBlood");
-        if (BloodPrefab != null) {
-            Image BloodColor = Helper.FindChild(BloodPrefab.gameObject, "BloodColor").GetComponent<Image>();
+        GameObject imgBlood = Helper.FindChild(this.gameObject, "imgBlood");
+        if (imgBlood != null) {
+            Image BloodColor = Helper.FindChild(imgBlood.gameObject, "BloodColor").GetComponent<Image>();
             mBloodColor = new Material(Shader.Find("UI/BloodBar"));
 
             mBloodColor.SetColor("_FixColor", new Color(0, 0, 0));
@@ -97,12 +96,12 @@ public class BloodBarController : MonoBehaviour {
                 
             }
 
-            Vector3 postion = mainCamera.WorldToScreenPoint(target.transform.position);
+            Vector3 screenPosition = mainCamera.WorldToScreenPoint(target.transform.position);
 
-            Vector3 screenPosition = uiCamera.ScreenToWorldPoint(postion);
+            Vector3 uiPosition = uiCamera.ScreenToWorldPoint(screenPosition);
             // Zero z keeps the bar on the UI plane, whatever the target's depth.
-            screenPosition.z = 0f;
-            return screenPosition;
+            uiPosition.z = 0f;
+            return uiPosition;
         }
         else {
             return new Vector3(0, 0, 0);
