@@ -62,8 +62,7 @@ public class ImageCDHelper : MonoBehaviour
         imgMask.transform.localPosition = new Vector3(0f, 0f, 0f);
         imgMask.transform.localScale = new Vector3(1, 1, 1);
 
-        Image targetImage = imgMask.GetComponent<Image>();
-        this.targetImage = targetImage;
+        this.targetImage = imgMask.GetComponent<Image>();
         this.targetImage.type = Image.Type.Filled;
         this.targetImage.fillClockwise = false;
 
@@ -77,8 +76,8 @@ public class ImageCDHelper : MonoBehaviour
     // 骨骼使用技能开始cd计时
     public void SkillCDStart(float time)
     {
-        AssetBundle materialBoole = loadManager.GetAssetBundle("mBattleCard");
-        if (materialBoole == null)
+        AssetBundle cardBundle = loadManager.GetAssetBundle("mBattleCard");
+        if (cardBundle == null)
         {
             Debug.LogError("null " + imgIndex);
         }
@@ -87,7 +86,7 @@ public class ImageCDHelper : MonoBehaviour
         // icon is not greyed, but the cooldown still runs.
         else
         {
-            this.localImage.material = materialBoole.LoadAsset("ui_card" + imgIndex) as Material;
+            this.localImage.material = cardBundle.LoadAsset("ui_card" + imgIndex) as Material;
 
             this.localImage.material.SetFloat("_Lerp", 1);
         }
@@ -113,8 +112,8 @@ public class ImageCDHelper : MonoBehaviour
         // The material is loaded only once per component. Later calls change only its _Lerp value.
         if(addMaterial)
         {
-            AssetBundle materialBoole = loadManager.GetAssetBundle("mBattleCard");
-            this.localImage.material = materialBoole.LoadAsset("ui_card" + imgIndex) as Material;
+            AssetBundle cardBundle = loadManager.GetAssetBundle("mBattleCard");
+            this.localImage.material = cardBundle.LoadAsset("ui_card" + imgIndex) as Material;
             addMaterial = false;
         }
         this.localImage.material.SetFloat("_Lerp", 1);
@@ -161,8 +160,8 @@ public class ImageCDHelper : MonoBehaviour
     {
         if (addMaterial)
         {
-            AssetBundle materialBoole = loadManager.GetAssetBundle("mBattleCard");
-            this.localImage.material = materialBoole.LoadAsset("ui_card" + imgIndex) as Material;
+            AssetBundle cardBundle = loadManager.GetAssetBundle("mBattleCard");
+            this.localImage.material = cardBundle.LoadAsset("ui_card" + imgIndex) as Material;
             addMaterial = false;
         }
 
