@@ -18,8 +18,8 @@ public class UIClipHelper : MonoBehaviour
         if (mClip == null)
         {
             SimpleFramework.Manager.LoadManager loadMgr = AppFacade.Instance.GetManager<SimpleFramework.Manager.LoadManager>("LoadManager");
-            AssetBundle set = loadMgr.GetAssetBundle("mBattleCard");
-            mClip = set.LoadAsset("UIClip") as Material;
+            AssetBundle bundle = loadMgr.GetAssetBundle("mBattleCard");
+            mClip = bundle.LoadAsset("UIClip") as Material;
             Image im = this.gameObject.GetComponent<Image>();
             im.material = mClip;
         }
