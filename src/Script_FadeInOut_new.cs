@@ -169,18 +169,18 @@ using UnityEngine;
                 }
                 // One cycle length: fade out starting at 2 for 1, plus an interval of 2, gives a
                 // 5-second cycle.
-                float totollife = FadeOutStartAt + FadeOutLast + FadeLoopInterval;
-                if (totollife <= 0)
+                float totalLife = FadeOutStartAt + FadeOutLast + FadeLoopInterval;
+                if (totalLife <= 0)
                 {
                     return;
                 }
                 // A count of 0 loops forever. Otherwise, once the count of cycles has passed, the
                 // factor stays 0 and alpha ends at 0.
-                if (FadeLoopCount==0 ||  m_Elapse < totollife * (float)FadeLoopCount)
+                if (FadeLoopCount==0 ||  m_Elapse < totalLife * FadeLoopCount)
                 {
                     // Time inside the current cycle, e.g. 7 seconds elapsed in a 5-second cycle
                     // gives 2.
-                    float curlife = m_Elapse - ((int)(m_Elapse / totollife)) * totollife;
+                    float curlife = m_Elapse - ((int)(m_Elapse / totalLife)) * totalLife;
                     if (curlife < FadeInStartAt)
                     {
                         fUseFadeInOut = 0;
@@ -199,7 +199,7 @@ using UnityEngine;
                         // A zero-length fade-out drops straight to 0.
                         fUseFadeInOut = FadeOutLast > 0 ? (1 - (curlife - FadeOutStartAt) / FadeOutLast) : 0;
                     }
-                    else if (curlife < totollife)
+                    else if (curlife < totalLife)
                     {
                         //Loop
                         fUseFadeInOut = 0;
@@ -210,7 +210,7 @@ using UnityEngine;
             float fAlpha = 1;
             if (UseAlpha)
             {
-                fAlpha = FadeAlpha / (float)MaxAlpha;
+                fAlpha = FadeAlpha / MaxAlpha;
             }
 
             float fColor;
