@@ -31,11 +31,11 @@ public class Effect : EffectBase
         v3.y = tran.localScale.y*scale;
         v3.z = tran.localScale.z*scale;
         tran.localScale = v3;
-        ParticleSystem[] m_pcs = gameObject.GetComponentsInChildren<ParticleSystem>();
-        for (int i = 0; i < m_pcs.Length; ++i)
+        ParticleSystem[] particleSystems = gameObject.GetComponentsInChildren<ParticleSystem>();
+        for (int i = 0; i < particleSystems.Length; ++i)
         {
-            m_pcs[i].startSize *= scale;
-            m_pcs[i].startSpeed *= scale;
+            particleSystems[i].startSize *= scale;
+            particleSystems[i].startSpeed *= scale;
         }
     }
 
@@ -53,11 +53,11 @@ public class Effect : EffectBase
             v3.y = tran.localScale.y/adjustScale;
             v3.z = tran.localScale.z/adjustScale;
             tran.localScale = v3;
-            ParticleSystem[] m_pcs = gameObject.GetComponentsInChildren<ParticleSystem>();
-            for (int i = 0; i < m_pcs.Length; ++i)
+            ParticleSystem[] particleSystems = gameObject.GetComponentsInChildren<ParticleSystem>();
+            for (int i = 0; i < particleSystems.Length; ++i)
             {
-                m_pcs[i].startSize /= adjustScale;
-                m_pcs[i].startSpeed /= adjustScale;
+                particleSystems[i].startSize /= adjustScale;
+                particleSystems[i].startSpeed /= adjustScale;
             }
             adjustScale = -1;
         }
