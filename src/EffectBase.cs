@@ -36,9 +36,8 @@ public class EffectBase : SceneObject
         }
         set
         {
-            Vector3 v3 = value;
             // The direction is normalized before assignment. A zero vector gives no usable facing.
-            trans.forward = v3.normalized;
+            trans.forward = value.normalized;
         }
     }
 
@@ -65,13 +64,13 @@ public class EffectBase : SceneObject
 
     public virtual void ClearEffect()
     {
-        TrailRenderer[] tras = gameObject.GetComponentsInChildren<TrailRenderer>();
+        TrailRenderer[] trails = gameObject.GetComponentsInChildren<TrailRenderer>();
 
-        for (int i = 0; i < tras.Length; i++ )
+        for (int i = 0; i < trails.Length; i++ )
         {
             // Trails are cleared before recycling, so a reused effect does not draw a streak from
             // its old position.
-            tras[i].Clear();
+            trails[i].Clear();
         }
     }
 
