@@ -28,10 +28,10 @@ using UnityEngine;
 			}
 			else
 			{
-				Camera cma=GetComponentInParent<Camera>();
-				if(null!=cma)
+				Camera parentCamera=GetComponentInParent<Camera>();
+				if(null!=parentCamera)
 				{
-					_transCamera=cma.transform;
+					_transCamera=parentCamera.transform;
 				}
 			}
 		}
