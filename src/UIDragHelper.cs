@@ -51,8 +51,8 @@ public class UIDragHelper : MonoBehaviour {
 	{
 		AddTouchListener ();
 		uiManager = AppFacade.Instance.GetManager<UIManager>("UIManager");
-		SceneManager scencManager = AppFacade.Instance.GetManager<SceneManager>("SceneManager");
-		uiCamera = scencManager.GetUIRoot("Camera").GetComponent<Camera>();
+		SceneManager sceneManager = AppFacade.Instance.GetManager<SceneManager>("SceneManager");
+		uiCamera = sceneManager.GetUIRoot("Camera").GetComponent<Camera>();
 		canDrag = true;
 	}
 
