@@ -35,8 +35,8 @@ public class ShowFPS : MonoBehaviour
                 aveFPS = recordFPS.Count > 0 ? (int)fpsNum / recordFPS.Count : 0;
                 Helper.SetPlayerPrefs("AveFPS", aveFPS);
 
-                SimpleFramework.Manager.SceneManager scenMgr = AppFacade.Instance.GetManager<SimpleFramework.Manager.SceneManager>("SceneManager");
-                scenMgr.InitGameQuality(Helper.GetPlayerPrefs("QualitySet"), aveFPS);
+                SimpleFramework.Manager.SceneManager sceneMgr = AppFacade.Instance.GetManager<SimpleFramework.Manager.SceneManager>("SceneManager");
+                sceneMgr.InitGameQuality(Helper.GetPlayerPrefs("QualitySet"), aveFPS);
             }
         }
     }
