@@ -57,7 +57,7 @@ public class GuideClickEffect : MonoBehaviour
     {
         imgFinger = Helper.FindChild(gameObject, "imgFinger");
         imgCircleCopy = Helper.FindChild(gameObject, "imgCircleCopy").GetComponent<Image>();
-        Material ringLight = (Material)Resources.Load("mRingLight") as Material;
+        Material ringLight = (Material)Resources.Load("mRingLight");
         imgCircleCopy.material = ringLight;
 
         gameObject.transform.localScale = new Vector3(1.2f,1.2f,1.2f);
@@ -67,7 +67,7 @@ public class GuideClickEffect : MonoBehaviour
     public void PlayCircleEffect()
     {
         imgCircleCopy = Helper.FindChild(gameObject, "imgCircleCopy").GetComponent<Image>();
-        Material ringLight = (Material)Resources.Load("mRingLight") as Material;
+        Material ringLight = (Material)Resources.Load("mRingLight");
         imgCircleCopy.material = ringLight;
         gameObject.transform.localScale = new Vector3(1.2f,1.2f,1.2f);
         StartCoroutine(ChangeCircleScale());
