@@ -54,8 +54,8 @@ public class GridMixItem: GridBasicItem
         int j = 0;
         for (int i = 0; i < childCount; i++)
         {
-            Transform context = transform.GetChild(i);
-            var gridItem = context.GetComponent<GridBasicItem>();
+            Transform child = transform.GetChild(i);
+            var gridItem = child.GetComponent<GridBasicItem>();
             if (gridItem != null)
             {
                 if (_x != 0)
@@ -95,16 +95,16 @@ public class GridMixItem: GridBasicItem
                 var _curX = _x;
                 _x += itemWidth + Spacing.x;
                 var _curY = _y;
-                context.localPosition = new Vector3(_curX, -_curY, 0);
+                child.localPosition = new Vector3(_curX, -_curY, 0);
                 sumWidth = Mathf.Max(sumWidth, _curX + itemWidth);
 
                 if (i == childCount - 1)
                 {
-                    var gridItemContext = transform.GetChild(0).GetComponent<GridBasicItem>();
-                    if (gridItemContext != null)
+                    var firstGridItem = transform.GetChild(0).GetComponent<GridBasicItem>();
+                    if (firstGridItem != null)
                     {
-                        sumHeight = _curY + gridItemContext.GetHeight();
-                        sumWidth = Mathf.Max(sumWidth, _curX + gridItemContext.GetWidth());
+                        sumHeight = _curY + firstGridItem.GetHeight();
+                        sumWidth = Mathf.Max(sumWidth, _curX + firstGridItem.GetWidth());
                     }
                     else
                     {
