@@ -63,8 +63,7 @@ using UnityEngine.UI;
         {
             transform.localScale = new Vector3(1f, 1f, 1f);
             txtNum.text = time.ToString();
-            var gap = new WaitForSeconds(waitTime);
-            yield return gap;
+            yield return new WaitForSeconds(waitTime);
             StartBattleTimer(gameObject, new Vector3(scaleTo, scaleTo, scaleTo), scaleTime);
             yield return new WaitForSeconds(scaleTime + 0.1f);
             txtNum.text = string.Empty;
