@@ -21,11 +21,11 @@ using UnityEngine;
         {
             if (null != mRd && mRd.Length > 0)
             {
-                foreach (Renderer w in mRd)
+                foreach (Renderer renderer in mRd)
                 {
-                    if (w != null && w.sharedMaterials != null && w.sharedMaterials.Length > 0)
+                    if (renderer != null && renderer.sharedMaterials != null && renderer.sharedMaterials.Length > 0)
                     {
-                        foreach (Material m in w.sharedMaterials)
+                        foreach (Material m in renderer.sharedMaterials)
                             if (m != null)
                                 m.renderQueue = m.shader.renderQueue + mRendererQueue;
                     }
