@@ -34,8 +34,8 @@ public class FxQuadTrail : MonoBehaviour {
 		_quadPoss[2] = new Vector3( 0.5f * size.x,  0.5f * size.y, 0f);
 		_quadPoss[3] = new Vector3(-0.5f * size.x,  0.5f * size.y, 0f);
 		
-		// GetTrial destroys every style object except the chosen one.
-		GameObject objTrail = GetTrial(style);
+		// GetTrail destroys every style object except the chosen one.
+		GameObject objTrail = GetTrail(style);
 		string objTrailName = objTrail.name;
 		
 		// 创建特效物体
@@ -141,7 +141,7 @@ public class FxQuadTrail : MonoBehaviour {
 		return pos;
 	}
 	
-	private GameObject GetTrial(int style)
+	private GameObject GetTrail(int style)
 	{
 		int num = _objStyleTrails.Length;
 		
