@@ -9,7 +9,7 @@ public class FixUIRota : MonoBehaviour {
     public float _DelteDrag;
 
 	private Transform _mTrans;
-    private float _lasteY;
+    private float _lastY;
     private float _deltaY;
 	
 	private void Awake () {
@@ -19,7 +19,7 @@ public class FixUIRota : MonoBehaviour {
 	private void Start () {
         // localRotation.y is the quaternion's y component, not an angle in degrees.
         if(null != _CameraTarget)
-            _lasteY = _CameraTarget.transform.localRotation.y;
+            _lastY = _CameraTarget.transform.localRotation.y;
 	}
 	
 	private void LateUpdate () {
@@ -28,9 +28,9 @@ public class FixUIRota : MonoBehaviour {
 			return;
 		}
 
-        _deltaY = _CameraTarget.transform.localRotation.y - _lasteY;
+        _deltaY = _CameraTarget.transform.localRotation.y - _lastY;
 
-        _lasteY = _CameraTarget.transform.localRotation.y;
+        _lastY = _CameraTarget.transform.localRotation.y;
         Reset();
 	}
 	
