@@ -8,7 +8,7 @@ public class ScaleFromCamera : MonoBehaviour {
     {
         // Stretches x by aspect over the default. A 16:9 screen (1.78) against 1.5 multiplies x by
         // about 1.19.
-        float ratio = (float)Screen.width / (float)Screen.height;
+        float ratio = (float)Screen.width / Screen.height;
         float scaleX = ratio / _defaultWidthHeightRatio;
         Vector3 scale = this.transform.localScale;
         scale.x *= scaleX;
