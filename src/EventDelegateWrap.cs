@@ -95,8 +95,8 @@ public class EventDelegateWrap
 		LuaScriptMgr.CheckArgsCount(L, 1);
 		// This is also static, and the single argument is the string handed to
 		// EventDelegate.SetGuideButton.
-		string funcName = LuaScriptMgr.GetLuaString(L, 1);
-		EventDelegate.SetGuideButton(funcName);
+		string btnName = LuaScriptMgr.GetLuaString(L, 1);
+		EventDelegate.SetGuideButton(btnName);
 		return 0;
 	}
 
