@@ -85,8 +85,8 @@ public class Model : ModelBase
     {
         // Renderer.material gives a per-renderer material instance, so the color change stays on
         // this model and does not touch the shared asset.
-        SkinnedMeshRenderer[] mecahnims = gameObject.GetComponentsInChildren<SkinnedMeshRenderer>();
-        foreach (SkinnedMeshRenderer item in mecahnims)
+        SkinnedMeshRenderer[] renderers = gameObject.GetComponentsInChildren<SkinnedMeshRenderer>();
+        foreach (SkinnedMeshRenderer item in renderers)
         {
             Material mt = item.material;
             mt.SetColor(param, new Color(r, g, b));
@@ -98,8 +98,8 @@ public class Model : ModelBase
     /// </summary>
     public void SetMaterialFloat(string param, float value)
     {
-        SkinnedMeshRenderer[] mecahnims = gameObject.GetComponentsInChildren<SkinnedMeshRenderer>();
-        foreach (SkinnedMeshRenderer item in mecahnims)
+        SkinnedMeshRenderer[] renderers = gameObject.GetComponentsInChildren<SkinnedMeshRenderer>();
+        foreach (SkinnedMeshRenderer item in renderers)
         {
             Material mt = item.material;
             mt.SetFloat(param, value);
@@ -108,8 +108,8 @@ public class Model : ModelBase
 
     public void ChangeClothesColor(string path)
     {
-        SkinnedMeshRenderer[] mecahnims = gameObject.GetComponentsInChildren<SkinnedMeshRenderer>();
-        foreach (SkinnedMeshRenderer item in mecahnims)
+        SkinnedMeshRenderer[] renderers = gameObject.GetComponentsInChildren<SkinnedMeshRenderer>();
+        foreach (SkinnedMeshRenderer item in renderers)
         {
             // The manager and bundle lookups repeat for every renderer; every skinned mesh ends up
             // with the same material from the clothes bundle.
