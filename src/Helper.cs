@@ -35,9 +35,7 @@ public class Helper
 
     public static string[] SplitString(string s1, string s2)
     {
-        char c = s2[0];
-        string[] ss = s1.Split(c);
-        return ss;
+        return s1.Split(s2[0]);
     }
 
     #region 把parent的所有子对象的layer设为和parent一样，比如ui的layer是UI
@@ -88,8 +86,8 @@ public class Helper
 
     public static GameObject LoadResource(string path)
     {
-        GameObject resource = (GameObject)Resources.Load(path) as GameObject;
-        return GameObject.Instantiate(resource) as GameObject;
+        GameObject resource = (GameObject)Resources.Load(path);
+        return GameObject.Instantiate(resource);
     }
 
     #endregion
@@ -166,8 +164,7 @@ public class Helper
     #region 复制GameObject
     public static GameObject CopyGameObject(GameObject go)
     {
-        GameObject test = GameObject.Instantiate(go) as GameObject;
-        return test;
+        return GameObject.Instantiate(go);
     }
     #endregion
 
@@ -177,8 +174,7 @@ public class Helper
     {
         SceneManager sceneManager = AppFacade.Instance.GetManager<SceneManager>("SceneManager");
         Camera cmr = sceneManager.GetUIRoot("Camera").GetComponent<Camera>();
-        Vector3 AA = cmr.ScreenToWorldPoint(new Vector3(gesture.position.x, gesture.position.y, 0));
-        return AA;
+        return cmr.ScreenToWorldPoint(new Vector3(gesture.position.x, gesture.position.y, 0));
     }
     #endregion
 
@@ -228,8 +224,7 @@ public class Helper
     /// <param name="z">The z coordinate.</param>
     public static Vector3 SetLocal(GameObject obj, float x, float y, float z)
     {
-        Vector3 globalPos = obj.transform.TransformPoint(x, y, z);
-        return globalPos;
+        return obj.transform.TransformPoint(x, y, z);
     }
     #endregion
 
@@ -352,8 +347,7 @@ public class Helper
 
     public static float GetDistance(Vector3 p1, Vector3 p2)
     {
-        float distance = Vector3.Distance(p1, p2);
-        return distance;
+        return Vector3.Distance(p1, p2);
     }
 
     public static void AddBoxCollider(GameObject go)
@@ -366,14 +360,12 @@ public class Helper
 
     public static Vector3 GetNormalized(Vector3 p1, Vector3 p2)
     {
-        Vector3 pos = (p2 - p1).normalized;
-        return pos;
+        return (p2 - p1).normalized;
     }
 
     public static GameObject GetSceneRoot()
     {
-        GameObject SceneRoot = GameObject.Find("@SceneRoot");
-        return SceneRoot;
+        return GameObject.Find("@SceneRoot");
     }
 
 
@@ -433,8 +425,7 @@ public class Helper
     #region 生成GUID
     public static String GetNewGuid()
     {
-        String guid = System.Guid.NewGuid().ToString();
-        return guid;
+        return System.Guid.NewGuid().ToString();
     }
     #endregion
 
