@@ -39,12 +39,12 @@ public class Helper
     }
 
     #region 把parent的所有子对象的layer设为和parent一样，比如ui的layer是UI
-    public static void SetChildrenLater(GameObject parent, int num)
+    public static void SetChildrenLater(GameObject parent, int layer)
     {
         Transform[] trans = parent.GetComponentsInChildren<Transform>();
         foreach (Transform t in trans)
         {
-            t.gameObject.layer = num;
+            t.gameObject.layer = layer;
         }
     }
     #endregion
@@ -186,8 +186,8 @@ public class Helper
         if (flag == 1)
         {
             LoadManager loadManager = AppFacade.Instance.GetManager<LoadManager>("LoadManager");
-            AssetBundle materialBoole = loadManager.GetAssetBundle("mBattleCard");
-            graphic.material = materialBoole.LoadAsset("ui_card8") as Material;
+            AssetBundle cardBundle = loadManager.GetAssetBundle("mBattleCard");
+            graphic.material = cardBundle.LoadAsset("ui_card8") as Material;
             graphic.material.SetFloat("_Lerp", flag);
         }
         else
@@ -285,12 +285,12 @@ public class Helper
 
     public static void SetModelAlpha(GameObject model, float a)
     {
-        GameObject temp = Helper.FindChild(model, "ScaleNode");
-        if (temp != null)
+        GameObject scaleNode = Helper.FindChild(model, "ScaleNode");
+        if (scaleNode != null)
         {
-            for (int i = 1; i < temp.transform.childCount; i++)
+            for (int i = 1; i < scaleNode.transform.childCount; i++)
             {
-                SkinnedMeshRenderer skin = temp.transform.GetChild(i).gameObject.GetComponent<SkinnedMeshRenderer>();
+                SkinnedMeshRenderer skin = scaleNode.transform.GetChild(i).gameObject.GetComponent<SkinnedMeshRenderer>();
                 if (skin != null)
                 {
                     skin.material.SetFloat("cutoff", a);
@@ -317,12 +317,12 @@ public class Helper
 
     public static void SetModelShader(GameObject model, string shaderName)
     {
-        GameObject temp = Helper.FindChild(model, "ScaleNode");
-        if (temp != null)
+        GameObject scaleNode = Helper.FindChild(model, "ScaleNode");
+        if (scaleNode != null)
         {
-            for (int i = 0; i < temp.transform.childCount; i++)
+            for (int i = 0; i < scaleNode.transform.childCount; i++)
             {
-                SkinnedMeshRenderer skin = temp.transform.GetChild(i).gameObject.GetComponent<SkinnedMeshRenderer>();
+                SkinnedMeshRenderer skin = scaleNode.transform.GetChild(i).gameObject.GetComponent<SkinnedMeshRenderer>();
                 if (skin != null)
                 {
                     skin.material.shader = Shader.Find(shaderName);
