@@ -146,8 +146,7 @@ public class ModelAction : MonoBehaviour
     {
         if(animator)
         {
-            // 1 is Action.idle.
-            animator.SetInteger("Action", 1);
+            animator.SetInteger("Action", (int)Action.idle);
             curAC = Action.idle;
         }
         
@@ -159,9 +158,9 @@ public class ModelAction : MonoBehaviour
     /// </summary>
     public bool EventHappen(int eventType ) 
     {
-        ActionEvent condit = (ActionEvent)eventType;
-        bool isHappend = animatorInfo[condit];
-        UpdateSkillInfo(condit, false);
-        return isHappend;
+        ActionEvent actionEvent = (ActionEvent)eventType;
+        bool happened = animatorInfo[actionEvent];
+        UpdateSkillInfo(actionEvent, false);
+        return happened;
     }
 }
