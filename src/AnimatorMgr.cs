@@ -18,7 +18,7 @@ public class AnimatorMgr : MonoBehaviour {
 
 	public void onSkillFinish()
 	{
-		Animator _parent = this.transform.GetComponent<Animator> ();
-		_parent.SetInteger ("isAttack", 0);
+		Animator animator = this.transform.GetComponent<Animator> ();
+		animator.SetInteger ("isAttack", 0);
 	}
 }
