@@ -23,7 +23,7 @@ public class SiShenSkill : MonoBehaviour {
     /// Every child needs both a ParticleSystem and a Renderer. Reading rd.material gives each child
     /// its own material instance.
     /// </summary>
-    void PlaySkill(float direction)
+    void PlaySkill(float angle)
     {
         for (int i = 0; i < gameObject.transform.childCount; i++ )
         {
@@ -31,7 +31,7 @@ public class SiShenSkill : MonoBehaviour {
             ParticleSystem ps = child.GetComponent<ParticleSystem>();
             Renderer rd = child.GetComponent<Renderer>();
             Material ma = rd.material;
-            ma.SetFloat("_TexRotation", direction);
+            ma.SetFloat("_TexRotation", angle);
             ps.Play();
         }
     }
