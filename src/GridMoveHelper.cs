@@ -21,7 +21,7 @@ public class GridMoveHelper : UnityEngine.MonoBehaviour
     private float endPosY = -325;
     private bool isMove = false;
     private float lastInvokeTime;
-    private float alpla = 0.2f;
+    private float alphaStep = 0.2f;
     private bool isShow = false;
 
     void Update()
@@ -61,11 +61,11 @@ public class GridMoveHelper : UnityEngine.MonoBehaviour
             {
                 // The alpha step is applied per frame rather than per second; at 0.2 the group is
                 // fully shown or hidden after five frames.
-                group.alpha += alpla;
+                group.alpha += alphaStep;
             }
             else
             {
-                group.alpha -= alpla;
+                group.alpha -= alphaStep;
             }
             
             // Movement stops after about 1 second whether or not every item has reached its
@@ -90,10 +90,10 @@ public class GridMoveHelper : UnityEngine.MonoBehaviour
             if (go.activeInHierarchy)
             {
 
-                int length = childs.Count;
-                childs.Add(length, go);
+                int index = childs.Count;
+                childs.Add(index, go);
 
-                itemPosition.Add(length, go.transform.localPosition);
+                itemPosition.Add(index, go.transform.localPosition);
             }
         }
     }
