@@ -201,7 +201,7 @@ public class UDPClient
             byte[] tempArr = CopyByte(lenArr, message);
             ByteBuffer buffer = new ByteBuffer(tempArr);
 
-            NetworkManager.AddEvent(116, buffer);
+            NetworkManager.AddEvent(Protocal.BattleUDPMessage, buffer);
         }
     }
 
@@ -400,7 +400,7 @@ public class UDPClient
     /// <param name="ackId"></param>
     private void OnSendAck(String ackId)
     {
-        OnSessionSend(Encoding.Default.GetBytes("1" + ackId));
+        OnSessionSend(Encoding.Default.GetBytes(AckType + ackId));
     }
 
     /// <summary>
