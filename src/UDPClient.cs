@@ -50,7 +50,7 @@ public class UDPClient
     private static volatile SortedList<string, string> ackIdCreateTime = new SortedList<string, string>();
     private static int minAveRtt = 100;
     private static int aveRtt = 100;
-    private static System.Object obj = new System.Object();
+    private static System.Object syncLock = new System.Object();
     /// <summary>
     /// Order matters: clear old state, open the socket, start the 20 ms resend timer, then start
     /// receiving.
@@ -69,7 +69,7 @@ public class UDPClient
     /// </summary>
     public void OnUDPInit()
     {
-        lock (obj)
+        lock (syncLock)
         {
             Close();
             ackIdCount = 1;
@@ -78,7 +78,7 @@ public class UDPClient
 
     public void OnSendUserid()
     {
-        lock (obj)
+        lock (syncLock)
         {
             String ackId = OnGetAckId();
             rtoTimes[ackId] = new structRtoTime(ackId, OnGetMilTime(), OnGetMilTime());
@@ -147,7 +147,7 @@ public class UDPClient
         try
         {
             // Shared with OnCalLost, which runs on a thread-pool thread from System.Timers.Timer.
-            lock (obj)
+            lock (syncLock)
             {
                 IPEndPoint remoteEndPoint = new IPEndPoint(IPAddress.Any, 0);
                 byte[] recv = client.EndReceive(iar, ref remoteEndPoint);
@@ -179,7 +179,7 @@ public class UDPClient
         {
             // Runs even after an exception or a packet from another endpoint, so receiving never
             // stops.
-            lock (obj)
+            lock (syncLock)
             {
                 OnRead();
             }
@@ -245,8 +245,8 @@ public class UDPClient
             sourceAckIdMap.Remove(ackId);
             if (rtoTimes.ContainsKey(sourceAckId))
             {
-                structRtoTime structRtoTime = rtoTimes[sourceAckId];
-                int rtt = (int)(Convert.ToDouble(OnGetMilTime()) - Convert.ToDouble(structRtoTime.firstSendTime));
+                structRtoTime entry = rtoTimes[sourceAckId];
+                int rtt = (int)(Convert.ToDouble(OnGetMilTime()) - Convert.ToDouble(entry.firstSendTime));
                 rtoTimes.Remove(sourceAckId);
             }
             // The RTT sample is measured from the first send. If there is no creation time, aveRtt
@@ -323,16 +323,16 @@ public class UDPClient
     {
         try
         {
-            lock (obj)
+            lock (syncLock)
             {
                 // A snapshot is taken because the loop removes and re-adds entries in rtoTimes.
                 List<KeyValuePair<String, structRtoTime>> items = new List<KeyValuePair<String, structRtoTime>>(rtoTimes);
                 foreach (KeyValuePair<String, structRtoTime> item in items)
                 {
-                    structRtoTime structRtoTime = item.Value;
+                    structRtoTime entry = item.Value;
                     // Resend once more than 1.5 * aveRtt has passed since the last send. At aveRtt
                     // 100 that is after 150 ms.
-                    if (Convert.ToDouble(OnGetMilTime()) - Convert.ToDouble(structRtoTime.endSendTime) > 1.5 * aveRtt)
+                    if (Convert.ToDouble(OnGetMilTime()) - Convert.ToDouble(entry.endSendTime) > 1.5 * aveRtt)
                     {
                         // Each resend gets a fresh ack id that maps back to the original key.
                         // firstSendTime is kept, so the RTT covers all attempts.
@@ -340,19 +340,19 @@ public class UDPClient
                         rtoTimes.Remove(item.Key);
                         sourceAckIdMap.Remove(item.Key);
                         sourceAckIdMap[ackId] = item.Key;
-                        if (structRtoTime.sendData == null || structRtoTime.sendData.Length == 0)
+                        if (entry.sendData == null || entry.sendData.Length == 0)
                         {
-                            rtoTimes[item.Key] = new structRtoTime(ackId, structRtoTime.firstSendTime, OnGetMilTime());
+                            rtoTimes[item.Key] = new structRtoTime(ackId, entry.firstSendTime, OnGetMilTime());
                             // An entry with no payload is the user id handshake, so it is resent
                             // in the same "4" format.
                             OnSendPack(Encoding.Default.GetBytes("4" + ackId + int.Parse(AppConst.UserId)));
                         }
                         else
                         {
-                            rtoTimes[item.Key] = new structRtoTime(ackId, structRtoTime.firstSendTime, structRtoTime.sendData, OnGetMilTime());
+                            rtoTimes[item.Key] = new structRtoTime(ackId, entry.firstSendTime, entry.sendData, OnGetMilTime());
                             // A resend is "2", then the new ack id, then the original ack id, then
                             // the payload.
-                            byte[] temp = CopyByte(Encoding.Default.GetBytes("2" + ackId + item.Key), structRtoTime.sendData);
+                            byte[] temp = CopyByte(Encoding.Default.GetBytes("2" + ackId + item.Key), entry.sendData);
                             OnSendPack(temp);
                         }
                     }
@@ -372,7 +372,7 @@ public class UDPClient
     private String OnSend(byte[] sendData)
     {
         // Shared with OnCalLost on the timer's thread, as in OnReceiveCallback.
-        lock (obj)
+        lock (syncLock)
         {
             String ackId = OnGetAckId();
             rtoTimes[ackId] = new structRtoTime(ackId, OnGetMilTime(), sendData, OnGetMilTime());
