@@ -83,17 +83,17 @@ using UnityEngine;
         {
             //将起始点放入关闭的集合，作为原始点
             close.Push(mapInfo[pointStart]);
-            InitArountPoint(mapInfo[pointStart], mapInfo[pointEnd]);
+            InitAroundPoint(mapInfo[pointStart], mapInfo[pointEnd]);
             orderOpen();
-            bool IsFirst = true;
-            while ((close.Contains(mapInfo[pointEnd]) == false && open.Count != 0)||IsFirst && open.Count != 0)
+            bool isFirst = true;
+            while ((close.Contains(mapInfo[pointEnd]) == false && open.Count != 0)||isFirst && open.Count != 0)
             {
-                IsFirst = false;
+                isFirst = false;
                 PointInfo point = open.Pop();
                 // A point opened more than once is expanded only once, so the search ends when nothing is left to open.
                 if (close.Contains(point)) continue;
                 close.Push(point);
-                InitArountPoint(point, mapInfo[pointEnd]);
+                InitAroundPoint(point, mapInfo[pointEnd]);
                 orderOpen();
             }
 
@@ -181,18 +181,18 @@ using UnityEngine;
         }
 
         //获取周围可行走的点
-        public void InitArountPoint(PointInfo currentPoint, PointInfo endPoint)
+        public void InitAroundPoint(PointInfo currentPoint, PointInfo endPoint)
         {
 
-            int indexUp = (int)currentPoint.point.x;
-            int indexDown = (int)currentPoint.point.y;
-            int indexLeft = indexUp - 1 < 0 ? 0 : indexUp - 1;
-            int indexRight = indexDown - 1 < 0 ? 0 : indexDown - 1;
-            int _indexLeft = indexUp + 2 > hang ? hang : indexUp + 2;
-            int _indexRight = indexDown + 2 > lie ? lie : indexDown + 2;
-            for (int i = indexLeft; i < _indexLeft; i++)
+            int centerX = (int)currentPoint.point.x;
+            int centerY = (int)currentPoint.point.y;
+            int startX = centerX - 1 < 0 ? 0 : centerX - 1;
+            int startY = centerY - 1 < 0 ? 0 : centerY - 1;
+            int endX = centerX + 2 > hang ? hang : centerX + 2;
+            int endY = centerY + 2 > lie ? lie : centerY + 2;
+            for (int i = startX; i < endX; i++)
             {
-                for (int j = indexRight; j < _indexRight; j++)
+                for (int j = startY; j < endY; j++)
                 {
                     if (i == currentPoint.point.x && j == currentPoint.point.y)
                         continue;
@@ -202,8 +202,8 @@ using UnityEngine;
                         continue;
 
                     Vector2 point = new Vector2(i, j);
-                    int gridX = (int)System.Math.Abs(i - indexUp);
-                    int gridY = (int)System.Math.Abs(j - indexDown);
+                    int gridX = System.Math.Abs(i - centerX);
+                    int gridY = System.Math.Abs(j - centerY);
                     while (gridX != 0 || gridY != 0)
                     {
                         if (gridX > 0 && gridY > 0)
