@@ -125,13 +125,13 @@ public  class ModelBase:SceneObject
         return false;
     }
 
-    public void Move(Vector3 targetPos)
+    public void Move(Vector3 motion)
     {
         if (controller != null)
         {
             // The argument is a motion offset for this call, as CharacterController.Move takes it,
             // not an absolute position.
-            controller.Move(targetPos);
+            controller.Move(motion);
         }
     }
 
