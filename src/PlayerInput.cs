@@ -124,7 +124,7 @@ public class PlayerInput : MonoBehaviour
             if (hit.transform == null) { return Vector3.zero; }
             if (hit.transform.tag == "NavMeshPanel")
             {
-                return new Vector3(hit.point.x, hit.point.y, hit.point.z);
+                return hit.point;
             }
             else if(hit.transform.tag == "Npc" || hit.transform.tag == "Player")
             {
