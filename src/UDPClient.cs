@@ -411,6 +411,6 @@ public class UDPClient
     {
         // 621355968000000000 ticks is 1970-01-01 UTC. There are 10000 ticks per millisecond, so
         // this is Unix time in ms.
-        return ((DateTime.Now.ToUniversalTime().Ticks - 621355968000000000) / 10000).ToString();
+        return ((DateTime.Now.ToUniversalTime().Ticks - DateTime.UnixEpoch.Ticks) / TimeSpan.TicksPerMillisecond).ToString();
     }
 }
