@@ -35,18 +35,16 @@ public class Helper
 
     public static string[] SplitString(string s1, string s2)
     {
-        char c = s2[0];
-        string[] ss = s1.Split(c);
-        return ss;
+        return s1.Split(s2[0]);
     }
 
     #region 把parent的所有子对象的layer设为和parent一样，比如ui的layer是UI
-    public static void SetChildrenLater(GameObject parent, int num)
+    public static void SetChildrenLater(GameObject parent, int layer)
     {
         Transform[] trans = parent.GetComponentsInChildren<Transform>();
         foreach (Transform t in trans)
         {
-            t.gameObject.layer = num;
+            t.gameObject.layer = layer;
         }
     }
     #endregion
@@ -88,8 +86,8 @@ public class Helper
 
     public static GameObject LoadResource(string path)
     {
-        GameObject resource = (GameObject)Resources.Load(path) as GameObject;
-        return GameObject.Instantiate(resource) as GameObject;
+        GameObject resource = (GameObject)Resources.Load(path);
+        return GameObject.Instantiate(resource);
     }
 
     #endregion
@@ -166,8 +164,7 @@ public class Helper
     #region 复制GameObject
     public static GameObject CopyGameObject(GameObject go)
     {
-        GameObject test = GameObject.Instantiate(go) as GameObject;
-        return test;
+        return GameObject.Instantiate(go);
     }
     #endregion
 
@@ -177,8 +174,7 @@ public class Helper
     {
         SceneManager sceneManager = AppFacade.Instance.GetManager<SceneManager>("SceneManager");
         Camera cmr = sceneManager.GetUIRoot("Camera").GetComponent<Camera>();
-        Vector3 AA = cmr.ScreenToWorldPoint(new Vector3(gesture.position.x, gesture.position.y, 0));
-        return AA;
+        return cmr.ScreenToWorldPoint(new Vector3(gesture.position.x, gesture.position.y, 0));
     }
     #endregion
 
@@ -190,8 +186,8 @@ public class Helper
         if (flag == 1)
         {
             LoadManager loadManager = AppFacade.Instance.GetManager<LoadManager>("LoadManager");
-            AssetBundle materialBoole = loadManager.GetAssetBundle("mBattleCard");
-            graphic.material = materialBoole.LoadAsset("ui_card8") as Material;
+            AssetBundle cardBundle = loadManager.GetAssetBundle("mBattleCard");
+            graphic.material = cardBundle.LoadAsset("ui_card8") as Material;
             graphic.material.SetFloat("_Lerp", flag);
         }
         else
@@ -228,8 +224,7 @@ public class Helper
     /// <param name="z">The z coordinate.</param>
     public static Vector3 SetLocal(GameObject obj, float x, float y, float z)
     {
-        Vector3 globalPos = obj.transform.TransformPoint(x, y, z);
-        return globalPos;
+        return obj.transform.TransformPoint(x, y, z);
     }
     #endregion
 
@@ -290,12 +285,12 @@ public class Helper
 
     public static void SetModelAlpha(GameObject model, float a)
     {
-        GameObject temp = Helper.FindChild(model, "ScaleNode");
-        if (temp != null)
+        GameObject scaleNode = Helper.FindChild(model, "ScaleNode");
+        if (scaleNode != null)
         {
-            for (int i = 1; i < temp.transform.childCount; i++)
+            for (int i = 1; i < scaleNode.transform.childCount; i++)
             {
-                SkinnedMeshRenderer skin = temp.transform.GetChild(i).gameObject.GetComponent<SkinnedMeshRenderer>();
+                SkinnedMeshRenderer skin = scaleNode.transform.GetChild(i).gameObject.GetComponent<SkinnedMeshRenderer>();
                 if (skin != null)
                 {
                     skin.material.SetFloat("cutoff", a);
@@ -322,12 +317,12 @@ public class Helper
 
     public static void SetModelShader(GameObject model, string shaderName)
     {
-        GameObject temp = Helper.FindChild(model, "ScaleNode");
-        if (temp != null)
+        GameObject scaleNode = Helper.FindChild(model, "ScaleNode");
+        if (scaleNode != null)
         {
-            for (int i = 0; i < temp.transform.childCount; i++)
+            for (int i = 0; i < scaleNode.transform.childCount; i++)
             {
-                SkinnedMeshRenderer skin = temp.transform.GetChild(i).gameObject.GetComponent<SkinnedMeshRenderer>();
+                SkinnedMeshRenderer skin = scaleNode.transform.GetChild(i).gameObject.GetComponent<SkinnedMeshRenderer>();
                 if (skin != null)
                 {
                     skin.material.shader = Shader.Find(shaderName);
@@ -352,8 +347,7 @@ public class Helper
 
     public static float GetDistance(Vector3 p1, Vector3 p2)
     {
-        float distance = Vector3.Distance(p1, p2);
-        return distance;
+        return Vector3.Distance(p1, p2);
     }
 
     public static void AddBoxCollider(GameObject go)
@@ -366,14 +360,12 @@ public class Helper
 
     public static Vector3 GetNormalized(Vector3 p1, Vector3 p2)
     {
-        Vector3 pos = (p2 - p1).normalized;
-        return pos;
+        return (p2 - p1).normalized;
     }
 
     public static GameObject GetSceneRoot()
     {
-        GameObject SceneRoot = GameObject.Find("@SceneRoot");
-        return SceneRoot;
+        return GameObject.Find("@SceneRoot");
     }
 
 
@@ -433,8 +425,7 @@ public class Helper
     #region 生成GUID
     public static String GetNewGuid()
     {
-        String guid = System.Guid.NewGuid().ToString();
-        return guid;
+        return System.Guid.NewGuid().ToString();
     }
     #endregion
 
