@@ -410,7 +410,7 @@ namespace SimpleFramework
             //数据包的大小等于外网的大小,说明已经加载过整个资源文件了
             if (dataFilesInfo == remoteFilesInfo)
             {
-                InitGameMangager();
+                InitGameManager();
                 yield break;
             }
             //当检测到需要下载文件的时候，先获取两个文件的数据字典
@@ -526,7 +526,7 @@ namespace SimpleFramework
 
             }
             loadingCtrl.SetWarnText(loginTextInfo["90157"]);
-            InitGameMangager();
+            InitGameManager();
         }
 
         /// <summary>
@@ -549,16 +549,16 @@ namespace SimpleFramework
         {
             object[] param = { url, file };
             //线程事件 检测下载进度
-            ThreadEvent _event = new ThreadEvent();
-            _event.Key = NotiConst.UPDATE_PROGRESS;
-            _event.evParams.AddRange(param);
-            threadManager.AddEvent(_event, OnThreadCompleted);
+            ThreadEvent progressEvent = new ThreadEvent();
+            progressEvent.Key = NotiConst.UPDATE_PROGRESS;
+            progressEvent.evParams.AddRange(param);
+            threadManager.AddEvent(progressEvent, OnThreadCompleted);
 
             //线程事件 下载文件
-            ThreadEvent _event2 = new ThreadEvent();
-            _event2.Key = NotiConst.UPDATE_DOWNLOAD;
-            _event2.evParams.AddRange(param);
-            threadManager.AddEvent(_event2, OnThreadCompleted);
+            ThreadEvent downloadEvent = new ThreadEvent();
+            downloadEvent.Key = NotiConst.UPDATE_DOWNLOAD;
+            downloadEvent.evParams.AddRange(param);
+            threadManager.AddEvent(downloadEvent, OnThreadCompleted);
         }
         /// <summary>
         /// 线程完成
@@ -606,8 +606,8 @@ namespace SimpleFramework
             if (uiUpdateWarn == null)
             {
                 updateWarn = Resources.Load("UIUpdateWarn") as GameObject;
-                GameObject winner = Instantiate(updateWarn) as GameObject;
-                uiUpdateWarn = winner.AddComponent<UIUpdateWarn>();
+                GameObject warnPanel = Instantiate(updateWarn);
+                uiUpdateWarn = warnPanel.AddComponent<UIUpdateWarn>();
                 uiUpdateWarn.onUpdateWarnClick = OnUpdateWarnClick;
                 uiUpdateWarn.updateBundleSize = updateBundleSize;
             }
@@ -646,22 +646,22 @@ namespace SimpleFramework
         {
 			GameObject uiPanel = GameObject.Find("@UIPanel");
 			GameObject loading = Resources.Load("UILoading") as GameObject;
-			GameObject winner = Instantiate(loading) as GameObject;
-			winner.name = "ExtractLoading";
-            loadingCtrl=winner.AddComponent<UILoadingCtrl>();
+			GameObject loadingBar = Instantiate(loading);
+			loadingBar.name = "ExtractLoading";
+            loadingCtrl=loadingBar.AddComponent<UILoadingCtrl>();
             loadingCtrl.Init();
 
             loadingCtrl.SetWarnText(loginTextInfo["90149"]);
-			winner.transform.parent = uiPanel.transform;
-			winner.transform.localScale = new Vector3(1,1,1);
-			winner.transform.localPosition = new Vector3(0,0,0);
+			loadingBar.transform.parent = uiPanel.transform;
+			loadingBar.transform.localScale = new Vector3(1,1,1);
+			loadingBar.transform.localPosition = new Vector3(0,0,0);
         }
 
 
         /// <summary>
         /// 初始化游戏管理器
         /// </summary>
-        public void InitGameMangager()
+        public void InitGameManager()
         {
             //初始化下载器
             GameObject m_GameManager = new GameObject("GameManager");

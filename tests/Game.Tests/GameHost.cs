@@ -41,7 +41,7 @@ namespace Game.Tests
         /// <summary>
         /// The state after the loader's unpacking and update: the shipped data in the data folder,
         /// the given Lua files put over it (name -> source, e.g. "Entry/ClientMain"), the login
-        /// texts read, then AppFacade.StartUp as GlobalGenerator.InitGameMangager does it.
+        /// texts read, then AppFacade.StartUp as GlobalGenerator.InitGameManager does it.
         /// </summary>
         public static void StartGame(params (string name, string source)[] lua)
         {
