@@ -29,17 +29,17 @@ public class AppFacade : Facade
     protected override void InitFramework()
     {
         base.InitFramework();
-        RegisterCommand("StartUp", typeof(StartUpCommand));
+        RegisterCommand(NotiConst.START_UP, typeof(StartUpCommand));
     }
     public void StartUp()
     {
-        SendMessageCommand("StartUp", null);
-        RemoveMultiCommand(new string[] { "StartUp" });
+        SendMessageCommand(NotiConst.START_UP, null);
+        RemoveMultiCommand(new string[] { NotiConst.START_UP });
     }
 
     public void RestartGame()
     {
         m_Managers.Clear();
-        RegisterCommand("StartUp", typeof(StartUpCommand));
+        RegisterCommand(NotiConst.START_UP, typeof(StartUpCommand));
     }
 }

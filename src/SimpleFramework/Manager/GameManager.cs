@@ -139,7 +139,7 @@ namespace SimpleFramework.Manager {
                 outfile = dataPath + fs[0];
 
                 message = "正在解包文件:>" + fs[0];
-                facade.SendMessageCommand("UpdateMessage", message);
+                facade.SendMessageCommand(NotiConst.UPDATE_MESSAGE, message);
 
                 string dir = Path.GetDirectoryName(outfile);
                 if (!Directory.Exists(dir)) Directory.CreateDirectory(dir);
@@ -161,7 +161,7 @@ namespace SimpleFramework.Manager {
             }
             Helper.SetPlayerPrefs("ExtractOver", 1);
             message = "解包完成!!!";
-            facade.SendMessageCommand("UpdateMessage", message);
+            facade.SendMessageCommand(NotiConst.UPDATE_MESSAGE, message);
             yield return new WaitForEndOfFrame();
 
             message = string.Empty;
@@ -361,7 +361,7 @@ namespace SimpleFramework.Manager {
                     File.Delete(localfile);
                 }
                 message = "downloading>>" + fileUrl;
-                facade.SendMessageCommand("UpdateMessage", message);
+                facade.SendMessageCommand(NotiConst.UPDATE_MESSAGE, message);
                 BeginDownload(fileUrl, localfile);
                 while (!(IsDownOK(localfile)))
                 {
@@ -373,7 +373,7 @@ namespace SimpleFramework.Manager {
             File.WriteAllText(versionPath,versionRequest.text);
             File.WriteAllBytes(dataPath + "files.txt", www.bytes);
             message = "更新完成!!";
-            facade.SendMessageCommand("UpdateMessage", message);
+            facade.SendMessageCommand(NotiConst.UPDATE_MESSAGE, message);
 
             GameObject gameChannelRoot =  GameObject.Find("GameChannel");
             if (gameChannelRoot != null)
@@ -409,7 +409,7 @@ namespace SimpleFramework.Manager {
         private void OnUpdateFailed(string file) {
             OpenUpdateWarnPanel(UpdateWarnType.UpdateFail);
             string message = "更新失败!>" + file;
-            facade.SendMessageCommand("UpdateMessage", message);
+            facade.SendMessageCommand(NotiConst.UPDATE_MESSAGE, message);
         }
 
         /// <summary>
@@ -425,15 +425,15 @@ namespace SimpleFramework.Manager {
         void BeginDownload(string url, string file) {     
             object[] param = new object[] { url, file };
 
-            ThreadEvent _event = new ThreadEvent();
-            _event.Key = "UpdateProgress";
-            _event.evParams.AddRange(param);
-            ThreadManager.AddEvent(_event, OnThreadCompleted);     //线程下载进度
+            ThreadEvent progressEvent = new ThreadEvent();
+            progressEvent.Key = NotiConst.UPDATE_PROGRESS;
+            progressEvent.evParams.AddRange(param);
+            ThreadManager.AddEvent(progressEvent, OnThreadCompleted);     //线程下载进度
 
-            ThreadEvent _event2 = new ThreadEvent();
-            _event2.Key = "UpdateDownload";
-            _event2.evParams.AddRange(param);
-            ThreadManager.AddEvent(_event2, OnThreadCompleted);    //线程下载
+            ThreadEvent downloadEvent = new ThreadEvent();
+            downloadEvent.Key = NotiConst.UPDATE_DOWNLOAD;
+            downloadEvent.evParams.AddRange(param);
+            ThreadManager.AddEvent(downloadEvent, OnThreadCompleted);    //线程下载
         }
 
         /// <summary>
@@ -441,19 +441,19 @@ namespace SimpleFramework.Manager {
         /// </summary>
         /// <param name="data"></param>
         void OnThreadCompleted(NotiData data) {
-            if (data.evName == "UpdateProgress")
+            if (data.evName == NotiConst.UPDATE_PROGRESS)
             {
                 updateInfo = data.evParam.ToString();
             }
 
             switch (data.evName)
             {
-                case "UpdateExtract": //解压一个完成
+                case NotiConst.UPDATE_EXTRACT: //解压一个完成
                     break;
-                case "UpdateProgress":  //更新下载进度
+                case NotiConst.UPDATE_PROGRESS:  //更新下载进度
                     updateInfo = data.evParam.ToString();
                     break;
-                case "UpdateDownload": //下载完成一个
+                case NotiConst.UPDATE_DOWNLOAD: //下载完成一个
                     downloadFiles.Add(data.evParam.ToString());
                     break;
             }

@@ -124,7 +124,7 @@ namespace SimpleFramework.Manager
                     KeyValuePair<int, ByteBuffer> kv = sEventsCache.Dequeue();
                     // Dispatched outside the lock so a slow handler does not block the network
                     // threads.
-                    facade.SendMessageCommand("DispatchMessage", kv);
+                    facade.SendMessageCommand(NotiConst.DISPATCH_MESSAGE, kv);
                 } else {
                     break;
                 }
