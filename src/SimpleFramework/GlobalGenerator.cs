@@ -133,7 +133,6 @@ namespace SimpleFramework
             if (loadingCtrl != null&&updateInfo!=string.Empty)
             {
                 string[] arrSize=updateInfo.Split('|');
-                string[] arrSize2=arrSize[0].Split('/');
                 if(updateFileTime<=0)
                 {
                     downloadSpeed = float.Parse(arrSize[1]);
@@ -392,7 +391,6 @@ namespace SimpleFramework
         IEnumerator CheckBundleSize()
         {
             string dataPath = Util.DataPath;
-            string message = string.Empty;
             string listUrl = Helper.GetPlayerPrefsString("ResourceURL") + "files.txt";
             WWW www = new WWW(listUrl);
             yield return www;

@@ -133,7 +133,7 @@ namespace SimpleFramework.Manager {
             //释放所有文件到数据目录
             string[] files = File.ReadAllLines(outfile);
             for (int i = 0; i < files.Length; i++) {
-                GlobalGenerator.loadingCtrl.SetLoadingValue((float)i / (float)files.Length);
+                GlobalGenerator.loadingCtrl.SetLoadingValue((float)i / files.Length);
                 string[] fs = files[i].Split('|');
                 infile = resPath + fs[0];
                 outfile = dataPath + fs[0];
@@ -260,7 +260,6 @@ namespace SimpleFramework.Manager {
         //检查更新包大小
         IEnumerator CheckBundleSize() {
             string dataPath = Util.DataPath;
-            string message = string.Empty;
             string listUrl = url + "files.txt";
 
             updateBundleSize = 0;
@@ -299,7 +298,6 @@ namespace SimpleFramework.Manager {
                 string localfile = (dataPath + f).Trim();
                 string path = Path.GetDirectoryName(localfile);
                 if (!Directory.Exists(path)) Directory.CreateDirectory(path);
-                string fileUrl = url + f;
                 bool canUpdate = !File.Exists(localfile);
                 if (!canUpdate) {
                     string remoteMd5 = keyValue[1].Trim();
@@ -478,7 +476,6 @@ namespace SimpleFramework.Manager {
                 LuaManager.DoFile("Logic/GameManager");
                 initialize = true;
                 NetManager.OnInit();
-                LoadManager _loadMgr = AppFacade.Instance.GetManager<LoadManager>("LoadManager");
                 LoadManager.Initialize();
                 InitUIPanel();
             }
@@ -505,7 +502,6 @@ namespace SimpleFramework.Manager {
             if (updateInfo != string.Empty)
             {
                 string[] infos = updateInfo.Split('|');
-                string[] speeds = infos[0].Split('/');
                 if (updateTime <= 0)
                 {
                     downloadSpeed = float.Parse(infos[1]);
@@ -538,9 +534,9 @@ namespace SimpleFramework.Manager {
             }
         }
 
-        void OnApplicationFocus(bool pauseStatus)
+        void OnApplicationFocus(bool hasFocus)
         {
-            if (pauseStatus) {
+            if (hasFocus) {
                 if (offlineTime != 0 && Time.realtimeSinceStartup - offlineTime > restartTime) {
                     Util.CallMethod("UILoginCtrl", "LoadLogin",string.Empty);
                 }
