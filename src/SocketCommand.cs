@@ -13,7 +13,6 @@ public class SocketCommand : ControllerCommand
         if (data == null) return;
        
         KeyValuePair<int, ByteBuffer> buffer = (KeyValuePair<int, ByteBuffer>)data;
-        int code=buffer.Key;
         Util.CallMethod("Network", "OnSocket", buffer.Key, buffer.Value);
     }
 }

@@ -129,11 +129,11 @@ public class ModelManager : View
     void Start()
     {
         // Sound preference is read only when "AveFPS" is nonzero; otherwise playAudio stays true.
-        int temp = Helper.GetPlayerPrefs("AveFPS");
-        if (temp != 0)
+        int aveFPS = Helper.GetPlayerPrefs("AveFPS");
+        if (aveFPS != 0)
         {
-            temp = Helper.GetPlayerPrefs("togSoundEffect");
-            if (temp == 0)
+            int soundEffect = Helper.GetPlayerPrefs("togSoundEffect");
+            if (soundEffect == 0)
             {
                 playAudio = false;
             }
@@ -161,8 +161,6 @@ public class ModelManager : View
     /// </summary>
     public void CreateAsset(string assetName,int session)
     {
-        int curSession = session;
-
         // The name's first segment is the resource type. Icons, audio and UI take their bundle
         // from the last segment, NPC from "npc/" plus the last segment, and everything else from
         // the type segment itself.
@@ -184,17 +182,17 @@ public class ModelManager : View
         if (!modelABs.Contains(abName.ToLower()))
         {
             modelABs.Add(abName.ToLower());
-            StartCoroutine(StartLoadModel(abName, assetName, resType, curSession));
+            StartCoroutine(StartLoadModel(abName, assetName, resType, session));
         }
         else
         {
             if (resType == ResourceType.Icon.ToString())
             {
-                OnIconLoaded(assetName, curSession);
+                OnIconLoaded(assetName, session);
             }
             else if (resType == ResourceType.Audio.ToString())
             {
-                OnAudioLoaded(assetName, curSession);
+                OnAudioLoaded(assetName, session);
             }
             else if (resType == ResourceType.NPC.ToString())
             {
@@ -203,16 +201,16 @@ public class ModelManager : View
                 if (assetName.Split('_')[1] == ResourceType.Icon.ToString())
                 {
                     assetName = assetName.Replace("NPC_", String.Empty);
-                    OnIconLoaded(assetName, curSession);
+                    OnIconLoaded(assetName, session);
                 }
                 else
                 {
-                    OnModelLoaded(assetName, curSession);
+                    OnModelLoaded(assetName, session);
                 }
             }
             else
             {
-                OnModelLoaded(assetName, curSession);
+                OnModelLoaded(assetName, session);
             }
         }
     }

@@ -442,7 +442,6 @@ namespace SimpleFramework.Manager
         public void SetGameQuality(int qualityLevel)
         {
             currentGameQuality = qualityLevel;
-            ModelManager modelManager = AppFacade.Instance.GetManager<ModelManager>("ModelManager");
             if (qualityLevel == 0)
             {
                 //VeryLow

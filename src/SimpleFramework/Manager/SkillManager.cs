@@ -67,10 +67,10 @@ namespace SimpleFramework.Manager {
             // then playAudio keeps its field value.
             int aveFPS = Helper.GetPlayerPrefs("AveFPS");
             if (aveFPS != 0) {
-                int set = Helper.GetPlayerPrefs("togSoundEffect");
+                int soundEffect = Helper.GetPlayerPrefs("togSoundEffect");
                 // A stored toggle of 0 mutes skill audio. Any other value leaves playAudio
                 // unchanged.
-                if (set == 0) {
+                if (soundEffect == 0) {
                     playAudio = false;
                 }
             }
@@ -117,23 +117,22 @@ namespace SimpleFramework.Manager {
         /// <param name="assetName">资源名称名称</param>
         /// <param name="session">会话反馈</param>
         public void CreateAsset(string assetName, int session) {
-            int session1 = session;
             // Only the part before the first '_' selects audio or effect handling. For "audio_hit"
             // that part is "audio".
-            string[] str = assetName.Split('_');    //abname,name.(名称一致)
-            string name = str[0];                           //assetname如果是audio，则进入audio类型的文件，否则为CommonSkillEffect
+            string[] nameParts = assetName.Split('_');    //abname,name.(名称一致)
+            string assetType = nameParts[0];                           //assetname如果是audio，则进入audio类型的文件，否则为CommonSkillEffect
             // loadedAssets holds prefab names, not bundle names. A miss loads
             // "skill/<assetName>.ab", which only works when the bundle and its prefab share that
             // name.
             if (!loadedAssets.Contains(assetName)) {
-                StartCoroutine(StartLoadEffect(assetName, assetName, name, session1));
+                StartCoroutine(StartLoadEffect(assetName, assetName, assetType, session));
             }
             else {
-                if (name == ResourceType.Audio.ToString()) {
-                    OnAudioLoaded(assetName, session1);
+                if (assetType == ResourceType.Audio.ToString()) {
+                    OnAudioLoaded(assetName, session);
                 }
                 else {
-                    OnEffectLoaded(assetName, session1);
+                    OnEffectLoaded(assetName, session);
                 }
             }
         }
@@ -351,9 +350,8 @@ namespace SimpleFramework.Manager {
         }
 
         IEnumerator EffectMoveOver(float time, GameObject go) {
-            GameObject target = go;           
             yield return new WaitForSeconds(time);
-            if (angerEffects.Remove(target)) DestroyEffect(target);
+            if (angerEffects.Remove(go)) DestroyEffect(go);
         }
 
 

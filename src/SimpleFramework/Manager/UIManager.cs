@@ -579,8 +579,6 @@ namespace SimpleFramework.Manager
         /// <param name="hide">If set to <c>true</c> hide.</param>
         public void HideSceneObject(bool hide)
         {
-            ModelManager gameManager = facade.GetManager<ModelManager>("ModelManager");
-
             if (hide)
             {
                 // A far clip plane of 10 hides distant scene objects behind full-screen panels.
