@@ -77,7 +77,7 @@ namespace SimpleFramework.Manager {
                         if (!playBgMusic) {
                             playBgMusic = value;
                             // Type 3 is the background music path in PlayAudio.
-                            PlayAudio(currentBgMusic, 3);
+                            PlayAudio(currentBgMusic, (int)GameAudioType.BgMusic);
                         }
                     } else {
                         audios[currentBgMusic].Pause();
@@ -301,7 +301,7 @@ namespace SimpleFramework.Manager {
                 Audio audio = CreateAudio(musicName);
                 // Type 3 deactivates every other loaded audio and marks this one as the current
                 // background track.
-                if (audioType == 3) {
+                if (audioType == (int)GameAudioType.BgMusic) {
                     foreach (KeyValuePair<string, Audio> kv in audios) {
                         if (kv.Key != musicName) {
                             kv.Value.gameObject.SetActive(false);

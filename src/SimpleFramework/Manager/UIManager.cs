@@ -401,7 +401,7 @@ namespace SimpleFramework.Manager
         public void OnPanelLoaded(string assetName, int session = -1, Transform spawned = null)
         {
             // A type-0 panel that is already known is shown again rather than spawned anew.
-            if (dicPanels.ContainsKey(assetName) && panelInfo[assetName].type == 0)
+            if (dicPanels.ContainsKey(assetName) && panelInfo[assetName].type == (int)PanelType.common)
             {
                 if (spawned != null) uiPool.Despawn(spawned);
                 if (OnStartCreatePanel != null)
@@ -426,7 +426,7 @@ namespace SimpleFramework.Manager
                     HideSceneObject(true);
                 }
                 //是面板有缓存业务逻辑
-                if (panelInfo[assetName].type == 0)
+                if (panelInfo[assetName].type == (int)PanelType.common)
                 {
                     // The first instance of a cached panel is kept. Later spawns do not replace
                     // it.
@@ -506,7 +506,7 @@ namespace SimpleFramework.Manager
                     btnHomeBig.SetActive(false);
                 }
 
-                if (panelInfo[panel.name].type == 11)
+                if (panelInfo[panel.name].type == (int)PanelType.pop)
                 {
                     uiCurrency.SetActive(true);
                     btnBack.SetActive(false);
@@ -878,7 +878,7 @@ namespace SimpleFramework.Manager
 
             if (go.tag == panelTag)
             {
-                if (panelInfo[go.name].type == 0)
+                if (panelInfo[go.name].type == (int)PanelType.common)
                 {
                     CloseCommonPanel(go);
                     return;
@@ -906,7 +906,7 @@ namespace SimpleFramework.Manager
             if (lastOpenUIPanel.tag == panelTag)
             {
                 Util.CallMethod(uiOpenHistory[uiOpenHistory.Count - 1], "OnPanelClose", string.Empty);
-                if (panelInfo[lastOpenUIPanel.name].type == 0)
+                if (panelInfo[lastOpenUIPanel.name].type == (int)PanelType.common)
                 {
                     CloseCommonPanel(lastOpenUIPanel);
                     return;
