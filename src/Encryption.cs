@@ -16,11 +16,11 @@ using System.Text;
         /// <param name="text">需要加密的文本</param>
         public string Encrypt(byte[] text)
         {
-            string key_256 = Encoding.UTF8.GetString(text);
+            string plainText = Encoding.UTF8.GetString(text);
             byte[] keyArr = UTF8Encoding.UTF8.GetBytes(key);
 
             //待加密内容
-            byte[] contentArr = UTF8Encoding.UTF8.GetBytes(key_256);
+            byte[] contentArr = UTF8Encoding.UTF8.GetBytes(plainText);
 
             var rDel = new RijndaelManaged();
             rDel.Key = keyArr;
@@ -41,11 +41,11 @@ using System.Text;
         /// <param name="text">需要解密的密文</param>
         public string Decrypt(byte[] text)
         {
-            string str;
-            string str1 = string.Empty;
-            str = Encoding.UTF8.GetString(text);
+            string cipherText;
+            string plainText = string.Empty;
+            cipherText = Encoding.UTF8.GetString(text);
             byte[] keyArr = UTF8Encoding.UTF8.GetBytes(key);
-            byte[] toEncryptArray = Convert.FromBase64String(str);
+            byte[] toDecryptArray = Convert.FromBase64String(cipherText);
 
             var rDel = new RijndaelManaged();
 
@@ -53,8 +53,8 @@ using System.Text;
             rDel.Mode = CipherMode.ECB;
             rDel.Padding = PaddingMode.PKCS7;
             ICryptoTransform cTransform = rDel.CreateDecryptor();
-            byte[] resultArray = cTransform.TransformFinalBlock(toEncryptArray, 0, toEncryptArray.Length);
-            str1 = Encoding.UTF8.GetString(resultArray);
-            return str1;
+            byte[] resultArray = cTransform.TransformFinalBlock(toDecryptArray, 0, toDecryptArray.Length);
+            plainText = Encoding.UTF8.GetString(resultArray);
+            return plainText;
         }
     }
