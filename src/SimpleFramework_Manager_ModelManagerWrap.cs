@@ -529,8 +529,8 @@ public class SimpleFramework_Manager_ModelManagerWrap
 			ModelManager modelManager2 = (ModelManager)LuaScriptMgr.GetUnityObjectSelf(L, 1, "SimpleFramework.Manager.ModelManager");
 			LuaFunction callback = LuaScriptMgr.GetLuaFunction(L, 2);
 			// The third argument is a Lua number truncated to int before the call.
-			int progresCallback = (int)LuaScriptMgr.GetNumber(L, 3);
-			int j = modelManager2.AddCallBack(callback, progresCallback);
+			int args = (int)LuaScriptMgr.GetNumber(L, 3);
+			int j = modelManager2.AddCallBack(callback, args);
 			LuaScriptMgr.Push(L, j);
 			result = 1;
 		}
@@ -545,14 +545,14 @@ public class SimpleFramework_Manager_ModelManagerWrap
 	[MonoPInvokeCallback(typeof(LuaCSFunction))]
 	private static int CreateAsset(IntPtr L)
 	{
-		// The count includes self, so scripts pass two values after the object: a name and a group
+		// The count includes self, so scripts pass two values after the object: a name and a session
 		// number.
 		LuaScriptMgr.CheckArgsCount(L, 3);
 		ModelManager modelManager = (ModelManager)LuaScriptMgr.GetUnityObjectSelf(L, 1, "SimpleFramework.Manager.ModelManager");
-		string abName = LuaScriptMgr.GetLuaString(L, 2);
-		// The group number is truncated to int, so 1.9 becomes 1.
-		int grounp = (int)LuaScriptMgr.GetNumber(L, 3);
-		modelManager.CreateAsset(abName, grounp);
+		string assetName = LuaScriptMgr.GetLuaString(L, 2);
+		// The session number is truncated to int, so 1.9 becomes 1.
+		int session = (int)LuaScriptMgr.GetNumber(L, 3);
+		modelManager.CreateAsset(assetName, session);
 		return 0;
 	}
 
@@ -561,21 +561,21 @@ public class SimpleFramework_Manager_ModelManagerWrap
 	{
 		LuaScriptMgr.CheckArgsCount(L, 3);
 		ModelManager modelManager = (ModelManager)LuaScriptMgr.GetUnityObjectSelf(L, 1, "SimpleFramework.Manager.ModelManager");
-		string abName = LuaScriptMgr.GetLuaString(L, 2);
-		int grounp = (int)LuaScriptMgr.GetNumber(L, 3);
-		modelManager.CreateModelIcon(abName, grounp);
+		string iconName = LuaScriptMgr.GetLuaString(L, 2);
+		int session = (int)LuaScriptMgr.GetNumber(L, 3);
+		modelManager.CreateModelIcon(iconName, session);
 		return 0;
 	}
 
 	[MonoPInvokeCallback(typeof(LuaCSFunction))]
 	private static int CreateModeIcon(IntPtr L)
 	{
-		// Only an equipment name is taken here. CreateModelIcon takes a name and a group instead,
+		// Only an icon name is taken here. CreateModelIcon takes a name and a session instead,
 		// and returns nothing.
 		LuaScriptMgr.CheckArgsCount(L, 2);
 		ModelManager modelManager = (ModelManager)LuaScriptMgr.GetUnityObjectSelf(L, 1, "SimpleFramework.Manager.ModelManager");
-		string equipName = LuaScriptMgr.GetLuaString(L, 2);
-		GameObject o = modelManager.CreateModeIcon(equipName);
+		string iconName = LuaScriptMgr.GetLuaString(L, 2);
+		GameObject o = modelManager.CreateModeIcon(iconName);
 		// The GameObject from ModelManager is pushed as is, whether or not it is null.
 		LuaScriptMgr.Push(L, o);
 		return 1;
@@ -625,7 +625,7 @@ public class SimpleFramework_Manager_ModelManagerWrap
 	private static int AddAnimator(IntPtr L)
 	{
 		// The overload is picked by argument count, with self included: (self, go) or (self, go,
-		// layerName).
+		// animatorName).
 		int num = LuaDLL.lua_gettop(L);
 		int result;
 		if (num == 2)
@@ -641,8 +641,8 @@ public class SimpleFramework_Manager_ModelManagerWrap
 		{
 			ModelManager modelManager2 = (ModelManager)LuaScriptMgr.GetUnityObjectSelf(L, 1, "SimpleFramework.Manager.ModelManager");
 			GameObject go2 = (GameObject)LuaScriptMgr.GetUnityObject(L, 2, typeof(GameObject));
-			string layerName = LuaScriptMgr.GetLuaString(L, 3);
-			modelManager2.AddAnimator(go2, layerName);
+			string animatorName = LuaScriptMgr.GetLuaString(L, 3);
+			modelManager2.AddAnimator(go2, animatorName);
 			result = 0;
 		}
 		else
@@ -666,7 +666,7 @@ public class SimpleFramework_Manager_ModelManagerWrap
 	[MonoPInvokeCallback(typeof(LuaCSFunction))]
 	private static int CreateAudio(IntPtr L)
 	{
-		// A count of 2 uses the one-argument CreateAudio. A count of 3 also passes a boolean loop
+		// A count of 2 uses the one-argument CreateAudio. A count of 3 also passes a boolean isNpc
 		// flag read from index 3.
 		int num = LuaDLL.lua_gettop(L);
 		int result;
@@ -682,8 +682,8 @@ public class SimpleFramework_Manager_ModelManagerWrap
 		{
 			ModelManager modelManager2 = (ModelManager)LuaScriptMgr.GetUnityObjectSelf(L, 1, "SimpleFramework.Manager.ModelManager");
 			string name2 = LuaScriptMgr.GetLuaString(L, 2);
-			bool is_loop = LuaScriptMgr.GetBoolean(L, 3);
-			Audio o2 = modelManager2.CreateAudio(name2, is_loop);
+			bool isNpc = LuaScriptMgr.GetBoolean(L, 3);
+			Audio o2 = modelManager2.CreateAudio(name2, isNpc);
 			LuaScriptMgr.Push(L, o2);
 			result = 1;
 		}

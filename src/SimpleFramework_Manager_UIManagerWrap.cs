@@ -538,8 +538,8 @@ public class SimpleFramework_Manager_UIManagerWrap
             string uiName = LuaScriptMgr.GetLuaString(L, 2);
             LuaFunction function = LuaScriptMgr.GetLuaFunction(L, 3);
             // Truncated to int, so 5.7 becomes 5.
-            int uiid = (int)LuaScriptMgr.GetNumber(L, 4);
-            GameObject o = obj.CreateUI(uiName, function, uiid);
+            int args = (int)LuaScriptMgr.GetNumber(L, 4);
+            GameObject o = obj.CreateUI(uiName, function, args);
             LuaScriptMgr.Push(L, o);
             return 1;
         }
@@ -585,8 +585,8 @@ public class SimpleFramework_Manager_UIManagerWrap
         {
             UIManager obj = (UIManager)LuaScriptMgr.GetUnityObjectSelf(L, 1, "SimpleFramework.Manager.UIManager");
             LuaFunction function = LuaScriptMgr.GetLuaFunction(L, 2);
-            int id = (int)LuaScriptMgr.GetNumber(L, 3);
-            int o = obj.AddCallBack(function, id);
+            int args = (int)LuaScriptMgr.GetNumber(L, 3);
+            int o = obj.AddCallBack(function, args);
             LuaScriptMgr.Push(L, o);
             return 1;
         }
@@ -607,8 +607,8 @@ public class SimpleFramework_Manager_UIManagerWrap
         LuaScriptMgr.CheckArgsCount(L, 3);
         UIManager obj = (UIManager)LuaScriptMgr.GetUnityObjectSelf(L, 1, "SimpleFramework.Manager.UIManager");
         string name = LuaScriptMgr.GetLuaString(L, 2);
-        int callback = (int)LuaScriptMgr.GetNumber(L, 3);
-        obj.CreatePanel(name, callback);
+        int session = (int)LuaScriptMgr.GetNumber(L, 3);
+        obj.CreatePanel(name, session);
         return 0;
     }
 
@@ -630,8 +630,8 @@ public class SimpleFramework_Manager_UIManagerWrap
         LuaScriptMgr.CheckArgsCount(L, 3);
         UIManager obj = (UIManager)LuaScriptMgr.GetUnityObjectSelf(L, 1, "SimpleFramework.Manager.UIManager");
         string uiName = LuaScriptMgr.GetLuaString(L, 2);
-        int callBack = (int)LuaScriptMgr.GetNumber(L, 3);
-        obj.OnPanelLoaded(uiName, callBack);
+        int session = (int)LuaScriptMgr.GetNumber(L, 3);
+        obj.OnPanelLoaded(uiName, session);
         return 0;
     }
 
@@ -713,7 +713,7 @@ public class SimpleFramework_Manager_UIManagerWrap
     }
 
     /// <summary>
-    /// Takes six slots in this order: self, uiName, panelType, sort, showType, isSpring. All three
+    /// Takes six slots in this order: self, id, name, type, sceneHide, openType. All three
     /// numbers are truncated to int.
     /// </summary>
     [MonoPInvokeCallback(typeof(LuaCSFunction))]
@@ -721,14 +721,14 @@ public class SimpleFramework_Manager_UIManagerWrap
     {
         LuaScriptMgr.CheckArgsCount(L, 6);
         UIManager obj = (UIManager)LuaScriptMgr.GetUnityObjectSelf(L, 1, "SimpleFramework.Manager.UIManager");
-        string uiName = LuaScriptMgr.GetLuaString(L, 2);
-        string panelType = LuaScriptMgr.GetLuaString(L, 3);
-        int sort = (int)LuaScriptMgr.GetNumber(L, 4);
-        int showType = (int)LuaScriptMgr.GetNumber(L, 5);
-        // isSpring is read with GetNumber like sort and showType, not with GetBoolean as isLoad
+        string id = LuaScriptMgr.GetLuaString(L, 2);
+        string name = LuaScriptMgr.GetLuaString(L, 3);
+        int type = (int)LuaScriptMgr.GetNumber(L, 4);
+        int sceneHide = (int)LuaScriptMgr.GetNumber(L, 5);
+        // openType is read with GetNumber like type and sceneHide, not with GetBoolean as isLoad
         // and hide are.
-        int isSpring = (int)LuaScriptMgr.GetNumber(L, 6);
-        obj.AddPanelInfo(uiName, panelType, sort, showType, isSpring);
+        int openType = (int)LuaScriptMgr.GetNumber(L, 6);
+        obj.AddPanelInfo(id, name, type, sceneHide, openType);
         return 0;
     }
 
