@@ -114,8 +114,8 @@ namespace SimpleFramework
         /// </summary>
         private void InitGameMusic()
         {
-            var isFirstRun=Helper.GetPlayerPrefs("AveFPS");
-            if(isFirstRun!=0)
+            var aveFPS=Helper.GetPlayerPrefs("AveFPS");
+            if(aveFPS!=0)
             {
                 var musicState=Helper.GetPlayerPrefs("togMusic");
                 if(musicState==0)
@@ -171,9 +171,9 @@ namespace SimpleFramework
         IEnumerator GetVersionInfo()
         {
             //获取沙盒下的版本信息
-            StreamReader tSR = new StreamReader(Util.DataPath + "version.txt");
-            dataVersionText = tSR.ReadToEnd();
-            tSR.Close();
+            StreamReader reader = new StreamReader(Util.DataPath + "version.txt");
+            dataVersionText = reader.ReadToEnd();
+            reader.Close();
             currentVersion = dataVersionText.Split('|')[0];
 
             //产生的内容是 http://localhost/StreamingAssets/version.txt 这是ios下的内容，Android下是文件URL，不是网络的URL
@@ -188,12 +188,12 @@ namespace SimpleFramework
 
         IEnumerator CheckExtractResource()
         {
-            string textString = Util.StreamingPath() + "lua/GameText/login_text.txt";
-            string tileText = string.Empty;
-            WWW warnInfo = new UnityEngine.WWW(textString);
-            yield return warnInfo;
-            tileText = warnInfo.text;
-            string[] splitString = tileText.Split('#');
+            string loginTextPath = Util.StreamingPath() + "lua/GameText/login_text.txt";
+            string loginText = string.Empty;
+            WWW loginTextRequest = new WWW(loginTextPath);
+            yield return loginTextRequest;
+            loginText = loginTextRequest.text;
+            string[] splitString = loginText.Split('#');
             for (int i = 0; i < splitString.Length; i++)
             {
                 if (splitString[i].Split('|').Length == 1)

@@ -63,8 +63,7 @@ namespace SimpleFramework.Manager {
         public AssetBundle GetAssetBundle(string abName) {
             // Keys are lower-cased here, as in GetFilesInAB and UnLoadAssetBundle.
             abName = abName.ToLower();
-            AssetBundle ab = LoadAssetBundle(abName);
-            return ab;
+            return LoadAssetBundle(abName);
         }
 
         /// <summary>

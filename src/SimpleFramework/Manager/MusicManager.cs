@@ -145,8 +145,8 @@ namespace SimpleFramework.Manager {
         private void InitGameMusic() {
             // The sound toggles are read only when this saved value is non-zero; otherwise both
             // stay on.
-            int initMusicSetting = Helper.GetPlayerPrefs("AveFPS");
-            if (initMusicSetting != 0) {
+            int aveFPS = Helper.GetPlayerPrefs("AveFPS");
+            if (aveFPS != 0) {
                 int playMusic = Helper.GetPlayerPrefs("togMusic");
                 // A stored 0 means off.
                 if (playMusic == 0) {

@@ -47,11 +47,11 @@ namespace SimpleFramework.Manager
         //解决C#和Lua高延迟问题
         static Queue<KeyValuePair<int, ByteBuffer>> sEventsCache = new Queue<KeyValuePair<int, ByteBuffer>>();
         //派发战斗协议
-        public static void AddEvent(int _event, ByteBuffer data)
+        public static void AddEvent(int code, ByteBuffer data)
         {
             lock (m_lockObject)
             {
-                sEvents.Enqueue(new KeyValuePair<int, ByteBuffer>(_event, data));
+                sEvents.Enqueue(new KeyValuePair<int, ByteBuffer>(code, data));
             }
         }
 

@@ -260,21 +260,21 @@ namespace SimpleFramework.Manager
                 return;
             }
             fogObject.SetActive(true);
-            Animation node = fogObject.GetComponent<Animation>();
+            Animation fogAnimation = fogObject.GetComponent<Animation>();
             // Stopping first means the queued clip starts at once instead of waiting behind a
             // running one.
-            node.Stop();
+            fogAnimation.Stop();
             // A speed of -1 starts at the clip's end and plays it backward with a crossfade. Any
             // other value plays forward at the clip's own speed.
             if (speed == -1)
             {
-                node[animatName].time = node[animatName].length;
-                node[animatName].speed = speed;
-                node.CrossFade(animatName);
+                fogAnimation[animatName].time = fogAnimation[animatName].length;
+                fogAnimation[animatName].speed = speed;
+                fogAnimation.CrossFade(animatName);
             }
             else
             {
-                node.PlayQueued(animatName);
+                fogAnimation.PlayQueued(animatName);
             }
         }
 
