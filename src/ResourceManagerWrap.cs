@@ -101,7 +101,7 @@ public class ResourceManagerWrap
 	{
 		// Only the receiver, which the colon call syntax supplies.
 		LuaScriptMgr.CheckArgsCount(L, 1);
-		ResourceManager resourceManager = (ResourceManager)((UnityEngine.Object)LuaScriptMgr.GetUnityObjectSelf(L, 1, "ResourceManager"));
+		ResourceManager resourceManager = (ResourceManager)LuaScriptMgr.GetUnityObjectSelf(L, 1, "ResourceManager");
 		resourceManager.Init();
 		return 0;
 	}
@@ -110,9 +110,9 @@ public class ResourceManagerWrap
 	private static int GetStreamingPath(IntPtr L)
 	{
 		LuaScriptMgr.CheckArgsCount(L, 2);
-		ResourceManager resourceManager = (ResourceManager)((UnityEngine.Object)LuaScriptMgr.GetUnityObjectSelf(L, 1, "ResourceManager"));
-		string luaString = LuaScriptMgr.GetLuaString(L, 2);
-		string streamingPath = resourceManager.GetStreamingPath(luaString);
+		ResourceManager resourceManager = (ResourceManager)LuaScriptMgr.GetUnityObjectSelf(L, 1, "ResourceManager");
+		string fullPath = LuaScriptMgr.GetLuaString(L, 2);
+		string streamingPath = resourceManager.GetStreamingPath(fullPath);
 		LuaScriptMgr.Push(L, streamingPath);
 		return 1;
 	}
@@ -121,9 +121,9 @@ public class ResourceManagerWrap
 	private static int GetFiles(IntPtr L)
 	{
 		LuaScriptMgr.CheckArgsCount(L, 2);
-		ResourceManager resourceManager = (ResourceManager)((UnityEngine.Object)LuaScriptMgr.GetUnityObjectSelf(L, 1, "ResourceManager"));
-		string luaString = LuaScriptMgr.GetLuaString(L, 2);
-		string[] files = resourceManager.GetFiles(luaString);
+		ResourceManager resourceManager = (ResourceManager)LuaScriptMgr.GetUnityObjectSelf(L, 1, "ResourceManager");
+		string filepath = LuaScriptMgr.GetLuaString(L, 2);
+		string[] files = resourceManager.GetFiles(filepath);
 		// The whole string array goes back to Lua as one result.
 		LuaScriptMgr.PushArray(L, files);
 		return 1;
