@@ -502,11 +502,11 @@ public class GameBegineWrap
 		LuaScriptMgr.CheckArgsCount(L, 2);
 		// The "as" cast yields null for any value that is not a UnityEngine.Object, so comparing
 		// two non-Unity values gives true, as both sides are null.
-		UnityEngine.Object stack = LuaScriptMgr.GetLuaObject(L, 1) as UnityEngine.Object;
+		UnityEngine.Object first = LuaScriptMgr.GetLuaObject(L, 1) as UnityEngine.Object;
 		UnityEngine.Object other = LuaScriptMgr.GetLuaObject(L, 2) as UnityEngine.Object;
 		// This uses UnityEngine.Object's overloaded ==, so a destroyed object compares equal to
 		// null, not only to another reference to the same object.
-		bool b = stack == other;
+		bool b = first == other;
 		LuaScriptMgr.Push(L, b);
 		return 1;
 	}

@@ -662,7 +662,7 @@ namespace SimpleFramework
         public void InitGameManager()
         {
             //初始化下载器
-            GameObject m_GameManager = new GameObject("GameManager");
+            GameObject gameManager = new GameObject("GameManager");
             AppFacade.Instance.StartUp();   //启动游戏
         }
     }
