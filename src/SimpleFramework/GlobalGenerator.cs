@@ -114,8 +114,8 @@ namespace SimpleFramework
         /// </summary>
         private void InitGameMusic()
         {
-            var isFirstRun=Helper.GetPlayerPrefs("AveFPS");
-            if(isFirstRun!=0)
+            var aveFPS=Helper.GetPlayerPrefs("AveFPS");
+            if(aveFPS!=0)
             {
                 var musicState=Helper.GetPlayerPrefs("togMusic");
                 if(musicState==0)
@@ -133,7 +133,6 @@ namespace SimpleFramework
             if (loadingCtrl != null&&updateInfo!=string.Empty)
             {
                 string[] arrSize=updateInfo.Split('|');
-                string[] arrSize2=arrSize[0].Split('/');
                 if(updateFileTime<=0)
                 {
                     downloadSpeed = float.Parse(arrSize[1]);
@@ -172,9 +171,9 @@ namespace SimpleFramework
         IEnumerator GetVersionInfo()
         {
             //获取沙盒下的版本信息
-            StreamReader tSR = new StreamReader(Util.DataPath + "version.txt");
-            dataVersionText = tSR.ReadToEnd();
-            tSR.Close();
+            StreamReader reader = new StreamReader(Util.DataPath + "version.txt");
+            dataVersionText = reader.ReadToEnd();
+            reader.Close();
             currentVersion = dataVersionText.Split('|')[0];
 
             //产生的内容是 http://localhost/StreamingAssets/version.txt 这是ios下的内容，Android下是文件URL，不是网络的URL
@@ -189,12 +188,12 @@ namespace SimpleFramework
 
         IEnumerator CheckExtractResource()
         {
-            string textString = Util.StreamingPath() + "lua/GameText/login_text.txt";
-            string tileText = string.Empty;
-            WWW warnInfo = new UnityEngine.WWW(textString);
-            yield return warnInfo;
-            tileText = warnInfo.text;
-            string[] splitString = tileText.Split('#');
+            string loginTextPath = Util.StreamingPath() + "lua/GameText/login_text.txt";
+            string loginText = string.Empty;
+            WWW loginTextRequest = new WWW(loginTextPath);
+            yield return loginTextRequest;
+            loginText = loginTextRequest.text;
+            string[] splitString = loginText.Split('#');
             for (int i = 0; i < splitString.Length; i++)
             {
                 if (splitString[i].Split('|').Length == 1)
@@ -392,7 +391,6 @@ namespace SimpleFramework
         IEnumerator CheckBundleSize()
         {
             string dataPath = Util.DataPath;
-            string message = string.Empty;
             string listUrl = Helper.GetPlayerPrefsString("ResourceURL") + "files.txt";
             WWW www = new WWW(listUrl);
             yield return www;
@@ -410,7 +408,7 @@ namespace SimpleFramework
             //数据包的大小等于外网的大小,说明已经加载过整个资源文件了
             if (dataFilesInfo == remoteFilesInfo)
             {
-                InitGameMangager();
+                InitGameManager();
                 yield break;
             }
             //当检测到需要下载文件的时候，先获取两个文件的数据字典
@@ -526,7 +524,7 @@ namespace SimpleFramework
 
             }
             loadingCtrl.SetWarnText(loginTextInfo["90157"]);
-            InitGameMangager();
+            InitGameManager();
         }
 
         /// <summary>
@@ -549,16 +547,16 @@ namespace SimpleFramework
         {
             object[] param = { url, file };
             //线程事件 检测下载进度
-            ThreadEvent _event = new ThreadEvent();
-            _event.Key = NotiConst.UPDATE_PROGRESS;
-            _event.evParams.AddRange(param);
-            threadManager.AddEvent(_event, OnThreadCompleted);
+            ThreadEvent progressEvent = new ThreadEvent();
+            progressEvent.Key = NotiConst.UPDATE_PROGRESS;
+            progressEvent.evParams.AddRange(param);
+            threadManager.AddEvent(progressEvent, OnThreadCompleted);
 
             //线程事件 下载文件
-            ThreadEvent _event2 = new ThreadEvent();
-            _event2.Key = NotiConst.UPDATE_DOWNLOAD;
-            _event2.evParams.AddRange(param);
-            threadManager.AddEvent(_event2, OnThreadCompleted);
+            ThreadEvent downloadEvent = new ThreadEvent();
+            downloadEvent.Key = NotiConst.UPDATE_DOWNLOAD;
+            downloadEvent.evParams.AddRange(param);
+            threadManager.AddEvent(downloadEvent, OnThreadCompleted);
         }
         /// <summary>
         /// 线程完成
@@ -606,8 +604,8 @@ namespace SimpleFramework
             if (uiUpdateWarn == null)
             {
                 updateWarn = Resources.Load("UIUpdateWarn") as GameObject;
-                GameObject winner = Instantiate(updateWarn) as GameObject;
-                uiUpdateWarn = winner.AddComponent<UIUpdateWarn>();
+                GameObject warnPanel = Instantiate(updateWarn);
+                uiUpdateWarn = warnPanel.AddComponent<UIUpdateWarn>();
                 uiUpdateWarn.onUpdateWarnClick = OnUpdateWarnClick;
                 uiUpdateWarn.updateBundleSize = updateBundleSize;
             }
@@ -646,25 +644,25 @@ namespace SimpleFramework
         {
 			GameObject uiPanel = GameObject.Find("@UIPanel");
 			GameObject loading = Resources.Load("UILoading") as GameObject;
-			GameObject winner = Instantiate(loading) as GameObject;
-			winner.name = "ExtractLoading";
-            loadingCtrl=winner.AddComponent<UILoadingCtrl>();
+			GameObject loadingBar = Instantiate(loading);
+			loadingBar.name = "ExtractLoading";
+            loadingCtrl=loadingBar.AddComponent<UILoadingCtrl>();
             loadingCtrl.Init();
 
             loadingCtrl.SetWarnText(loginTextInfo["90149"]);
-			winner.transform.parent = uiPanel.transform;
-			winner.transform.localScale = new Vector3(1,1,1);
-			winner.transform.localPosition = new Vector3(0,0,0);
+			loadingBar.transform.parent = uiPanel.transform;
+			loadingBar.transform.localScale = new Vector3(1,1,1);
+			loadingBar.transform.localPosition = new Vector3(0,0,0);
         }
 
 
         /// <summary>
         /// 初始化游戏管理器
         /// </summary>
-        public void InitGameMangager()
+        public void InitGameManager()
         {
             //初始化下载器
-            GameObject m_GameManager = new GameObject("GameManager");
+            GameObject gameManager = new GameObject("GameManager");
             AppFacade.Instance.StartUp();   //启动游戏
         }
     }

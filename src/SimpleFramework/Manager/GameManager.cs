@@ -133,13 +133,13 @@ namespace SimpleFramework.Manager {
             //释放所有文件到数据目录
             string[] files = File.ReadAllLines(outfile);
             for (int i = 0; i < files.Length; i++) {
-                GlobalGenerator.loadingCtrl.SetLoadingValue((float)i / (float)files.Length);
+                GlobalGenerator.loadingCtrl.SetLoadingValue((float)i / files.Length);
                 string[] fs = files[i].Split('|');
                 infile = resPath + fs[0];
                 outfile = dataPath + fs[0];
 
                 message = "正在解包文件:>" + fs[0];
-                facade.SendMessageCommand("UpdateMessage", message);
+                facade.SendMessageCommand(NotiConst.UPDATE_MESSAGE, message);
 
                 string dir = Path.GetDirectoryName(outfile);
                 if (!Directory.Exists(dir)) Directory.CreateDirectory(dir);
@@ -161,7 +161,7 @@ namespace SimpleFramework.Manager {
             }
             Helper.SetPlayerPrefs("ExtractOver", 1);
             message = "解包完成!!!";
-            facade.SendMessageCommand("UpdateMessage", message);
+            facade.SendMessageCommand(NotiConst.UPDATE_MESSAGE, message);
             yield return new WaitForEndOfFrame();
 
             message = string.Empty;
@@ -260,7 +260,6 @@ namespace SimpleFramework.Manager {
         //检查更新包大小
         IEnumerator CheckBundleSize() {
             string dataPath = Util.DataPath;
-            string message = string.Empty;
             string listUrl = url + "files.txt";
 
             updateBundleSize = 0;
@@ -299,7 +298,6 @@ namespace SimpleFramework.Manager {
                 string localfile = (dataPath + f).Trim();
                 string path = Path.GetDirectoryName(localfile);
                 if (!Directory.Exists(path)) Directory.CreateDirectory(path);
-                string fileUrl = url + f;
                 bool canUpdate = !File.Exists(localfile);
                 if (!canUpdate) {
                     string remoteMd5 = keyValue[1].Trim();
@@ -361,7 +359,7 @@ namespace SimpleFramework.Manager {
                     File.Delete(localfile);
                 }
                 message = "downloading>>" + fileUrl;
-                facade.SendMessageCommand("UpdateMessage", message);
+                facade.SendMessageCommand(NotiConst.UPDATE_MESSAGE, message);
                 BeginDownload(fileUrl, localfile);
                 while (!(IsDownOK(localfile)))
                 {
@@ -373,7 +371,7 @@ namespace SimpleFramework.Manager {
             File.WriteAllText(versionPath,versionRequest.text);
             File.WriteAllBytes(dataPath + "files.txt", www.bytes);
             message = "更新完成!!";
-            facade.SendMessageCommand("UpdateMessage", message);
+            facade.SendMessageCommand(NotiConst.UPDATE_MESSAGE, message);
 
             GameObject gameChannelRoot =  GameObject.Find("GameChannel");
             if (gameChannelRoot != null)
@@ -409,7 +407,7 @@ namespace SimpleFramework.Manager {
         private void OnUpdateFailed(string file) {
             OpenUpdateWarnPanel(UpdateWarnType.UpdateFail);
             string message = "更新失败!>" + file;
-            facade.SendMessageCommand("UpdateMessage", message);
+            facade.SendMessageCommand(NotiConst.UPDATE_MESSAGE, message);
         }
 
         /// <summary>
@@ -425,15 +423,15 @@ namespace SimpleFramework.Manager {
         void BeginDownload(string url, string file) {     
             object[] param = new object[] { url, file };
 
-            ThreadEvent _event = new ThreadEvent();
-            _event.Key = "UpdateProgress";
-            _event.evParams.AddRange(param);
-            ThreadManager.AddEvent(_event, OnThreadCompleted);     //线程下载进度
+            ThreadEvent progressEvent = new ThreadEvent();
+            progressEvent.Key = NotiConst.UPDATE_PROGRESS;
+            progressEvent.evParams.AddRange(param);
+            ThreadManager.AddEvent(progressEvent, OnThreadCompleted);     //线程下载进度
 
-            ThreadEvent _event2 = new ThreadEvent();
-            _event2.Key = "UpdateDownload";
-            _event2.evParams.AddRange(param);
-            ThreadManager.AddEvent(_event2, OnThreadCompleted);    //线程下载
+            ThreadEvent downloadEvent = new ThreadEvent();
+            downloadEvent.Key = NotiConst.UPDATE_DOWNLOAD;
+            downloadEvent.evParams.AddRange(param);
+            ThreadManager.AddEvent(downloadEvent, OnThreadCompleted);    //线程下载
         }
 
         /// <summary>
@@ -441,19 +439,19 @@ namespace SimpleFramework.Manager {
         /// </summary>
         /// <param name="data"></param>
         void OnThreadCompleted(NotiData data) {
-            if (data.evName == "UpdateProgress")
+            if (data.evName == NotiConst.UPDATE_PROGRESS)
             {
                 updateInfo = data.evParam.ToString();
             }
 
             switch (data.evName)
             {
-                case "UpdateExtract": //解压一个完成
+                case NotiConst.UPDATE_EXTRACT: //解压一个完成
                     break;
-                case "UpdateProgress":  //更新下载进度
+                case NotiConst.UPDATE_PROGRESS:  //更新下载进度
                     updateInfo = data.evParam.ToString();
                     break;
-                case "UpdateDownload": //下载完成一个
+                case NotiConst.UPDATE_DOWNLOAD: //下载完成一个
                     downloadFiles.Add(data.evParam.ToString());
                     break;
             }
@@ -478,7 +476,6 @@ namespace SimpleFramework.Manager {
                 LuaManager.DoFile("Logic/GameManager");
                 initialize = true;
                 NetManager.OnInit();
-                LoadManager _loadMgr = AppFacade.Instance.GetManager<LoadManager>("LoadManager");
                 LoadManager.Initialize();
                 InitUIPanel();
             }
@@ -505,7 +502,6 @@ namespace SimpleFramework.Manager {
             if (updateInfo != string.Empty)
             {
                 string[] infos = updateInfo.Split('|');
-                string[] speeds = infos[0].Split('/');
                 if (updateTime <= 0)
                 {
                     downloadSpeed = float.Parse(infos[1]);
@@ -538,9 +534,9 @@ namespace SimpleFramework.Manager {
             }
         }
 
-        void OnApplicationFocus(bool pauseStatus)
+        void OnApplicationFocus(bool hasFocus)
         {
-            if (pauseStatus) {
+            if (hasFocus) {
                 if (offlineTime != 0 && Time.realtimeSinceStartup - offlineTime > restartTime) {
                     Util.CallMethod("UILoginCtrl", "LoadLogin",string.Empty);
                 }

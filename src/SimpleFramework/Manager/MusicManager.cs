@@ -77,7 +77,7 @@ namespace SimpleFramework.Manager {
                         if (!playBgMusic) {
                             playBgMusic = value;
                             // Type 3 is the background music path in PlayAudio.
-                            PlayAudio(currentBgMusic, 3);
+                            PlayAudio(currentBgMusic, (int)GameAudioType.BgMusic);
                         }
                     } else {
                         audios[currentBgMusic].Pause();
@@ -145,8 +145,8 @@ namespace SimpleFramework.Manager {
         private void InitGameMusic() {
             // The sound toggles are read only when this saved value is non-zero; otherwise both
             // stay on.
-            int initMusicSetting = Helper.GetPlayerPrefs("AveFPS");
-            if (initMusicSetting != 0) {
+            int aveFPS = Helper.GetPlayerPrefs("AveFPS");
+            if (aveFPS != 0) {
                 int playMusic = Helper.GetPlayerPrefs("togMusic");
                 // A stored 0 means off.
                 if (playMusic == 0) {
@@ -301,7 +301,7 @@ namespace SimpleFramework.Manager {
                 Audio audio = CreateAudio(musicName);
                 // Type 3 deactivates every other loaded audio and marks this one as the current
                 // background track.
-                if (audioType == 3) {
+                if (audioType == (int)GameAudioType.BgMusic) {
                     foreach (KeyValuePair<string, Audio> kv in audios) {
                         if (kv.Key != musicName) {
                             kv.Value.gameObject.SetActive(false);

@@ -47,11 +47,11 @@ namespace SimpleFramework.Manager
         //解决C#和Lua高延迟问题
         static Queue<KeyValuePair<int, ByteBuffer>> sEventsCache = new Queue<KeyValuePair<int, ByteBuffer>>();
         //派发战斗协议
-        public static void AddEvent(int _event, ByteBuffer data)
+        public static void AddEvent(int code, ByteBuffer data)
         {
             lock (m_lockObject)
             {
-                sEvents.Enqueue(new KeyValuePair<int, ByteBuffer>(_event, data));
+                sEvents.Enqueue(new KeyValuePair<int, ByteBuffer>(code, data));
             }
         }
 
@@ -124,7 +124,7 @@ namespace SimpleFramework.Manager
                     KeyValuePair<int, ByteBuffer> kv = sEventsCache.Dequeue();
                     // Dispatched outside the lock so a slow handler does not block the network
                     // threads.
-                    facade.SendMessageCommand("DispatchMessage", kv);
+                    facade.SendMessageCommand(NotiConst.DISPATCH_MESSAGE, kv);
                 } else {
                     break;
                 }
