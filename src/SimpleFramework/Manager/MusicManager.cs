@@ -76,7 +76,7 @@ namespace SimpleFramework.Manager {
                         // restart the track.
                         if (!playBgMusic) {
                             playBgMusic = value;
-                            // Type 3 is the background music path in PlayAudio.
+                            // BgMusic is the background music path in PlayAudio.
                             PlayAudio(currentBgMusic, (int)GameAudioType.BgMusic);
                         }
                     } else {
@@ -299,7 +299,7 @@ namespace SimpleFramework.Manager {
         public void PlayAudio(string musicName, int audioType) {
             if (loadedAudios.Contains(musicName)) {
                 Audio audio = CreateAudio(musicName);
-                // Type 3 deactivates every other loaded audio and marks this one as the current
+                // BgMusic deactivates every other loaded audio and marks this one as the current
                 // background track.
                 if (audioType == (int)GameAudioType.BgMusic) {
                     foreach (KeyValuePair<string, Audio> kv in audios) {

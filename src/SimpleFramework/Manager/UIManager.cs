@@ -46,7 +46,7 @@ namespace SimpleFramework.Manager
         /// </summary>
         private Dictionary<string, GameObject> dicPanels = new Dictionary<string, GameObject>();
         /// <summary>
-        /// Panels of type 0, kept so ClearOpenHistory can despawn them even after they have been
+        /// Common panels, kept so ClearOpenHistory can despawn them even after they have been
         /// hidden.
         /// </summary>
         private Dictionary<string, GameObject> commonPanels = new Dictionary<string, GameObject>();
@@ -400,7 +400,7 @@ namespace SimpleFramework.Manager
         /// </summary>
         public void OnPanelLoaded(string assetName, int session = -1, Transform spawned = null)
         {
-            // A type-0 panel that is already known is shown again rather than spawned anew.
+            // A common panel that is already known is shown again rather than spawned anew.
             if (dicPanels.ContainsKey(assetName) && panelInfo[assetName].type == (int)PanelType.common)
             {
                 if (spawned != null) uiPool.Despawn(spawned);
@@ -487,7 +487,7 @@ namespace SimpleFramework.Manager
             }
 
             // Button state is applied only after the currency panel has loaded. The main scene
-            // panel hides back and home, and type 11 shows the currency bar with all four buttons
+            // panel hides back and home, and a pop panel shows the currency bar with all four buttons
             // hidden.
             if (btnHome != null)
             {
