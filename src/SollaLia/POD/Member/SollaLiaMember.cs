@@ -354,12 +354,12 @@ namespace SollaLia.POD.Member
             BillingPlugins.GetInstance(societyNumber).GetProperty("ItemList",out value, parameter);
         }
 
-        public static void Purchase(BillingSociety societyNumber, System.Action<int, string> callback, params string[] patameters)
+        public static void Purchase(BillingSociety societyNumber, System.Action<int, string> callback, params string[] parameters)
         {
             BillingPlugins.GetInstance(societyNumber).Purchase(data =>
             {
                 callback((int)data["status"], (string)data["errorMessage"]);
-            }, patameters);
+            }, parameters);
         }
         #endregion
     }

@@ -421,11 +421,11 @@ namespace SollaLia.POD.Utility
             }
         }
 
-        private char PeekToken(bool iqnoreWhiteSpace = true)
+        private char PeekToken(bool ignoreWhiteSpace = true)
         {
             if (_index + 1 < _jsonString.Length)
             {
-                if (iqnoreWhiteSpace == true)
+                if (ignoreWhiteSpace == true)
                 {
                     while (" \t\r\n".IndexOf(_jsonString[_index + 1]) >= 0)
                     {
@@ -444,12 +444,12 @@ namespace SollaLia.POD.Utility
             }
         }
 
-        private char NextToken(bool iqnoreWhiteSpace = true)
+        private char NextToken(bool ignoreWhiteSpace = true)
         {
             _index++;
             if (_index < _jsonString.Length)
             {
-                if (iqnoreWhiteSpace == true)
+                if (ignoreWhiteSpace == true)
                 {
                     while (" \t\r\n".IndexOf(_jsonString[_index]) >= 0)
                     {
