@@ -13,7 +13,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>Issue 6: the channel (TalreNia, NoChannel), SollaLia sign-in, store and analytics against the member stand-in.</summary>
+    /// <summary>The channel (TalreNia, NoChannel), SollaLia sign-in, store and analytics against the member stand-in.</summary>
     public class ChannelTests : IDisposable
     {
         // Entry/ClientMain: keeps every channel callback as "name:result" in Got.

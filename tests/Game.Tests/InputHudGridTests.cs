@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>Issue 8, groups 1-3: input to Lua, the battle HUD and the grids.</summary>
+    /// <summary>Input to Lua, the battle HUD and the grids.</summary>
     public class InputHudGridTests
     {
         // Entry/ClientMain: On(name) makes a callback that logs its name and arguments (objects by name).

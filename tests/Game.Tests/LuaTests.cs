@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>Issue 4: Lua drives the C# side through the wraps, and C# calls back into Lua.</summary>
+    /// <summary>Lua drives the C# side through the wraps, and C# calls back into Lua.</summary>
     public class LuaTests
     {
         // Entry/ClientMain of the job: a manager field, each argument kind, a LuaFunction field

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>Issue 5, jobs 1-5: bundles, common pools, UI panels, models and skill effects from Lua.</summary>
+    /// <summary>Bundles, common pools, UI panels, models and skill effects from Lua.</summary>
     public class ManagerTests
     {
         // Put before each test's ClientMain: the managers as the game's Lua finds them.

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>Issue 8, groups 4-8: models, effects, screen, path search, Helper and the utilities.</summary>
+    /// <summary>Models, effects, screen, path search, Helper and the utilities.</summary>
     public class ModelEffectTests
     {
         static T Manager<T>(string name) where T : class => AppFacade.Instance.GetManager<T>(name);

@@ -14,7 +14,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>Issue 7: the game's TCP servers and the battle UDP channel, through to Lua's Network.OnSocket.</summary>
+    /// <summary>The game's TCP servers and the battle UDP channel, through to Lua's Network.OnSocket.</summary>
     public class NetworkTests
     {
         // Logic/Network building messages as the game's Lua does (a ByteBuffer of the payload written

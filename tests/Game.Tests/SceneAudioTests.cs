@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>Issue 5, jobs 6-8: music and sound, voice messages, scenes and the in-game update check.</summary>
+    /// <summary>Music and sound, voice messages, scenes and the in-game update check.</summary>
     public class SceneAudioTests
     {
         // Every script starts the pools (ResourceManager.Init) and goes on in Go(scene, music) once

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>Issue 3: GlobalGenerator's boot, unpacking and hot update through to Lua.</summary>
+    /// <summary>GlobalGenerator's boot, unpacking and hot update through to Lua.</summary>
     public class StartTests
     {
         static Text FindText(string path) => GameObject.Find(path)?.GetComponent<Text>();
